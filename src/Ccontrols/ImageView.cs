@@ -1,0 +1,32 @@
+using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Pages;
+using System;
+using Xamarin.Forms;
+
+namespace ZALNOVEX.Views
+{
+    public class ImageView : PopupPage
+    {
+        
+        public Image _image;
+        public ImageView(Image image)
+        {
+            _image = image;
+            this.CloseWhenBackgroundIsClicked = true;
+            TapGestureRecognizer ImageTimeTap = new TapGestureRecognizer();
+            ImageTimeTap.Tapped += async (object sender, EventArgs e) =>
+            {
+                await Navigation.RemovePopupPageAsync(this, true);
+            };
+            image.GestureRecognizers.Add(ImageTimeTap);
+
+            StackLayout xixi = new StackLayout()
+            {
+                VerticalOptions = LayoutOptions.CenterAndExpand
+            };
+            xixi.Children.Add(image);
+            Content = xixi;
+        }
+           
+        }
+    }

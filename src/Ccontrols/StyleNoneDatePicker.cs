@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace ZALNOVEX.Api.Controls.Picker
+{
+    public class StyleNoneDatePicker : DatePicker
+    {
+        public StyleNoneDatePicker()
+        {
+        }
+    }
+}

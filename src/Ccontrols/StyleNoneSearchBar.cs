@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace ZALNOVEX.Api.Controls
+{
+    public class StyleNoneSearchBar: SearchBar
+    {
+        public StyleNoneSearchBar()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using Xamarin.Forms;
+using CYRAFEN.Normal;
+using CYRAFENShared.SqliteEntity;
+using Rg.Plugins.Popup.Services;
+using CYRAFEN.Service;
+
+
+namespace CYRAFEN
+{
+	public class View_SupplierManage:ContentView
+	{
+		public static RelativeLayout layout;
+		public View_SupplierManage (SupplierService_Supplier  data,Frame frm)
+		{
+			FileImageSource imageSource = new FileImageSource ();
+			if (data.Disabled) {
+				imageSource.File =  CYRAFEN.Normal.StyleKit.Icons.Alert;
+			} else {
+				imageSource.File =  CYRAFEN.Normal.StyleKit.Icons.Completed;
+			}
+			var gridContent = new Grid {
+				Padding = new Thickness (0, 1, 1, 1),
+				RowSpacing = 1,
+				ColumnSpacing = 1
+			};
+			gridContent.BackgroundColor = StyleKit.CardBorderColor;
+			gridContent.VerticalOptions = LayoutOptions.FillAndExpand;
+			gridContent.RowDefinitions.Add (new RowDefinition{ Height = new GridLength (70, GridUnitType.Absolute) });
+			gridContent.RowDefinitions.Add (new RowDefinition{ Height = new GridLength (30, GridUnitType.Absolute) });
+			gridContent.ColumnDefinitions.Add (new ColumnDefinition{Width = new GridLength(4,GridUnitType.Absolute)});
+			gridContent.ColumnDefinitions.Add (new ColumnDefinition{Width = new GridLength(1,GridUnitType.Star)});
+			gridContent.ColumnDefinitions.Add (new ColumnDefinition{ Width = new GridLength (100, GridUnitType.Absolute) });
+			gridContent.ColumnDefinitions.Add (new ColumnDefinition{ Width = new GridLength (50, GridUnitType.Absolute) });
+
+
+			gridContent.Children.Add(new SupplierManage_Status(data),0,1,0,2);
+			gridContent.Children.Add (new SupplierManage_Details (data), 1, 4, 0, 1);
+			gridContent.Children.Add (new SupplierManage_IconLabel (new FileImageSource () {
+				File = CYRAFEN.Normal.StyleKit.Icons.Report}, data.CompanyName), 1, 1);
+			gridContent.Children.Add (new SupplierManage_IconLabel (imageSource, data.Disabled == true ? "禁用" : "启用" ), 2, 1);
+			gridContent.Children.Add (new ConfigIcon_OrderManage(),3,1);
+			layout = new RelativeLayout ();
+			layout.HorizontalOptions=LayoutOptions.FillAndExpand;
+			layout.HeightRequest=125;
+			layout.Padding=new Thickness(0);
+			Image shadowImg = new Image {
+				Source = CYRAFEN.Normal.StyleKit.Icons.Shadow0240,
+				Aspect=Aspect.Fill
+			};
+			layout.Children.Add (shadowImg, 
+				Constraint.Constant (0), 
+				Constraint.Constant (0), 
+				Constraint.RelativeToParent((parent) => {
+					return parent.Width;
+				}), Constraint.RelativeToParent((parent) => {
+					return parent.Height;
+				}));
+			layout.Children.Add (gridContent, 
+				Constraint.Constant (10), 
+				Constraint.Constant (10), 
+				Constraint.RelativeToParent ((parent) => {
+					return parent.Width - 18;
+				}), Constraint.RelativeToParent ((parent) => {
+					return parent.Height-22;
+				}));
+
+
+			frm.Content = layout;
+
+
+
+
+
+			this.Content = frm;
+		}
+
+
+
+
+	}
+}

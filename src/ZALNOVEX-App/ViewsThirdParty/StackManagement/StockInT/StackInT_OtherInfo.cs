@@ -1,0 +1,51 @@
+using Xamarin.Forms;
+
+using CYRAFEN.Normal;
+using ZALNOVEX.ServiceHelpers;
+using ZALNOVEX.Service;
+
+using CYRAFEN.Service;
+
+namespace CYRAFEN
+{
+    public class StackInT_OtherInfo : ContentView
+    {
+        public StackInT_OtherInfo(ReturnSIService_ReturnList data)
+        {
+            this.BackgroundColor = Color.White;
+           
+            var s = 0;
+            var p = 0d;
+            var k = 0;
+            foreach (var item in data.Details)
+            {
+                k++;
+                s += item.Quantity;  //商品数量
+                p += item.Quantity / Globe.QuantityAccuracy * (item.SalePrice / Globe.MoneyAccuracy);
+            }
+            var content = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.End,
+                BackgroundColor = Color.White,
+                HeightRequest = 40,
+                Children = {
+                    
+                    new Label{ Text = "共计" + k + "件商品" ,FontSize=0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions = LayoutOptions.Center},
+                     new Label{ Text = " " ,FontSize=0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions = LayoutOptions.Center},
+                     new StackLayout
+                            {
+                                Orientation = StackOrientation.Horizontal,
+                                Children =
+                                {
+                                    new Label{Text="合计:"+Globe.MoneyUnit, FontSize =0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions = LayoutOptions.Center},
+                                    new Label{Margin=new Thickness(-4,0,0,0),Text= Globe.MoneyAccuracyFormat((decimal)p), FontSize =0.4 * Globe.Rem,  FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions = LayoutOptions.Center}
+                                }
+                            },
+                    new BoxView{WidthRequest=5,BackgroundColor=Color.Transparent}
+                }
+            };
+            Content = content;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Xamarin.Forms;
+
+namespace CYRAFEN
+{
+    public class OrderManage_DialogView:ContentView
+    {
+      public OrderManage_DialogView(Xamarin.Forms.ScrollView scawapper)
+        {
+            StackLayout sk = new StackLayout
+            {
+                Children =
+                {
+                    new Label()
+                    {
+                        Text="Hello ContentPage"
+                    }
+                }
+            };
+            Content = sk;
+        }
+    }
+}

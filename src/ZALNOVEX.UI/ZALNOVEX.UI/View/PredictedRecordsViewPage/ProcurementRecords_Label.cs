@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using CYRAFEN.Normal;
+
+namespace CYRAFEN
+{
+	public class ProcurementRecords_Label : Label
+	{
+		public ProcurementRecords_Label (string text)
+		{
+			Text = text;
+			FontSize = 0.4 * Globe.Rem;
+			TextColor = Color.Gray;
+			FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : "";
+		}
+	}
+}
