@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CYRAFEN.Api;
 using CYRAFEN.Data;
+using CYRAFEN.Enums;
 using Newtonsoft.Json;
 
 namespace CYRAFEN.Service

@@ -1,0 +1,72 @@
+// SaaS 服务器的替身：所有服务共用的内存存储。
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using CYRAFEN.Data;
+
+namespace CYRAFEN.Server
+{
+    public class Store
+    {
+        public const string LoginExpired = "登录已过期，请重新登录";
+
+        /// <summary>
+        /// 版本等级：免费版、VIP版
+        /// </summary>
+        public const int FreeLevel = 10, VipLevel = 30;
+
+        public List<Account> Accounts { get; } = new List<Account>();
+        public List<AccountUser> Users { get; } = new List<AccountUser>();
+        public List<AccountProfile> AccountProfiles { get; } = new List<AccountProfile>();
+        public List<Edition> Editions { get; } = new List<Edition>();
+        public List<EditionOrder> EditionOrders { get; } = new List<EditionOrder>();
+        public List<string> ExceptionLogs { get; } = new List<string>();
+        public SmsGateway Sms { get; } = new SmsGateway();
+
+        /// <summary>
+        /// 账号的注册渠道
+        /// </summary>
+        public Dictionary<Guid, int> Channels { get; } = new Dictionary<Guid, int>();
+
+        public Store()
+        {
+            Editions.Add(new Edition { ID = Guid.NewGuid(), Name = "免费版", EditionLevel = FreeLevel, CreateTime = DateTime.Now });
+            Editions.Add(new Edition { ID = Guid.Parse(Normal.Globe.EditionID), Name = "VIP版", EditionLevel = VipLevel, SalePrice = 1800, CreateTime = DateTime.Now });
+        }
+
+        public static byte[] Hash(string password)
+        {
+            return SHA256.HashData(Encoding.UTF8.GetBytes(password ?? ""));
+        }
+
+        public AccountUser FindUser(string account, string password)
+        {
+            var user = Users.FirstOrDefault(u => u.Account == account && !u.IsDelete);
+            return user != null && user.Password.SequenceEqual(Hash(password)) ? user : null;
+        }
+
+        /// <summary>
+        /// 认证头：wx base64(账号:密码)
+        /// </summary>
+        public AccountUser Authenticate(string authorization)
+        {
+            if (authorization == null || !authorization.StartsWith("wx "))
+                return null;
+            var text = Encoding.UTF8.GetString(Convert.FromBase64String(authorization.Substring(3)));
+            var i = text.IndexOf(':');
+            return i < 0 ? null : FindUser(text.Substring(0, i), text.Substring(i + 1));
+        }
+
+        /// <summary>
+        /// 账号当前有效的版本：VIP 版到期后回到免费版
+        /// </summary>
+        public Edition EditionOf(Account account)
+        {
+            var edition = Editions.First(e => e.ID == account.EditionsID);
+            return edition.EditionLevel == VipLevel && account.ExpireDay < DateTime.Now
+                ? Editions.First(e => e.EditionLevel == FreeLevel) : edition;
+        }
+    }
+}
