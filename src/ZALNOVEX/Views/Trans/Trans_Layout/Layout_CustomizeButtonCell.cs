@@ -1,4 +1,3 @@
-using ZALNOVEX.Trans.Trans_Controls;
 using Xamarin.Forms;
 using CYRAFEN.Normal;
 

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using CYRAFEN.Normal;
-using ZALNOVEX.Trans.Trans_Controls;
 using ZALNOVEX.Api.Controls.Picker;
-using ZALNOVEX.Api.Controls.Label;
 
 namespace ZALNOVEX.Trans.Trans_Layout
 {

@@ -1,4 +1,3 @@
-using ZALNOVEX.Api.Controls.Label;
 using Xamarin.Forms;
 using CYRAFEN.Normal;
 

@@ -1,0 +1,444 @@
+// 替身：Xamarin.Forms 的页面、导航与应用。INavigation 保存真实的页面栈；
+// DisplayAlert/DisplayActionSheet 记下显示的内容，并从调用者可填的队列取回答（默认：第一个按钮／取消）。
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace Xamarin.Forms
+{
+    /// <summary>
+    /// 一次提示框：标题、消息和按钮
+    /// </summary>
+    public class Alert
+    {
+        public Page Page { get; set; }
+        public string Title { get; set; }
+        public string Message { get; set; }
+        public string[] Buttons { get; set; }
+
+        public override string ToString() => Title + "：" + Message;
+    }
+
+    public interface INavigation
+    {
+        IReadOnlyList<Page> NavigationStack { get; }
+        IReadOnlyList<Page> ModalStack { get; }
+        Task PushAsync(Page page);
+        Task PushAsync(Page page, bool animated);
+        Task<Page> PopAsync();
+        Task<Page> PopAsync(bool animated);
+        Task PopToRootAsync();
+        Task PushModalAsync(Page page);
+        Task<Page> PopModalAsync();
+        void RemovePage(Page page);
+        void InsertPageBefore(Page page, Page before);
+    }
+
+    public class Page : VisualElement
+    {
+        /// <summary>
+        /// 所有页面显示过的提示框
+        /// </summary>
+        public static readonly List<Alert> Alerts = new List<Alert>();
+
+        /// <summary>
+        /// 提示框的回答：DisplayAlert 取 bool，DisplayActionSheet 取 string
+        /// </summary>
+        public static readonly Queue<object> Answers = new Queue<object>();
+
+        internal INavigation OwnNavigation;
+
+        public string Title { get; set; }
+        public FileImageSource Icon { get; set; }
+        public string BackgroundImage { get; set; }
+        public Thickness Padding { get; set; }
+        public bool IsBusy { get; set; }
+        public IList<ToolbarItem> ToolbarItems { get; } = new List<ToolbarItem>();
+
+        public event EventHandler Appearing;
+        public event EventHandler Disappearing;
+
+        public override INavigation Navigation => OwnNavigation ?? base.Navigation ?? (OwnNavigation = new NavigationProxy(null));
+
+        protected virtual void OnAppearing()
+        {
+        }
+
+        protected virtual void OnDisappearing()
+        {
+        }
+
+        protected virtual bool OnBackButtonPressed()
+        {
+            return false;
+        }
+
+        public void SendAppearing()
+        {
+            OnAppearing();
+            Appearing?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void SendDisappearing()
+        {
+            OnDisappearing();
+            Disappearing?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// 用户按了返回键
+        /// </summary>
+        public bool SendBackButtonPressed()
+        {
+            if (OnBackButtonPressed())
+                return true;
+            Navigation.PopAsync();
+            return true;
+        }
+
+        static object Answer(object byDefault)
+        {
+            lock (Answers)
+                return Answers.Count > 0 ? Answers.Dequeue() : byDefault;
+        }
+
+        void Record(string title, string message, params string[] buttons)
+        {
+            lock (Alerts)
+                Alerts.Add(new Alert { Page = this, Title = title, Message = message, Buttons = buttons.Where(b => b != null).ToArray() });
+        }
+
+        public Task DisplayAlert(string title, string message, string cancel)
+        {
+            Record(title, message, cancel);
+            Answer(null);
+            return Task.CompletedTask;
+        }
+
+        public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
+        {
+            Record(title, message, accept, cancel);
+            return Task.FromResult((bool)Answer(true));
+        }
+
+        public Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons)
+        {
+            Record(title, null, new[] { cancel, destruction }.Concat(buttons).ToArray());
+            return Task.FromResult((string)Answer(cancel));
+        }
+    }
+
+    public class ContentPage : Page
+    {
+        View _content;
+
+        public View Content
+        {
+            get { return _content; }
+            set { _content = value; if (value != null) value.Parent = this; }
+        }
+
+        protected override IEnumerable<BindableObject> BindingChildren => new[] { _content };
+    }
+
+    /// <summary>
+    /// 页面栈：压入的页面出现，被盖住或弹出的页面消失
+    /// </summary>
+    public class NavigationProxy : INavigation
+    {
+        readonly List<Page> _stack = new List<Page>();
+        readonly List<Page> _modal = new List<Page>();
+
+        public NavigationProxy(Page root)
+        {
+            if (root != null)
+                Add(root);
+        }
+
+        public IReadOnlyList<Page> NavigationStack => _stack.ToList();
+        public IReadOnlyList<Page> ModalStack => _modal.ToList();
+
+        Page Top => _modal.LastOrDefault() ?? _stack.LastOrDefault();
+
+        void Add(Page page)
+        {
+            page.OwnNavigation = this;
+            _stack.Add(page);
+        }
+
+        public Task PushAsync(Page page) => PushAsync(page, true);
+
+        public Task PushAsync(Page page, bool animated)
+        {
+            var top = Top;
+            Add(page);
+            top?.SendDisappearing();
+            page.SendAppearing();
+            return Task.CompletedTask;
+        }
+
+        public Task<Page> PopAsync() => PopAsync(true);
+
+        public Task<Page> PopAsync(bool animated)
+        {
+            if (_stack.Count < 2)
+                return Task.FromResult<Page>(null);
+            var page = _stack.Last();
+            _stack.Remove(page);
+            page.SendDisappearing();
+            _stack.Last().SendAppearing();
+            return Task.FromResult(page);
+        }
+
+        public Task PopToRootAsync()
+        {
+            while (_stack.Count > 1)
+                PopAsync();
+            return Task.CompletedTask;
+        }
+
+        public Task PushModalAsync(Page page)
+        {
+            var top = Top;
+            page.OwnNavigation = this;
+            _modal.Add(page);
+            top?.SendDisappearing();
+            page.SendAppearing();
+            return Task.CompletedTask;
+        }
+
+        public Task<Page> PopModalAsync()
+        {
+            var page = _modal.LastOrDefault();
+            if (page == null)
+                return Task.FromResult<Page>(null);
+            _modal.Remove(page);
+            page.SendDisappearing();
+            Top?.SendAppearing();
+            return Task.FromResult(page);
+        }
+
+        public void RemovePage(Page page)
+        {
+            _stack.Remove(page);
+        }
+
+        public void InsertPageBefore(Page page, Page before)
+        {
+            page.OwnNavigation = this;
+            _stack.Insert(_stack.IndexOf(before), page);
+        }
+    }
+
+    public class NavigationPage : Page
+    {
+        static readonly HashSet<Page> WithoutBar = new HashSet<Page>();
+
+        public NavigationPage(Page root)
+        {
+            OwnNavigation = new NavigationProxy(root);
+        }
+
+        public Color BarBackgroundColor { get; set; } = Color.Default;
+        public Color BarTextColor { get; set; } = Color.Default;
+
+        public Page RootPage => Navigation.NavigationStack.First();
+        public Page CurrentPage => Navigation.ModalStack.LastOrDefault() ?? Navigation.NavigationStack.Last();
+
+        public static void SetHasNavigationBar(BindableObject page, bool value)
+        {
+            lock (WithoutBar)
+            {
+                if (value)
+                    WithoutBar.Remove((Page)page);
+                else
+                    WithoutBar.Add((Page)page);
+            }
+        }
+
+        public static bool GetHasNavigationBar(BindableObject page)
+        {
+            lock (WithoutBar)
+                return !WithoutBar.Contains((Page)page);
+        }
+
+        public static void SetBackButtonTitle(BindableObject page, string title)
+        {
+        }
+
+        protected override void OnAppearing()
+        {
+            CurrentPage.SendAppearing();
+        }
+
+        protected override void OnDisappearing()
+        {
+            CurrentPage.SendDisappearing();
+        }
+    }
+
+    public class TabbedPage : Page
+    {
+        Page _currentPage;
+
+        public TabbedPage()
+        {
+            Children = new ElementCollection<Page>(this);
+        }
+
+        public IList<Page> Children { get; }
+        public Color BarBackgroundColor { get; set; } = Color.Default;
+        public Color BarTextColor { get; set; } = Color.Default;
+
+        public Page CurrentPage
+        {
+            get { return _currentPage ?? Children.FirstOrDefault(); }
+            set
+            {
+                var old = CurrentPage;
+                _currentPage = value;
+                if (old == value)
+                    return;
+                old?.SendDisappearing();
+                value?.SendAppearing();
+                CurrentPageChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler CurrentPageChanged;
+
+        protected override void OnAppearing()
+        {
+            CurrentPage?.SendAppearing();
+        }
+
+        protected override void OnDisappearing()
+        {
+            CurrentPage?.SendDisappearing();
+        }
+    }
+
+    public class Application : Element
+    {
+        Page _mainPage;
+
+        public Application()
+        {
+            Current = this;
+        }
+
+        public static Application Current { get; set; }
+
+        public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
+
+        public Page MainPage
+        {
+            get { return _mainPage; }
+            set
+            {
+                var old = _mainPage;
+                _mainPage = value;
+                old?.SendDisappearing();
+                value?.SendAppearing();
+            }
+        }
+
+        public Task SavePropertiesAsync() => Task.CompletedTask;
+
+        protected virtual void OnStart()
+        {
+        }
+
+        protected virtual void OnSleep()
+        {
+        }
+
+        protected virtual void OnResume()
+        {
+        }
+
+        /// <summary>
+        /// 宿主（手机平台）启动应用
+        /// </summary>
+        public void SendStart() => OnStart();
+        public void SendSleep() => OnSleep();
+        public void SendResume() => OnResume();
+    }
+
+    public static class Device
+    {
+        public const string iOS = "iOS";
+        public const string Android = "Android";
+
+        /// <summary>
+        /// 由宿主设置
+        /// </summary>
+        public static string RuntimePlatform { get; set; } = Android;
+
+        public static TargetPlatform OS => RuntimePlatform == iOS ? TargetPlatform.iOS : RuntimePlatform == Android ? TargetPlatform.Android : TargetPlatform.Other;
+
+        public static class Styles
+        {
+            public static readonly Style TitleStyle = new Style(typeof(Label));
+        }
+
+        public static void OnPlatform(Action iOS = null, Action Android = null, Action WinPhone = null, Action Default = null)
+        {
+            var action = RuntimePlatform == Device.iOS ? iOS : RuntimePlatform == Device.Android ? Android : WinPhone;
+            (action ?? Default)?.Invoke();
+        }
+
+        public static T OnPlatform<T>(T iOS, T Android, T WinPhone)
+        {
+            return RuntimePlatform == Device.iOS ? iOS : RuntimePlatform == Device.Android ? Android : WinPhone;
+        }
+
+        public static void BeginInvokeOnMainThread(Action action) => action();
+
+        /// <summary>
+        /// 打开过的网址
+        /// </summary>
+        public static readonly List<Uri> OpenedUris = new List<Uri>();
+
+        public static void OpenUri(Uri uri) => OpenedUris.Add(uri);
+
+        public static void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            System.Threading.Timer timer = null;
+            timer = new System.Threading.Timer(_ =>
+            {
+                if (!callback())
+                    timer.Dispose();
+            }, null, interval, interval);
+        }
+    }
+
+    public static class DependencyService
+    {
+        static readonly List<Type> Types = new List<Type>();
+        static readonly Dictionary<Type, object> Instances = new Dictionary<Type, object>();
+
+        public static void Register<T>() where T : class => Register<T, T>();
+
+        public static void Register<T, TImpl>() where T : class where TImpl : class, T
+        {
+            lock (Types)
+                Types.Insert(0, typeof(TImpl));
+        }
+
+        public static T Get<T>() where T : class
+        {
+            lock (Types)
+            {
+                var type = Types.FirstOrDefault(t => typeof(T).IsAssignableFrom(t));
+                if (type == null)
+                    return null;
+                object instance;
+                if (!Instances.TryGetValue(type, out instance))
+                    Instances[type] = instance = Activator.CreateInstance(type);
+                return (T)instance;
+            }
+        }
+    }
+}

@@ -1,0 +1,193 @@
+// 替身：界面插件 Rg.Plugins.Popup、ZXing.Net.Mobile.Forms、Xam.Plugin.Media、IconEntry.FormsPlugin、Xfx.Controls。
+// 扫码和相机、相册是设备：扫码页在宿主交给它文字时触发 OnScanResult；相册和相机返回宿主交给它的文件。
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+        public bool CloseWhenBackgroundIsClicked { get; set; } = true;
+        public bool HasSystemPadding { get; set; } = true;
+    }
+}
+
+namespace Rg.Plugins.Popup.Services
+{
+    using Rg.Plugins.Popup.Pages;
+
+    /// <summary>
+    /// 弹出层的栈
+    /// </summary>
+    public class PopupNavigation
+    {
+        public static PopupNavigation Instance { get; } = new PopupNavigation();
+
+        readonly List<PopupPage> _stack = new List<PopupPage>();
+
+        public IReadOnlyList<PopupPage> PopupStack
+        {
+            get { lock (_stack) return _stack.ToArray(); }
+        }
+
+        public Task PushAsync(PopupPage page, bool animate = true)
+        {
+            lock (_stack)
+                _stack.Add(page);
+            page.SendAppearing();
+            return Task.CompletedTask;
+        }
+
+        public Task PopAsync(bool animate = true)
+        {
+            PopupPage page;
+            lock (_stack)
+            {
+                if (_stack.Count == 0)
+                    return Task.CompletedTask;
+                page = _stack[_stack.Count - 1];
+            }
+            return RemovePageAsync(page, animate);
+        }
+
+        public Task PopAllAsync(bool animate = true)
+        {
+            while (PopupStack.Count > 0)
+                PopAsync(animate);
+            return Task.CompletedTask;
+        }
+
+        public Task RemovePageAsync(PopupPage page, bool animate = true)
+        {
+            bool removed;
+            lock (_stack)
+                removed = _stack.Remove(page);
+            if (removed)
+                page.SendDisappearing();
+            return Task.CompletedTask;
+        }
+    }
+}
+
+namespace Rg.Plugins.Popup.Extensions
+{
+    using Rg.Plugins.Popup.Pages;
+    using Rg.Plugins.Popup.Services;
+
+    public static class NavigationExtension
+    {
+        public static Task PushPopupAsync(this INavigation navigation, PopupPage page, bool animate = true) => PopupNavigation.Instance.PushAsync(page, animate);
+        public static Task PopPopupAsync(this INavigation navigation, bool animate = true) => PopupNavigation.Instance.PopAsync(animate);
+        public static Task PopAllPopupAsync(this INavigation navigation, bool animate = true) => PopupNavigation.Instance.PopAllAsync(animate);
+        public static Task RemovePopupPageAsync(this INavigation navigation, PopupPage page, bool animate = true) => PopupNavigation.Instance.RemovePageAsync(page, animate);
+    }
+}
+
+namespace ZXing.Net.Mobile.Forms
+{
+    public class ZXingScannerPage : ContentPage
+    {
+        public delegate void ScanResultDelegate(ZXing.Result result);
+
+        public bool IsScanning { get; set; } = true;
+        public bool IsAnalyzing { get; set; } = true;
+
+        public event ScanResultDelegate OnScanResult;
+
+        /// <summary>
+        /// 宿主（摄像头）扫到了一段文字
+        /// </summary>
+        public void Scan(string text)
+        {
+            if (IsScanning)
+                OnScanResult?.Invoke(new ZXing.Result(text, null, null, ZXing.BarcodeFormat.QR_CODE));
+        }
+    }
+}
+
+namespace Plugin.Media.Abstractions
+{
+    public class StoreCameraMediaOptions
+    {
+        public string Directory { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class PickMediaOptions
+    {
+    }
+
+    public class MediaFile : IDisposable
+    {
+        public MediaFile(string path)
+        {
+            Path = path;
+        }
+
+        public string Path { get; }
+
+        public Stream GetStream() => File.OpenRead(Path);
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public interface IMedia
+    {
+        bool IsCameraAvailable { get; }
+        bool IsTakePhotoSupported { get; }
+        bool IsPickPhotoSupported { get; }
+        Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options);
+        Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null);
+    }
+}
+
+namespace Plugin.Media
+{
+    using Plugin.Media.Abstractions;
+
+    /// <summary>
+    /// 相机和相册：返回宿主交给它的照片文件，没有则为 null（用户取消）
+    /// </summary>
+    public class CrossMedia : IMedia
+    {
+        public static CrossMedia Current { get; } = new CrossMedia();
+
+        public Queue<string> Photos { get; } = new Queue<string>();
+
+        public bool IsCameraAvailable => true;
+        public bool IsTakePhotoSupported => true;
+        public bool IsPickPhotoSupported => true;
+
+        public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options) => PickPhotoAsync();
+
+        public Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null)
+        {
+            lock (Photos)
+                return Task.FromResult(Photos.Count > 0 ? new MediaFile(Photos.Dequeue()) : null);
+        }
+    }
+}
+
+namespace IconEntry.FormsPlugin.Abstractions
+{
+    public class IconEntry : Entry
+    {
+        public string Icon { get; set; }
+        public Color IconColor { get; set; } = Color.Default;
+        public int IconSize { get; set; }
+    }
+}
+
+namespace Xfx
+{
+    public class XfxComboBox : Entry
+    {
+        public System.Collections.IEnumerable ItemsSource { get; set; }
+        public object SelectedItem { get; set; }
+    }
+}
