@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using IconEntry.FormsPlugin.Abstractions;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using CYRAFEN.Normal;
@@ -13,6 +12,8 @@ using CYRAFEN.Service.EditionOrder;
 
 namespace CYRAFEN
 {
+    using IconEntry.FormsPlugin.Abstractions;
+
     public class Login : ContentPage
     {
         Switch cbSaveLoginInfo;

@@ -54,6 +54,7 @@ namespace Xamarin.Forms
         public override string ToString() => "File: " + File;
 
         public static implicit operator FileImageSource(string file) => new FileImageSource { File = file };
+        public static implicit operator string(FileImageSource source) => source?.File;
     }
 
     public class StreamImageSource : ImageSource
@@ -66,6 +67,25 @@ namespace Xamarin.Forms
         public Uri Uri { get; set; }
     }
 
+    public class Span
+    {
+        public string Text { get; set; }
+    }
+
+    public class FormattedString
+    {
+        public IList<Span> Spans { get; } = new List<Span>();
+
+        public override string ToString() => string.Concat(System.Linq.Enumerable.Select(Spans, s => s.Text));
+
+        public static implicit operator FormattedString(string text)
+        {
+            var formatted = new FormattedString();
+            formatted.Spans.Add(new Span { Text = text });
+            return formatted;
+        }
+    }
+
     public class Label : View
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Of(nameof(Text));
@@ -73,6 +93,7 @@ namespace Xamarin.Forms
         public static readonly BindableProperty FontSizeProperty = BindableProperty.Of(nameof(FontSize));
 
         public string Text { get; set; }
+        public FormattedString FormattedText { get; set; }
         public Color TextColor { get; set; } = Color.Default;
         public double FontSize { get; set; } = 14;
         public string FontFamily { get; set; }

@@ -114,6 +114,8 @@ namespace Plugin.Media.Abstractions
     {
         public string Directory { get; set; }
         public string Name { get; set; }
+        public bool AllowCropping { get; set; }
+        public bool SaveToAlbum { get; set; }
     }
 
     public class PickMediaOptions

@@ -37,7 +37,7 @@ namespace CYRAFEN.Service.EditionOrder
             var res = ApiClient.Instance.Invoke<object>("ZALNOVEX.AlipayService.GetAliAppPaySignString", _p);
             return (string)res;
         }
-        public static int GetEditionOrderState(string orderNo, string orderType)
+        public static int GetEditionOrderState(string orderNo, string orderType = "EditionOrder")
         {
             object[] _p = { orderNo, orderType };
             var res = ApiClient.Instance.InvokeReturnValue<int, object>("ZALNOVEX.EditionService.GetEditionOrderState", _p);

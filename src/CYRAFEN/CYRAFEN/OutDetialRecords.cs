@@ -280,7 +280,7 @@ namespace CYRAFEN
 						WidthRequest = Globe.ScreenWidth,
 						HeightRequest=Globe.ScreenHeight
 					};
-					Image img = new Image()
+					Image imgsmall = new Image()
 					{
 						HeightRequest = 100,
 						WidthRequest = 100
@@ -288,21 +288,21 @@ namespace CYRAFEN
 					if (arr==null)
 					{
 						imgview.Source = src;
-						img.Source = src;
+						imgsmall.Source = src;
 					}
 					else
 					{
 						imgview.Source = ImageSource.FromStream(() => { return new System.IO.MemoryStream(arr); });
-						img.Source = ImageSource.FromStream(() => { return new System.IO.MemoryStream(arr); });
+						imgsmall.Source = ImageSource.FromStream(() => { return new System.IO.MemoryStream(arr); });
 					}
 
-					img_stack.Children.Add(img);
+					img_stack.Children.Add(imgsmall);
 					TapGestureRecognizer tap = new TapGestureRecognizer();
 					tap.Tapped += async (sender, e) =>
 					{
 						await Navigation.PushPopupAsync(new ImageView(imgview));
 					};
-					img.GestureRecognizers.Add(tap);
+					imgsmall.GestureRecognizers.Add(tap);
 				}
 			}
 

@@ -8,8 +8,6 @@ using CYRAFEN.Normal;
 using CYRAFEN.Trans.Trans_Format.Format_UploadVip;
 using CYRAFEN.Data;
 using CYRAFEN.Service.EditionOrder;
-using CYRAFEN.Trans.Trans_Controls;
-using Library;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Extensions;

@@ -6,13 +6,7 @@ using System.Threading.Tasks;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using CYRAFEN.Api.Controls;
-using CYRAFEN.API.User;
-using CYRAFEN.Enum;
-using CYRAFEN.Json;
-using CYRAFEN.Models.Json;
 
-using CYRAFEN.Models.Json.OrderInformation;
-using CYRAFEN.Models.UISource;
 using CYRAFEN.Normal;
 using CYRAFEN.Service.EditionInfo;
 using CYRAFEN.Service.EditionOrder;

@@ -1,6 +1,7 @@
 using System;
 using Xamarin.Forms;
 using CYRAFEN.Data;
+using CYRAFEN.Normal;
 
 namespace CYRAFEN
 {

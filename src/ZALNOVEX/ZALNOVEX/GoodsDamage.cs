@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CYRAFEN.Trans.Trans_Layout;
 using Xamarin.Forms;
-using CYRAFEN.Download;
 using CYRAFEN.Normal;
-using CYRAFEN.Primitives;
-using CYRAFEN.Chart;
 using CYRAFEN.Service;
 using ZALNOVEX.Trans.Trans_Layout;
 

@@ -1,9 +1,6 @@
 using CYRAFEN.Trans.Trans_Layout;
 using Xamarin.Forms;
-using CYRAFEN.Download;
 using CYRAFEN.Normal;
-using CYRAFEN.Primitives;
-using CYRAFEN.Chart;
 using CYRAFEN.Service;
 
 namespace CYRAFEN

@@ -1,10 +1,7 @@
 using System;
 using CYRAFEN.Trans.Trans_Layout;
 using Xamarin.Forms;
-using CYRAFEN.Download;
 using CYRAFEN.Normal;
-using CYRAFEN.Primitives;
-using CYRAFEN.Chart;
 using CYRAFEN.Service;
 
 namespace CYRAFEN

@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 using CYRAFEN.Normal;
 using CYRAFEN.Service;

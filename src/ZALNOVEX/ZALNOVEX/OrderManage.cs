@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using CYRAFEN.Trans.Trans_Layout;
-using CYRAFEN.Download;
 using CYRAFEN.Normal;
-using CYRAFEN.Primitives;
 using ZXing.Net.Mobile.Forms;
 using CYRAFEN.Service;
 

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using CYRAFEN.Normal;
 using CYRAFEN.Service;
 using CYRAFEN.Trans.Trans_Layout;
 using ZXing.Net.Mobile.Forms;
-using ZXing.Mobile;
+using CYRAFEN.Enums;
 
 namespace CYRAFEN
 {

@@ -12,11 +12,11 @@ using CYRAFEN.Api.Controls;
 using CYRAFEN.Normal;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using CustomerTag;
+using static CYRAFEN.CustomerTag;
 using System.Collections.ObjectModel;
 using CYRAFEN.Views.Bin;
 using CYRAFEN.Views.Warehouse;
-using ZXing.Mobile;
+using Xfx;
 
 namespace CYRAFEN
 {

@@ -8,7 +8,7 @@ namespace CYRAFEN.Trans.Trans_Layout
 {
     public class Layout_CustomizeCell : ContentView
     {
-        public Layout_CustomizeCell(string Title, View control, bool required)
+        public Layout_CustomizeCell(string lab, View viw, bool arrow = false)
         {
             this.BackgroundColor = Color.White;
             Label required_0 = new Label
@@ -29,7 +29,7 @@ namespace CYRAFEN.Trans.Trans_Layout
             };
             Label label = new Label
             {
-                Text = Title,
+                Text = lab,
                 FontSize = 0.4 * Globe.Rem,
                 FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
                 VerticalOptions = LayoutOptions.Center
@@ -40,7 +40,7 @@ namespace CYRAFEN.Trans.Trans_Layout
                 Orientation = StackOrientation.Horizontal,
                 WidthRequest = Globe.ScreenWidth
             };
-            if (required)
+            if (arrow)
             {
                 content.Children.Add(required_0);
             }
@@ -49,13 +49,13 @@ namespace CYRAFEN.Trans.Trans_Layout
                 content.Children.Add(required_1);
             }
             content.Children.Add(label);
-            content.Children.Add(control);
+            content.Children.Add(viw);
             Content = content;
         }
     }
     public class Layout_CustomizeSwitchCell : ContentView
     {
-        public Layout_CustomizeSwitchCell(string Title, Switch control, bool required)
+        public Layout_CustomizeSwitchCell(string Title, Switch control, bool required = false)
         {
             this.BackgroundColor = Color.White;
             control.VerticalOptions = LayoutOptions.Center;

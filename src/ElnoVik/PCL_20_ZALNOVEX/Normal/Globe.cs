@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Xamarin.Forms;
 using CYRAFEN.Data;
 using CYRAFEN.Service;
 using CYRAFEN.Service.Common;
@@ -58,6 +60,73 @@ namespace CYRAFEN.Normal
 
         #endregion
 
+        #region 页面之间传递的选择
+
+        /// <summary>
+        /// 选中要出库／调拨的库存
+        /// </summary>
+        public static List<InventoryService_InventoryForStockOut> inventoryData = new List<InventoryService_InventoryForStockOut>();
+
+        /// <summary>
+        /// 出库页面上填写的各商品数量、单价
+        /// </summary>
+        public static List<StockOutGoodsInfo> StockOutGoods = new List<StockOutGoodsInfo>();
+
+        public class StockOutGoodsInfo
+        {
+            public Guid GoodID { get; set; }
+            public string Quantity { get; set; }
+            public string Price { get; set; }
+        }
+
+        public static StockOutNew stockoutNew;
+        public static CustomerService_Customer customerselect = new CustomerService_Customer();
+
+        /// <summary>
+        /// 选中的标签
+        /// </summary>
+        public static List<string> selecttag = new List<string>();
+        public static ObservableCollection<CustomerTag.Tags> tag = new ObservableCollection<CustomerTag.Tags>();
+        public static List<string> customerTagList = new List<string>();
+        public static List<string> supplierTagList = new List<string>();
+        public static bool IsCheckedAll;
+
+        /// <summary>
+        /// 选中的地区：省市区，以空格分隔
+        /// </summary>
+        public static string Region = "";
+
+        /// <summary>
+        /// 选中的库位
+        /// </summary>
+        public static Guid BinID;
+        public static string BinTag = "";
+
+        #endregion
+
+        #region 会员支付
+
+        public static int PayState;
+        public static string ALiPayResponse = "";
+        public static bool BuySuccess;
+        public static string BuyFiledMessage = "";
+        public static string CantBuyMessage = "";
+
+        /// <summary>
+        /// App Store 内购商品：一个月、三个月、六个月、一年的会员
+        /// </summary>
+        public static string Buy18ProductId = "CYRAFEN.Vip.18";
+        public static string Buy50ProductId = "CYRAFEN.Vip.50";
+        public static string Buy93ProductId = "CYRAFEN.Vip.93";
+        public static string Buy178ProductId = "CYRAFEN.Vip.178";
+
+        /// <summary>
+        /// 平台取得的内购商品信息
+        /// </summary>
+        public static List<string> productsInfo = new List<string>();
+
+        #endregion
+
         #region 金额与数量
 
         public static string MoneyUnit = "￥";
@@ -72,8 +141,8 @@ namespace CYRAFEN.Normal
         /// <summary>
         /// 服务器以整数保存金额、数量：显示值 × 精度
         /// </summary>
-        public static decimal MoneyAccuracy => (decimal)Math.Pow(10, MoneyCount);
-        public static decimal QuantityAccuracy => (decimal)Math.Pow(10, QuantityCount);
+        public static int MoneyAccuracy => (int)Math.Pow(10, MoneyCount);
+        public static int QuantityAccuracy => (int)Math.Pow(10, QuantityCount);
 
         public static string MoneyAccuracyFormat(decimal value)
         {
@@ -114,6 +183,19 @@ namespace CYRAFEN.Normal
         public static string MessageFormat(string message)
         {
             return string.IsNullOrWhiteSpace(message) ? "" : "，" + message;
+        }
+
+        /// <summary>
+        /// 登录过期：回到登录页面
+        /// </summary>
+        public static void Login(string message)
+        {
+            if (message == null || !message.Contains("重新登录"))
+                return;
+            Application.Current.MainPage = new NavigationPage(new CYRAFEN.Login())
+            {
+                BarBackgroundColor = StyleKit.BarBackgroundColor
+            };
         }
 
         /// <summary>

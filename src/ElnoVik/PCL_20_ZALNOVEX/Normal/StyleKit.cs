@@ -165,5 +165,14 @@ namespace CYRAFEN.Normal
             public static FileImageSource Banner_New = new FileImageSource { File = "Banner_New.png" };
             public static FileImageSource prop_bg = new FileImageSource { File = "prop_bg.png" };
         }
+
+        public static class DrawImage
+        {
+        }
+
+        public static class FontFamily
+        {
+            public static string Avenir_Book = "Avenir-Book";
+        }
     }
 }

@@ -1,9 +1,7 @@
-using ZALNOVEX.Models;
 using Xamarin.Forms;
 using CYRAFEN.Normal;
-using CYRAFEN.Normal.Request;
 using CYRAFEN.Service;
-using CYRAFEN.Service.StockOutService;
+using static CYRAFEN.Service.StockOutService;
 
 namespace CYRAFEN.Trans.Trans_Format.Format_OrderManage
 {

@@ -5,6 +5,7 @@ using Xamarin.Forms;
 using CYRAFEN.Normal;
 using CYRAFEN.Service;
 using CYRAFEN.Trans.Trans_Layout;
+using CYRAFEN.Enums;
 
 namespace CYRAFEN
 {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Xamarin.Forms;
-using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using CYRAFEN.Normal;

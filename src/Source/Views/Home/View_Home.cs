@@ -13,14 +13,8 @@ using CYRAFEN.Service;
 using CYRAFEN.Views.Bin;
 using CYRAFEN.Views.Warehouse;
 using ZXing.Net.Mobile.Forms;
-using CYRAFEN.Layout;
 using TorvaRen;
-using CYRAFEN.Normal.Style;
-using CYRAFEN.ResourcesDictionarys;
-using CYRAFEN.Normal.StyleKit;
-using Xamarin.Forms.PlatformConfiguration.Internals;
-using CYRAFEN.Views.Parameter;
-using Xamarin.Forms.PlatformConfiguration;
+using static CYRAFEN.Normal.StyleKit;
 using static CYRAFEN.Normal.StyleKit.DrawImage;
 namespace CYRAFEN
 {

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using ZALNOVEX;
-using ZALNOVEX.Normal;
 using CYRAFEN;
 using CYRAFEN.Normal;
 using ZALNOVEX.Trans.Trans_Format.Format_InventoryManage;

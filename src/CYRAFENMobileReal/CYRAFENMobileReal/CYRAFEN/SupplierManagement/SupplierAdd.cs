@@ -6,7 +6,6 @@ using CYRAFEN.Trans.Trans_Layout;
 using CYRAFEN.Normal;
 using CYRAFEN.Service;
 using CYRAFEN.Data;
-using CYRAFEN.Menu.Menu_Layout;
 
 namespace CYRAFEN
 {   

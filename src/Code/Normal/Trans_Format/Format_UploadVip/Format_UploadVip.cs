@@ -21,7 +21,7 @@ namespace CYRAFEN.Trans.Trans_Format.Format_UploadVip
             };
             if (!string.IsNullOrWhiteSpace(data.Icon))
             {
-                var bytes = CYRAFEN.Api.ImageSourceFormat.SourceFormat(data.Icon);
+                var bytes = CYRAFEN.ImageSourceFormat.SourceFormat(data.Icon);
                 icon.Source = ImageSource.FromStream(() => new MemoryStream(bytes));
             }
             else

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration;
 
 namespace CYRAFEN.Trans.Trans_Views
 {

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using CYRAFEN.Normal;
 using CYRAFEN.Service;
-using CYRAFENShared.SqliteEntity;
 namespace CYRAFEN
 {
 	public class View_StockInT:ContentView

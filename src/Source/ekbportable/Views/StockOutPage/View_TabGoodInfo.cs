@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using CYRAFEN;
 using CYRAFEN.Normal;
-using CYRAFENShared.SqliteEntity;
 using CYRAFEN.Service;
 
 namespace CYRAFEN

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using CYRAFEN.Normal;
-using CYRAFENShared.SqliteEntity;
 using Rg.Plugins.Popup.Services;
 using CYRAFEN.Service;
 

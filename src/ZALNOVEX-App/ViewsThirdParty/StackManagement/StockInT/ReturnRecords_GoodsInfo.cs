@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 
-using ZALNOVEX.ServiceHelpers;
 using ZALNOVEX.Service;
 using ZALNOVEX.Views;
 using CYRAFEN.Service;

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 
 using CYRAFEN.Normal;
-using ZALNOVEX.ServiceHelpers;
 using ZALNOVEX.Service;
 
 using CYRAFEN.Service;

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 
-using ZALNOVEX.ServiceHelpers;
 using ZALNOVEX.Views;
 using CYRAFEN.Service;
 using CYRAFEN.Normal;

@@ -20,7 +20,7 @@ namespace CYRAFEN
         ActivityIndicator _activityIndicator;
         private string DELETE = "删除";
         private string VIEW = "查看";
-        public static ObservableCollection<TagService.TagModel> data;
+        public static ObservableCollection<TagService_TagModel> data;
         public Image img;
         public int index;
         public TagManage()
@@ -52,10 +52,10 @@ namespace CYRAFEN
                     img_AddUser
                 }
             };
-            img = new Trans_Layout.Layout_NothingImage();
-            btnLoadMore = new Trans_Layout.Layout_LoadMoreButton();
+            img = new Trans.Trans_Layout.Layout_NothingImage();
+            btnLoadMore = new Trans.Trans_Layout.Layout_LoadMoreButton();
             btnLoadMore.Clicked += LoadMoreCustomer;
-            _activityIndicator = new Trans_Layout.Layout_ActivityIndicator();
+            _activityIndicator = new Trans.Trans_Layout.Layout_ActivityIndicator();
             mainLayout = new StackLayout();
             var realmainLayout = new ScrollView()
             {
@@ -109,7 +109,7 @@ namespace CYRAFEN
             };
             addtap.Tapped += (object sender, EventArgs e) =>
             {
-                    Navigation.PushAsync(new TagDetails(new TagService.TagModel()));
+                    Navigation.PushAsync(new TagDetails(new TagService_TagModel()));
 
             };
             BackButton.GestureRecognizers.Add(backtap);

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 using CYRAFEN.Normal;
 using System.IO;
 using CYRAFEN.Service;
-using CYRAFEN.Normal.StyleKit;
+using static CYRAFEN.Normal.StyleKit;
 
 namespace CYRAFEN
 {

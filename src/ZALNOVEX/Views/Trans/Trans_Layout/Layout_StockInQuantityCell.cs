@@ -5,10 +5,10 @@ namespace ZALNOVEX.Trans.Trans_Layout
 {
     public class Layout_StockInQuantityCell: ContentView
     {
-        public Layout_StockInQuantityCell(string Title,View control,bool required, Frame frm)
+        public Layout_StockInQuantityCell(string txt,View viw,bool arrow, Frame btn)
         {
             BackgroundColor = Color.White;
-            control.WidthRequest = 5 * Globe.Rem;
+            viw.WidthRequest = 5 * Globe.Rem;
             var require = new Label
             {
                 Text="*",
@@ -28,7 +28,7 @@ namespace ZALNOVEX.Trans.Trans_Layout
             };
             Label Label = new Label
             {
-                Text = Title,
+                Text = txt,
                 FontSize = 0.4 * Globe.Rem,
                 FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
                 VerticalOptions = LayoutOptions.Center
@@ -42,17 +42,17 @@ namespace ZALNOVEX.Trans.Trans_Layout
                 WidthRequest = Globe.ScreenWidth,
                 Orientation = StackOrientation.Horizontal,
                 Children = {
-                    required?require:NotRequire,
+                    arrow?require:NotRequire,
                     Label,
-                    control,
+                    viw,
                     new StackLayout{
                         Orientation=StackOrientation.Horizontal,
-                        BackgroundColor= Title=="预售价格:"?StyleKit.BackgroundColor:Color.White,
+                        BackgroundColor= txt=="预售价格:"?StyleKit.BackgroundColor:Color.White,
                         HorizontalOptions = LayoutOptions.FillAndExpand,
                         Children =
                         {
                             new BoxView { WidthRequest = 1, Color = StyleKit.TableViewBackgroundColor },
-                            frm
+                            btn
 
                         }
                     }

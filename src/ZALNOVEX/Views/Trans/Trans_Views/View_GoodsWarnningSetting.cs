@@ -4,7 +4,7 @@ using ZALNOVEX.Trans.Trans_Format.Format_GoodsWarnningSetting;
 using ZALNOVEX.Views.Inventory;
 using Xamarin.Forms;
 using CYRAFEN.Normal;
-using CYRAFEN.Service.GoodsWarningService;
+using static CYRAFEN.Service.GoodsWarningService;
 
 namespace ZALNOVEX.Trans.Trans_Views
 {

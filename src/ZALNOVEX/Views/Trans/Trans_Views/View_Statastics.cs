@@ -1,13 +1,8 @@
 using CYRAFEN.Normal;
 using Xamarin.Forms;
 using ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics;
-using ZALNOVEX.Trans.Trans_Format.Format_InventoryCheck;
-using ZALNOVEX.Service.Inventory;
-using CYRAFEN.Service.Message;
 using ZALNOVEX.Service.Stastics;
 using Rg.Plugins.Popup.Services;
-using ZALNOVEX.Trans.Trans_PopUpView;
-using ZALNOVEX.Api.Controls.ProgressBar;
 
 namespace ZALNOVEX.Trans.Trans_Views
 {

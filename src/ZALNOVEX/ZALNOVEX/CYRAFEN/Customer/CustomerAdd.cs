@@ -33,7 +33,7 @@ namespace CYRAFEN
             _data = data;
             BackgroundColor = CYRAFEN.Normal.StyleKit.TableViewBackgroundColor;
 
-            CYRAFEN.Trans.Trans_Layout.Layout_BackBarButton back = new Trans.Trans_Layout.Layout_BackBarButton();
+            CYRAFEN.Layout_BackBarButton back = new Layout_BackBarButton();
 
             lbtag = new Label
             {
@@ -139,7 +139,7 @@ namespace CYRAFEN
             allBaseCelLayout.Children.Add(disableCel, 0, 10);
 
             // 添加客户按钮
-            CYRAFEN.Trans.Trans_Layout.Layout_BottomButton btnSave = new CYRAFEN.Trans.Trans_Layout.Layout_BottomButton("确 认");
+            CYRAFEN.Layout_BottomButton btnSave = new CYRAFEN.Layout_BottomButton("确 认");
             btnSave.Clicked += SaveCustomer;
 
             //开始绑定单元
@@ -185,7 +185,7 @@ namespace CYRAFEN
                 layout.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
                 layout.ColumnDefinitions.Add(new ColumnDefinition() { Width = Normal.Globe.ScreenWidth });
 
-                layout.Children.Add(new CYRAFEN.Trans.Trans_Layout.Layout_ComplexNavigationBar(back, Title, new StackLayout()), 0, 0);
+                layout.Children.Add(new CYRAFEN.Layout_ComplexNavigationBar(back, Title, new StackLayout()), 0, 0);
                 layout.Children.Add(new ScrollView { Content = allBaseCelLayout }, 0, 1);
 
                 StackLayout insert_mainLayout = new StackLayout();

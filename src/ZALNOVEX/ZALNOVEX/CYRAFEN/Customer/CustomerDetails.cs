@@ -8,7 +8,7 @@ namespace CYRAFEN
         public CustomerDetails(CYRAFEN.Service.CustomerService_Customer data)
         {
             NavigationPage.SetHasNavigationBar(this, false);
-            CYRAFEN.Trans.Trans_Layout.Layout_BackBarButton back = new Trans.Trans_Layout.Layout_BackBarButton();
+            CYRAFEN.Layout_BackBarButton back = new Layout_BackBarButton();
             var editBtn = new Button
             {
                 Text = "编 辑",
@@ -42,7 +42,7 @@ namespace CYRAFEN
             {
                 Children =
                 {
-                    new CYRAFEN.Trans.Trans_Layout.Layout_ComplexNavigationBar(back, "客户详情", new StackLayout()),
+                    new CYRAFEN.Layout_ComplexNavigationBar(back, "客户详情", new StackLayout()),
                     customerDetailsInfoLayout,
                     editBtn,
                 }

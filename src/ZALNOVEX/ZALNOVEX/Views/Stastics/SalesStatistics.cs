@@ -7,8 +7,6 @@ using CYRAFEN.Trans.Trans_Layout;
 using ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics;
 using ZALNOVEX.Trans.Trans_Layout;
 using ZALNOVEX.Service.Stastics;
-using ZALNOVEX.Service.Goods;
-using ZALNOVEX.Trans.Trans_Models;
 using ZALNOVEX.Trans.Trans_Views;
 
 namespace ZALNOVEX.Views.Stastics
@@ -369,7 +367,7 @@ namespace ZALNOVEX.Views.Stastics
             if (Device.RuntimePlatform == Device.iOS)
             {
 
-                SetHasNavigationBar(this, false);
+                NavigationPage.SetHasNavigationBar(this, false);
                 //整个页面布局的grid
                 grid.Children.Add(new Layout_ComplexNavigationBar(byTime_btn, "销售统计", byTimeStackLayout), 0, 0);
                 grid.Children.Add(searchbar, 0, 1);

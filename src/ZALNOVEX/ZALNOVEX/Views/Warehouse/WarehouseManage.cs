@@ -7,9 +7,7 @@ using System.Linq;
 using CYRAFEN.Trans.Trans_Layout;
 using CYRAFEN.Trans.Trans_Views;
 using ZALNOVEX.Trans.Trans_Layout;
-using CYRAFEN.Views.Sale;
 using Rg.Plugins.Popup.Extensions;
-using CYRAFEN.Views.Access;
 
 namespace CYRAFEN.Views.Warehouse
 {

@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using CYRAFEN.Service.StockOutService;
+using static CYRAFEN.Service.StockOutService;
 using CYRAFEN.Normal;
 
 namespace CYRAFEN.Trans.Trans_Format.Format_OrderManage

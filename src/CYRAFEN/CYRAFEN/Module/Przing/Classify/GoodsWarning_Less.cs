@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using CYRAFEN;
 using CYRAFEN.Trans.Trans_Layout;
-using CYRAFEN.Trans.Trans_NetPay;
 using CYRAFEN.Normal;
 using Newtonsoft.Json;
 using CYRAFEN.Service;

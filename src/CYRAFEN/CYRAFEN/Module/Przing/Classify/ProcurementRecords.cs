@@ -3,6 +3,7 @@ using System.Linq;
 using Xamarin.Forms;
 using CYRAFEN;
 using CYRAFEN.Service;
+using CYRAFEN.Normal;
 using CYRAFEN.Trans.Trans_Layout;
 using ZALNOVEX.Trans.Trans_Layout;
 namespace CYRAFEN

@@ -1,7 +1,7 @@
 using ZALNOVEX.Trans.Trans_Format.Format_OrderManage;
 using Xamarin.Forms;
 using CYRAFEN;
-using CYRAFEN.Service.StockOutService;
+using static CYRAFEN.Service.StockOutService;
 
 namespace ZALNOVEX.Views.Order
 {

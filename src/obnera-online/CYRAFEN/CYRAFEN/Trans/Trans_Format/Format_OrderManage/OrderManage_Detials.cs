@@ -3,17 +3,13 @@ using System.Linq;
 using Xamarin.Forms;
 using ZALNOVEX.Views;
 using CYRAFEN;
-using CYRAFEN.GoodsSources.GoodsSelect;
 using ZXing.Net.Mobile.Forms;
-using ZALNOVEX.Trans.Trans_Detail.Detail_OrderManage;
 using System.IO;
 using Rg.Plugins.Popup.Services;
-using CYRAFEN.Service.StockOutService;
+using static CYRAFEN.Service.StockOutService;
 using Rg.Plugins.Popup.Extensions;
 using CYRAFEN.Service;
 using CYRAFEN.Normal;
-using CYRAFEN.PDAResource.Format;
-using CYRAFEN.PDAResource.Page;
 
 namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
 {

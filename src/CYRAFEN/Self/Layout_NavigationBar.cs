@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using CYRAFEN.Normal;
 
-namespace CYRAFEN.Trans.Trans_Layout
+namespace CYRAFEN
 {
     /// <summary>
     /// 导航条：只有标题
