@@ -97,7 +97,7 @@ namespace Xamarin.Forms
 
             public void Add(View view, int left, int top)
             {
-                Add(view);
+                base.Add(view);
                 SetColumn(view, left);
                 SetRow(view, top);
             }
@@ -138,7 +138,7 @@ namespace Xamarin.Forms
 
             public void Add(View view, Constraint xConstraint = null, Constraint yConstraint = null, Constraint widthConstraint = null, Constraint heightConstraint = null)
             {
-                Add(view);
+                base.Add(view);
             }
         }
     }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Xamarin.Forms
@@ -48,6 +49,26 @@ namespace Xamarin.Forms
         public static readonly Queue<object> Answers = new Queue<object>();
 
         internal INavigation OwnNavigation;
+
+        static int _changing;
+
+        /// <summary>
+        /// 正在换页（压入、弹出及其 OnAppearing 的同步部分）
+        /// </summary>
+        public static bool IsChanging => Volatile.Read(ref _changing) > 0;
+
+        internal static void Change(Action action)
+        {
+            Interlocked.Increment(ref _changing);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Interlocked.Decrement(ref _changing);
+            }
+        }
 
         public string Title { get; set; }
         public FileImageSource Icon { get; set; }
@@ -171,10 +192,13 @@ namespace Xamarin.Forms
 
         public Task PushAsync(Page page, bool animated)
         {
-            var top = Top;
-            Add(page);
-            top?.SendDisappearing();
-            page.SendAppearing();
+            Page.Change(() =>
+            {
+                var top = Top;
+                Add(page);
+                top?.SendDisappearing();
+                page.SendAppearing();
+            });
             return Task.CompletedTask;
         }
 
@@ -185,9 +209,12 @@ namespace Xamarin.Forms
             if (_stack.Count < 2)
                 return Task.FromResult<Page>(null);
             var page = _stack.Last();
-            _stack.Remove(page);
-            page.SendDisappearing();
-            _stack.Last().SendAppearing();
+            Page.Change(() =>
+            {
+                _stack.Remove(page);
+                page.SendDisappearing();
+                _stack.Last().SendAppearing();
+            });
             return Task.FromResult(page);
         }
 
@@ -200,11 +227,14 @@ namespace Xamarin.Forms
 
         public Task PushModalAsync(Page page)
         {
-            var top = Top;
-            page.OwnNavigation = this;
-            _modal.Add(page);
-            top?.SendDisappearing();
-            page.SendAppearing();
+            Page.Change(() =>
+            {
+                var top = Top;
+                page.OwnNavigation = this;
+                _modal.Add(page);
+                top?.SendDisappearing();
+                page.SendAppearing();
+            });
             return Task.CompletedTask;
         }
 
@@ -213,9 +243,12 @@ namespace Xamarin.Forms
             var page = _modal.LastOrDefault();
             if (page == null)
                 return Task.FromResult<Page>(null);
-            _modal.Remove(page);
-            page.SendDisappearing();
-            Top?.SendAppearing();
+            Page.Change(() =>
+            {
+                _modal.Remove(page);
+                page.SendDisappearing();
+                Top?.SendAppearing();
+            });
             return Task.FromResult(page);
         }
 
@@ -337,10 +370,13 @@ namespace Xamarin.Forms
             get { return _mainPage; }
             set
             {
-                var old = _mainPage;
-                _mainPage = value;
-                old?.SendDisappearing();
-                value?.SendAppearing();
+                Page.Change(() =>
+                {
+                    var old = _mainPage;
+                    _mainPage = value;
+                    old?.SendDisappearing();
+                    value?.SendAppearing();
+                });
             }
         }
 

@@ -1,5 +1,6 @@
 // SaaS 服务器的替身：HttpListener 接收 {name, parameters}，按名字 "ZALNOVEX.服务.方法" 调用本目录里同名服务类的方法。
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -26,6 +27,19 @@ namespace CYRAFEN.Server
         public Store Store { get; set; }
         public Data.AccountUser User { get; set; }
         public Data.Account Account => Store.Accounts.First(a => a.ID == User.AccountID);
+
+        /// <summary>
+        /// 第 pageIndex 页（从 0 起），每页 pageSize 条
+        /// </summary>
+        public static List<T> Page<T>(IEnumerable<T> items, int pageIndex, int pageSize)
+        {
+            return items.Skip(pageIndex * pageSize).Take(pageSize).ToList();
+        }
+
+        public static bool Contains(string text, string part)
+        {
+            return string.IsNullOrWhiteSpace(part) || (text ?? "").Contains(part.Trim());
+        }
     }
 
     public class ApiServer : IDisposable

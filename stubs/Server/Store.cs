@@ -23,6 +23,8 @@ namespace CYRAFEN.Server
         public List<Edition> Editions { get; } = new List<Edition>();
         public List<EditionOrder> EditionOrders { get; } = new List<EditionOrder>();
         public List<string> ExceptionLogs { get; } = new List<string>();
+        public List<Warehouse> Warehouses { get; } = new List<Warehouse>();
+        public List<Bin> Bins { get; } = new List<Bin>();
         public SmsGateway Sms { get; } = new SmsGateway();
 
         /// <summary>

@@ -8,11 +8,6 @@ namespace CYRAFEN.Tests
 {
     public class AccountTests
     {
-        public AccountTests()
-        {
-            Assert.NotNull(TestServer.Server);
-        }
-
         [Fact]
         public void RegisterWithSmsCodeThenLogIn()
         {

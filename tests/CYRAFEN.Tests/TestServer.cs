@@ -15,19 +15,18 @@ namespace CYRAFEN.Tests
     /// </summary>
     public static class TestServer
     {
-        static readonly Lazy<ApiServer> _server = new Lazy<ApiServer>(() =>
+        static TestServer()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var server = new ApiServer("http://127.0.0.1:" + port + "/");
-            server.Start();
-            ApiClient.Instance.Url = server.Url;
-            return server;
-        });
+            Server = new ApiServer("http://127.0.0.1:" + port + "/");
+            Server.Start();
+            ApiClient.Instance.Url = Server.Url;
+        }
 
-        public static ApiServer Server => _server.Value;
+        public static ApiServer Server { get; }
 
         static int _phone;
 
