@@ -16,5 +16,13 @@ namespace CYRAFEN.Server
                 .Select(w => new PurchaseSIService_Warehouse { ID = w.ID, Name = w.Name })
                 .ToList();
         }
+
+        /// <summary>
+        /// 同名商品用过的标签
+        /// </summary>
+        public string[] GetGoodsGroupTags(string name)
+        {
+            return Store.GoodsGroups.FirstOrDefault(g => g.AccountID == User.AccountID && g.GroupName == name)?.Tag;
+        }
     }
 }

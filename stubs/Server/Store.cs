@@ -25,6 +25,12 @@ namespace CYRAFEN.Server
         public List<string> ExceptionLogs { get; } = new List<string>();
         public List<Warehouse> Warehouses { get; } = new List<Warehouse>();
         public List<Bin> Bins { get; } = new List<Bin>();
+        public List<Goods> Goods { get; } = new List<Goods>();
+        public List<AttachedFile> Files { get; } = new List<AttachedFile>();
+        public List<GoodsGroup> GoodsGroups { get; } = new List<GoodsGroup>();
+        public List<Batch> Batches { get; } = new List<Batch>();
+        public List<Inventory> Inventories { get; } = new List<Inventory>();
+        public List<Tag> Tags { get; } = new List<Tag>();
         public SmsGateway Sms { get; } = new SmsGateway();
 
         /// <summary>

@@ -52,6 +52,14 @@ namespace CYRAFEN.Tests
             page.ToolbarItems[index].Activate();
         }
 
+        /// <summary>
+        /// 点导航条右边的按钮（iOS 式的页面）
+        /// </summary>
+        public static void NavRight(Page page)
+        {
+            Tap(Find<Layout_ComplexNavigationBar>(page).Children[2]);
+        }
+
         public static void Pick(Picker picker, string item)
         {
             picker.SelectedIndex = picker.Items.IndexOf(item);
