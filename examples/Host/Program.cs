@@ -63,9 +63,26 @@ namespace CYRAFEN.Host
                 children = list.Cells;
             else if (root is TableView table)
                 children = table.Root.SelectMany(s => s);
-            foreach (var child in children)
+            foreach (var child in Snapshot(children))
                 foreach (var e in Tree(child))
                     yield return e;
+        }
+
+        /// <summary>
+        /// 子元素的快照（页面的后台处理可能正在改动它们）
+        /// </summary>
+        static List<Element> Snapshot(IEnumerable<Element> children)
+        {
+            while (true)
+            {
+                try
+                {
+                    return children.ToList();
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
         }
 
         /// <summary>

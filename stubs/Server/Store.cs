@@ -31,6 +31,8 @@ namespace CYRAFEN.Server
         public List<Batch> Batches { get; } = new List<Batch>();
         public List<Inventory> Inventories { get; } = new List<Inventory>();
         public List<Tag> Tags { get; } = new List<Tag>();
+        public List<Supplier> Suppliers { get; } = new List<Supplier>();
+        public List<Customer> Customers { get; } = new List<Customer>();
         public SmsGateway Sms { get; } = new SmsGateway();
 
         /// <summary>
