@@ -25,5 +25,14 @@ namespace CYRAFEN.Enums
     /// </summary>
     public enum StockInType
     {
+        /// <summary>
+        /// 采购入库
+        /// </summary>
+        Purchase = 10,
+
+        /// <summary>
+        /// 退货入库
+        /// </summary>
+        Return = 20
     }
 }

@@ -33,6 +33,8 @@ namespace CYRAFEN.Server
         public List<Tag> Tags { get; } = new List<Tag>();
         public List<Supplier> Suppliers { get; } = new List<Supplier>();
         public List<Customer> Customers { get; } = new List<Customer>();
+        public List<StockIn> StockIns { get; } = new List<StockIn>();
+        public List<SerialNO> SerialNOs { get; } = new List<SerialNO>();
         public SmsGateway Sms { get; } = new SmsGateway();
 
         /// <summary>
@@ -45,6 +47,36 @@ namespace CYRAFEN.Server
             Editions.Add(new Edition { ID = Guid.NewGuid(), Name = "免费版", EditionLevel = FreeLevel, CreateTime = DateTime.Now });
             Editions.Add(new Edition { ID = Guid.Parse(Normal.Globe.EditionID), Name = "VIP版", EditionLevel = VipLevel, SalePrice = 1800, CreateTime = DateTime.Now });
         }
+
+        /// <summary>
+        /// 单号：前缀 + 日期 + 当天的流水号
+        /// </summary>
+        public string NextNO(Guid accountID, string prefix)
+        {
+            var type = accountID + prefix;
+            var serial = SerialNOs.FirstOrDefault(s => s.NOType == type && s.Date == DateTime.Today);
+            if (serial == null)
+                SerialNOs.Add(serial = new SerialNO { ID = Guid.NewGuid(), NOType = type, Date = DateTime.Today });
+            serial.NO++;
+            return prefix + DateTime.Today.ToString("yyyyMMdd") + serial.NO.ToString("D4");
+        }
+
+        /// <summary>
+        /// 库存增减：没有这一行库存时新建；数量不可为负
+        /// </summary>
+        public Inventory ChangeInventory(Guid accountID, Guid goodsID, Guid batchID, Guid warehouseID, Guid binID, int quantity)
+        {
+            var inventory = Inventories.FirstOrDefault(i => i.AccountID == accountID && i.BatchID == batchID && i.WarehouseID == warehouseID && i.BinID == binID);
+            if (inventory == null)
+                Inventories.Add(inventory = new Inventory { ID = Guid.NewGuid(), AccountID = accountID, GoodsID = goodsID, BatchID = batchID, WarehouseID = warehouseID, BinID = binID });
+            if (inventory.Quantity + quantity < 0)
+                throw new Exception("库存不足");
+            inventory.Quantity += quantity;
+            return inventory;
+        }
+
+        public string WarehouseName(Guid id) => Warehouses.FirstOrDefault(w => w.ID == id)?.Name;
+        public string BinName(Guid id) => Bins.FirstOrDefault(b => b.ID == id)?.Name;
 
         public static byte[] Hash(string password)
         {

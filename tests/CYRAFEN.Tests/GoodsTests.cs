@@ -77,6 +77,26 @@ namespace CYRAFEN.Tests
         }
 
         [Fact]
+        public void GoodsEditOfABatchChangesListAndPresetPrice()
+        {
+            var app = StockInTests.LogInWithWarehouses();
+            StockInTests.StockIn(app, "苹果", "水果", "斤", "一号仓", "A区", "30", "5");
+            var manage = UI.Open(app, new GoodsManage());
+            UI.Tap(manage, "苹果");
+            UI.WaitFor(() => UI.Texts(manage).Contains("批次号："), "展开批次");
+            UI.Tap(manage, "批次号：");
+            var edit = UI.WaitPage<GoodsEdit>(app);
+            Assert.Equal("苹果", edit.goodsname.Text);
+            edit.code.Text = "PG-002";
+            edit.price.Text = "7.5";
+            UI.Click(edit, "确 认");
+            Assert.Equal("提示：保存商品信息成功", UI.LastAlert());
+            UI.WaitPage<GoodsManage>(app);
+            Assert.Contains("PG-002", UI.Texts(manage));
+            Assert.Equal(750, GoodsInfoService.GetGoodsInfoList("苹果", null, "", "", 10, 0).Single().Batch.Single().PreSale);
+        }
+
+        [Fact]
         public void TagManagement()
         {
             string phone;
