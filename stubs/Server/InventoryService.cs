@@ -68,7 +68,7 @@ namespace CYRAFEN.Server
             };
         }
 
-        public List<InventoryService_InventoryForStockOut> GetInventory(string Name, string[] tags, Guid[] ids, int pageIndex, int pageSize)
+        public List<InventoryService_InventoryForStockOut> GetInventory(string Name, string[] tags, Guid[] ids, int pageSize, int pageIndex)
         {
             var rows = Held.Where(i => Match(GoodsOf(i), Name)
                 && (tags == null || tags.All(t => GoodsOf(i).Tag.Contains(t)))
@@ -79,7 +79,7 @@ namespace CYRAFEN.Server
         /// <summary>
         /// 各商品的库存合计
         /// </summary>
-        public List<InventoryService_Inventory> Search(string Name, string[] tags, Guid[] ids, int pageIndex, int pageSize)
+        public List<InventoryService_Inventory> Search(string Name, string[] tags, Guid[] ids, int pageSize, int pageIndex)
         {
             var goods = Held.Select(GoodsOf).Distinct().Where(g => Match(g, Name));
             return Page(goods, pageIndex, pageSize).Select(Total).ToList();

@@ -80,7 +80,7 @@ namespace CYRAFEN.Tests
 
             StockIn(app, "苹果", "水果", "斤", "一号仓", "A区", "30", "5.5");
             StockIn(app, "苹果", "水果", "斤", "一号仓", "B区", "20", "6");
-            var apple = InventoryService.Search("苹果", 10, 0).Single();
+            var apple = InventoryService.Search("苹果", 0, 10).Single();
             Assert.Equal(50, apple.Quantity);
             var rows = InventoryService.GetInventoryDetail(apple.GoodsID).Inventory;
             Assert.Equal(new[] { "A区:30", "B区:20" }, rows.Select(r => r.Bin + ":" + r.Quantity).OrderBy(r => r));

@@ -343,7 +343,7 @@ namespace CYRAFEN
                         }
                         catch (Exception ex)
                         {
-                            DisplayAlert("出错啦", "获取商品信息失败" + Globe.MoneyFormat(ex.Message), "确定");
+                            DisplayAlert("出错啦", "获取商品信息失败" + Globe.MessageFormat(ex.Message), "确定");
                             Globe.LogDebugError("获取库存列表：商品出库时二维码扫描查询库存出错【" + ex.Message + "】", "InventorySelect/GetInventory");
                         }
                     }

@@ -170,7 +170,7 @@ namespace CYRAFEN
                                 }
                                 catch (Exception ex)
                                 {
-                                    DisplayAlert("出错啦", "获取商品信息失败" + Globe.MoneyFormat(ex.Message), "确定");
+                                    DisplayAlert("出错啦", "获取商品信息失败" + Globe.MessageFormat(ex.Message), "确定");
                                 }
                             }
                         });
