@@ -35,6 +35,7 @@ namespace CYRAFEN.Server
         public List<Customer> Customers { get; } = new List<Customer>();
         public List<StockIn> StockIns { get; } = new List<StockIn>();
         public List<Data.StockOut> StockOuts { get; } = new List<Data.StockOut>();
+        public List<DamageRecord> DamageRecords { get; } = new List<DamageRecord>();
         public List<SerialNO> SerialNOs { get; } = new List<SerialNO>();
         public SmsGateway Sms { get; } = new SmsGateway();
 

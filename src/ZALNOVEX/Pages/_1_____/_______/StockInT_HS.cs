@@ -159,6 +159,7 @@ namespace CYRAFEN
                 CommitModel.GoodsID = data.ID;
                 CommitModel.StockOutDetailID = data.StockOutDetailID;
                 CommitModel.Quantity = Globe.QuantityFormat(quantity.Text);
+                CommitModel.Remarks = remark.Text;
                 ReturnSIService.DamageGoods(CommitModel);
                 DisplayAlert("提示", "货损入库成功", "确定");
                 data.Quantity = data.Quantity + Globe.QuantityFormat(quantity.Text);
