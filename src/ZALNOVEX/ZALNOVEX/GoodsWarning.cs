@@ -52,6 +52,8 @@ namespace CYRAFEN
             Children.Add(new GoodsWarning_Less() { Title = "数量预警" + less, Icon = StyleKit.TabImages.QuantityWarning });
             //过期预警
             Children.Add(new GoodsWarning_Pass() { Title = "过期商品" + pass, Icon = StyleKit.TabImages.DateWarning });
+            //无库存商品
+            Children.Add(new GoodsWarning_None() { Title = "无库存商品" });
         }
     }
 }

@@ -155,16 +155,16 @@ namespace CYRAFEN.Normal
         }
 
         /// <summary>
-        /// 输入的金额转为服务器保存的整数
+        /// 输入的金额转为服务器保存的整数（没有填写时为 0）
         /// </summary>
         public static int MoneyFormat(string text)
         {
-            return (int)Math.Round(Convert.ToDecimal(text) * MoneyAccuracy);
+            return IsDecimal(text) ? (int)Math.Round(Convert.ToDecimal(text) * MoneyAccuracy) : 0;
         }
 
         public static int QuantityFormat(string text)
         {
-            return (int)Math.Round(Convert.ToDecimal(text) * QuantityAccuracy);
+            return IsDecimal(text) ? (int)Math.Round(Convert.ToDecimal(text) * QuantityAccuracy) : 0;
         }
 
         public static bool IsDecimal(string text)
