@@ -11,7 +11,7 @@ namespace CYRAFEN.Host
     {
         public void ALiPay_ForAndroid(string signString)
         {
-            Globe.ALiPayResponse = "resultStatus={6001};memo={用户中途取消};result={}";
+            Globe.ALiPayResponse = "resultStatus={4000};memo={订单支付失败};result={}";
         }
     }
 

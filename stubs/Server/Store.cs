@@ -38,6 +38,12 @@ namespace CYRAFEN.Server
         public List<DamageRecord> DamageRecords { get; } = new List<DamageRecord>();
         public List<SerialNO> SerialNOs { get; } = new List<SerialNO>();
         public SmsGateway Sms { get; } = new SmsGateway();
+        public PaymentGateway Payments { get; }
+
+        /// <summary>
+        /// 版本订单的支付状态：待支付、已支付、已取消、支付失败
+        /// </summary>
+        public const int Unpaid = 0, Paid = 10, Cancelled = 20, Failed = 30;
 
         /// <summary>
         /// 账号的注册渠道
@@ -46,6 +52,7 @@ namespace CYRAFEN.Server
 
         public Store()
         {
+            Payments = new PaymentGateway(this);
             Editions.Add(new Edition { ID = Guid.NewGuid(), Name = "免费版", EditionLevel = FreeLevel, CreateTime = DateTime.Now });
             Editions.Add(new Edition { ID = Guid.Parse(Normal.Globe.EditionID), Name = "VIP版", EditionLevel = VipLevel, SalePrice = 1800, CreateTime = DateTime.Now });
         }
@@ -79,6 +86,22 @@ namespace CYRAFEN.Server
 
         public string WarehouseName(Guid id) => Warehouses.FirstOrDefault(w => w.ID == id)?.Name;
         public string BinName(Guid id) => Bins.FirstOrDefault(b => b.ID == id)?.Name;
+
+        /// <summary>
+        /// 计费服务通知订单已付：账号升为订单的版本，到期日延长订单的月数
+        /// </summary>
+        public void OnPaid(EditionOrder order, string payer)
+        {
+            if (order.PayState == Paid)
+                return;
+            order.PayState = Paid;
+            order.PayTime = DateTime.Now;
+            order.PayerID = payer;
+            var account = Accounts.First(a => a.ID == order.AccountID);
+            var start = EditionOf(account).ID == order.EditionID && account.ExpireDay > DateTime.Now ? account.ExpireDay : DateTime.Now;
+            account.EditionsID = order.EditionID;
+            account.ExpireDay = start.AddMonths(order.TimeLength);
+        }
 
         public static byte[] Hash(string password)
         {

@@ -182,7 +182,7 @@ namespace CYRAFEN.Normal
         /// </summary>
         public static string MessageFormat(string message)
         {
-            return string.IsNullOrWhiteSpace(message) ? "" : "，" + message;
+            return string.IsNullOrWhiteSpace(message) ? "" : "，" + message.TrimStart('，', ',');
         }
 
         /// <summary>
