@@ -363,7 +363,12 @@ namespace Xamarin.Forms
 
         public static Application Current { get; set; }
 
-        public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
+        static readonly IDictionary<string, object> Saved = new Dictionary<string, object>();
+
+        /// <summary>
+        /// 保存在手机上的设置：应用再次启动时还在
+        /// </summary>
+        public IDictionary<string, object> Properties => Saved;
 
         public Page MainPage
         {

@@ -36,6 +36,7 @@ namespace CYRAFEN.Server
         public List<StockIn> StockIns { get; } = new List<StockIn>();
         public List<Data.StockOut> StockOuts { get; } = new List<Data.StockOut>();
         public List<DamageRecord> DamageRecords { get; } = new List<DamageRecord>();
+        public List<ZALNOVEX.Data.ServiceRequest> ServiceRequests { get; } = new List<ZALNOVEX.Data.ServiceRequest>();
         public List<SerialNO> SerialNOs { get; } = new List<SerialNO>();
         public SmsGateway Sms { get; } = new SmsGateway();
         public PaymentGateway Payments { get; }

@@ -20,7 +20,7 @@ namespace CYRAFEN.Tests
         public static App LogIn(out string phone)
         {
             phone = TestServer.RegisterAndLogin("pw");
-            var app = PhoneHost.Start(TestServer.Server.Url);
+            var app = Start();
             var login = (Login)PhoneHost.Shown(app);
             var entries = All<Entry>(login).Where(e => e.GetType().Name == "BorderEntry").ToList();
             entries[0].Text = phone;
@@ -28,6 +28,15 @@ namespace CYRAFEN.Tests
             Click(login, "登  录");
             Assert.IsType<Main>(((NavigationPage)app.MainPage).RootPage);
             return app;
+        }
+
+        /// <summary>
+        /// 新装的手机上像宿主那样启动 App
+        /// </summary>
+        public static App Start()
+        {
+            Application.Current?.Properties.Clear();
+            return PhoneHost.Start(TestServer.Server.Url);
         }
 
         /// <summary>
