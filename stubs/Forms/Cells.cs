@@ -6,27 +6,6 @@ using System.Linq;
 
 namespace Xamarin.Forms
 {
-    public class ItemTappedEventArgs : EventArgs
-    {
-        public object Group { get; }
-        public object Item { get; }
-
-        public ItemTappedEventArgs(object group, object item)
-        {
-            Group = group; Item = item;
-        }
-    }
-
-    public class SelectedItemChangedEventArgs : EventArgs
-    {
-        public object SelectedItem { get; }
-
-        public SelectedItemChangedEventArgs(object selectedItem)
-        {
-            SelectedItem = selectedItem;
-        }
-    }
-
     public class DataTemplate
     {
         readonly Func<object> _create;
@@ -61,18 +40,6 @@ namespace Xamarin.Forms
 
     public class ToolbarItem : MenuItem
     {
-        public ToolbarItemOrder Order { get; set; }
-        public int Priority { get; set; }
-
-        public ToolbarItem() { }
-        public ToolbarItem(string name, string icon, Action activated, ToolbarItemOrder order = ToolbarItemOrder.Default, int priority = 0)
-        {
-            Text = name;
-            Icon = icon;
-            Order = order;
-            Priority = priority;
-            Clicked += (s, e) => activated();
-        }
     }
 
     public class Cell : Element
@@ -110,20 +77,6 @@ namespace Xamarin.Forms
         public string Text { get; set; }
         public string Placeholder { get; set; }
         public Keyboard Keyboard { get; set; } = Keyboard.Default;
-        public Color LabelColor { get; set; } = Color.Default;
-        public TextAlignment HorizontalTextAlignment { get; set; }
-    }
-
-    public class TextCell : Cell
-    {
-        public string Text { get; set; }
-        public string Detail { get; set; }
-    }
-
-    public class SwitchCell : Cell
-    {
-        public string Text { get; set; }
-        public bool On { get; set; }
     }
 
     public class ListView : View
@@ -131,13 +84,7 @@ namespace Xamarin.Forms
         public IEnumerable ItemsSource { get; set; }
         public DataTemplate ItemTemplate { get; set; }
         public SeparatorVisibility SeparatorVisibility { get; set; }
-        public Color SeparatorColor { get; set; } = Color.Default;
         public bool HasUnevenRows { get; set; }
-        public int RowHeight { get; set; } = -1;
-        public object SelectedItem { get; set; }
-
-        public event EventHandler<ItemTappedEventArgs> ItemTapped;
-        public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
 
         /// <summary>
         /// 按 ItemsSource 生成的单元格
@@ -150,8 +97,7 @@ namespace Xamarin.Forms
                     yield break;
                 foreach (var item in ItemsSource)
                 {
-                    var content = ItemTemplate?.CreateContent();
-                    var cell = content as Cell ?? new TextCell { Text = item?.ToString() };
+                    var cell = (Cell)ItemTemplate.CreateContent();
                     cell.Parent = this;
                     cell.BindingContext = item;
                     yield return cell;
@@ -159,15 +105,6 @@ namespace Xamarin.Forms
             }
         }
 
-        /// <summary>
-        /// 用户点了一行
-        /// </summary>
-        public void SendItemTapped(object item)
-        {
-            SelectedItem = item;
-            ItemSelected?.Invoke(this, new SelectedItemChangedEventArgs(item));
-            ItemTapped?.Invoke(this, new ItemTappedEventArgs(null, item));
-        }
     }
 
     public class TableSection : List<Cell>
@@ -199,6 +136,5 @@ namespace Xamarin.Forms
         public TableRoot Root { get; set; } = new TableRoot();
         public TableIntent Intent { get; set; }
         public bool HasUnevenRows { get; set; }
-        public int RowHeight { get; set; } = -1;
     }
 }

@@ -42,7 +42,6 @@ namespace Xamarin.Forms
     {
         public static ImageSource FromFile(string file) => new FileImageSource { File = file };
         public static ImageSource FromStream(Func<Stream> stream) => new StreamImageSource { Stream = stream };
-        public static ImageSource FromUri(Uri uri) => new UriImageSource { Uri = uri };
 
         public static implicit operator ImageSource(string file) => FromFile(file);
     }
@@ -60,11 +59,6 @@ namespace Xamarin.Forms
     public class StreamImageSource : ImageSource
     {
         public Func<Stream> Stream { get; set; }
-    }
-
-    public class UriImageSource : ImageSource
-    {
-        public Uri Uri { get; set; }
     }
 
     public class Span
@@ -98,10 +92,7 @@ namespace Xamarin.Forms
         public double FontSize { get; set; } = 14;
         public string FontFamily { get; set; }
         public FontAttributes FontAttributes { get; set; }
-        public TextAlignment HorizontalTextAlignment { get; set; }
-        public TextAlignment VerticalTextAlignment { get; set; }
         public LineBreakMode LineBreakMode { get; set; } = LineBreakMode.WordWrap;
-        public int MaxLines { get; set; } = -1;
     }
 
     public class Button : View
@@ -156,7 +147,6 @@ namespace Xamarin.Forms
         public FontAttributes FontAttributes { get; set; }
         public string Placeholder { get; set; }
         public Color PlaceholderColor { get; set; } = Color.Default;
-        public int MaxLength { get; set; } = int.MaxValue;
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler Completed;
@@ -172,7 +162,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty TextProperty = BindableProperty.Of(nameof(Text));
 
         public bool IsPassword { get; set; }
-        public TextAlignment HorizontalTextAlignment { get; set; }
     }
 
     public class Editor : InputView
@@ -181,9 +170,6 @@ namespace Xamarin.Forms
 
     public class SearchBar : InputView
     {
-        public Color CancelButtonColor { get; set; } = Color.Default;
-        public System.Windows.Input.ICommand SearchCommand { get; set; }
-
         public event EventHandler SearchButtonPressed;
 
         /// <summary>
@@ -191,7 +177,6 @@ namespace Xamarin.Forms
         /// </summary>
         public void OnSearchButtonPressed()
         {
-            SearchCommand?.Execute(Text);
             SearchButtonPressed?.Invoke(this, EventArgs.Empty);
         }
     }
@@ -202,7 +187,6 @@ namespace Xamarin.Forms
 
         public ImageSource Source { get; set; }
         public Aspect Aspect { get; set; }
-        public bool IsOpaque { get; set; }
     }
 
     public class BoxView : View
@@ -258,8 +242,6 @@ namespace Xamarin.Forms
             }
         }
 
-        public object SelectedItem => _selectedIndex >= 0 && _selectedIndex < Items.Count ? (_itemsSource != null ? _itemsSource[_selectedIndex] : Items[_selectedIndex]) : null;
-
         public int SelectedIndex
         {
             get { return _selectedIndex; }
@@ -280,8 +262,6 @@ namespace Xamarin.Forms
         DateTime _date = DateTime.Today;
 
         public string Format { get; set; } = "d";
-        public DateTime MinimumDate { get; set; } = new DateTime(1900, 1, 1);
-        public DateTime MaximumDate { get; set; } = new DateTime(2100, 12, 31);
         public Color TextColor { get; set; } = Color.Default;
         public double FontSize { get; set; } = 14;
 

@@ -12,19 +12,13 @@ namespace Xamarin.Forms
     public class BindableProperty
     {
         public string PropertyName { get; }
-        public object DefaultValue { get; }
 
-        BindableProperty(string name, object defaultValue)
+        BindableProperty(string name)
         {
-            PropertyName = name; DefaultValue = defaultValue;
+            PropertyName = name;
         }
 
-        public static BindableProperty Create(string propertyName, Type returnType, Type declaringType, object defaultValue = null)
-        {
-            return new BindableProperty(propertyName, defaultValue);
-        }
-
-        internal static BindableProperty Of(string name) => new BindableProperty(name, null);
+        internal static BindableProperty Of(string name) => new BindableProperty(name);
     }
 
     public class Binding
@@ -40,7 +34,6 @@ namespace Xamarin.Forms
 
     public class BindableObject
     {
-        readonly Dictionary<string, object> _values = new Dictionary<string, object>();
         readonly Dictionary<string, string> _bindings = new Dictionary<string, string>();
         object _bindingContext;
         bool _ownBindingContext;
@@ -102,24 +95,10 @@ namespace Xamarin.Forms
             }
         }
 
-        public void SetValue(BindableProperty property, object value)
-        {
-            SetValue(property.PropertyName, value);
-        }
-
-        public object GetValue(BindableProperty property)
-        {
-            var info = GetType().GetProperty(property.PropertyName, BindingFlags.Public | BindingFlags.Instance);
-            if (info != null)
-                return info.GetValue(this);
-            object value;
-            return _values.TryGetValue(property.PropertyName, out value) ? value : property.DefaultValue;
-        }
-
         void SetValue(string name, object value)
         {
             var info = GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
-            if (info != null && info.CanWrite)
+            if (info != null)
             {
                 if (value != null && !info.PropertyType.IsInstanceOfType(value))
                 {
@@ -132,8 +111,6 @@ namespace Xamarin.Forms
                 }
                 info.SetValue(this, value);
             }
-            else
-                _values[name] = value;
         }
     }
 
@@ -141,8 +118,6 @@ namespace Xamarin.Forms
     {
         public Element Parent { get; set; }
         public string ClassId { get; set; }
-        public string StyleId { get; set; }
-        public string AutomationId { get; set; }
     }
 
     /// <summary>
@@ -174,12 +149,10 @@ namespace Xamarin.Forms
 
     public class Style
     {
-        public Type TargetType { get; }
         public IList<Setter> Setters { get; } = new List<Setter>();
 
         public Style(Type targetType)
         {
-            TargetType = targetType;
         }
     }
 

@@ -7,19 +7,17 @@ namespace Xamarin.Forms
 {
     public class ScrolledEventArgs : EventArgs
     {
-        public double ScrollX { get; }
         public double ScrollY { get; }
 
-        public ScrolledEventArgs(double x, double y)
+        public ScrolledEventArgs(double y)
         {
-            ScrollX = x; ScrollY = y;
+            ScrollY = y;
         }
     }
 
     public abstract class Layout : View
     {
         public Thickness Padding { get; set; }
-        public bool IsClippedToBounds { get; set; }
 
         /// <summary>
         /// 子元素（供查找元素树）
@@ -77,8 +75,6 @@ namespace Xamarin.Forms
         public static void SetColumn(View view, int column) => Cell(view)[0] = column;
         public static void SetRowSpan(View view, int span) => Cell(view)[3] = span;
         public static void SetColumnSpan(View view, int span) => Cell(view)[2] = span;
-        public static int GetRow(View view) => Cell(view)[1];
-        public static int GetColumn(View view) => Cell(view)[0];
 
         static int[] Cell(View view)
         {
@@ -109,18 +105,16 @@ namespace Xamarin.Forms
                 SetRowSpan(view, bottom - top);
             }
 
-            public void AddHorizontal(View view) => Add(view, Count, 0);
-            public void AddVertical(View view) => Add(view, 0, Count);
         }
     }
 
+    /// <summary>
+    /// 相对布局的约束：不布局，所以不计算
+    /// </summary>
     public class Constraint
     {
-        public Func<RelativeLayout, double> Measure { get; private set; }
-
-        public static Constraint Constant(double size) => new Constraint { Measure = p => size };
-        public static Constraint RelativeToParent(Func<RelativeLayout, double> measure) => new Constraint { Measure = measure };
-        public static Constraint RelativeToView(View view, Func<RelativeLayout, View, double> measure) => new Constraint { Measure = p => measure(p, view) };
+        public static Constraint Constant(double size) => new Constraint();
+        public static Constraint RelativeToParent(Func<RelativeLayout, double> measure) => new Constraint();
     }
 
     public class RelativeLayout : Layout<View>
@@ -160,11 +154,13 @@ namespace Xamarin.Forms
 
         public override IEnumerable<View> LogicalChildren => _content == null ? Enumerable.Empty<View>() : new[] { _content };
 
-        public System.Threading.Tasks.Task ScrollToAsync(double x, double y, bool animated)
+        /// <summary>
+        /// 用户滑动到 y
+        /// </summary>
+        public void SendScrolled(double y)
         {
             ScrollY = y;
-            Scrolled?.Invoke(this, new ScrolledEventArgs(x, y));
-            return System.Threading.Tasks.Task.CompletedTask;
+            Scrolled?.Invoke(this, new ScrolledEventArgs(y));
         }
     }
 

@@ -24,16 +24,12 @@ namespace Xamarin.Forms
     public interface INavigation
     {
         IReadOnlyList<Page> NavigationStack { get; }
-        IReadOnlyList<Page> ModalStack { get; }
         Task PushAsync(Page page);
         Task PushAsync(Page page, bool animated);
         Task<Page> PopAsync();
         Task<Page> PopAsync(bool animated);
         Task PopToRootAsync();
-        Task PushModalAsync(Page page);
-        Task<Page> PopModalAsync();
         void RemovePage(Page page);
-        void InsertPageBefore(Page page, Page before);
     }
 
     public class Page : VisualElement
@@ -72,13 +68,8 @@ namespace Xamarin.Forms
 
         public string Title { get; set; }
         public FileImageSource Icon { get; set; }
-        public string BackgroundImage { get; set; }
         public Thickness Padding { get; set; }
-        public bool IsBusy { get; set; }
         public IList<ToolbarItem> ToolbarItems { get; } = new List<ToolbarItem>();
-
-        public event EventHandler Appearing;
-        public event EventHandler Disappearing;
 
         public override INavigation Navigation => OwnNavigation ?? base.Navigation ?? (OwnNavigation = new NavigationProxy(null));
 
@@ -90,32 +81,14 @@ namespace Xamarin.Forms
         {
         }
 
-        protected virtual bool OnBackButtonPressed()
-        {
-            return false;
-        }
-
-        public void SendAppearing()
+        internal void SendAppearing()
         {
             OnAppearing();
-            Appearing?.Invoke(this, EventArgs.Empty);
         }
 
-        public void SendDisappearing()
+        internal void SendDisappearing()
         {
             OnDisappearing();
-            Disappearing?.Invoke(this, EventArgs.Empty);
-        }
-
-        /// <summary>
-        /// 用户按了返回键
-        /// </summary>
-        public bool SendBackButtonPressed()
-        {
-            if (OnBackButtonPressed())
-                return true;
-            Navigation.PopAsync();
-            return true;
         }
 
         static object Answer(object byDefault)
@@ -169,7 +142,6 @@ namespace Xamarin.Forms
     public class NavigationProxy : INavigation
     {
         readonly List<Page> _stack = new List<Page>();
-        readonly List<Page> _modal = new List<Page>();
 
         public NavigationProxy(Page root)
         {
@@ -178,9 +150,8 @@ namespace Xamarin.Forms
         }
 
         public IReadOnlyList<Page> NavigationStack => _stack.ToList();
-        public IReadOnlyList<Page> ModalStack => _modal.ToList();
 
-        Page Top => _modal.LastOrDefault() ?? _stack.LastOrDefault();
+        Page Top => _stack.LastOrDefault();
 
         void Add(Page page)
         {
@@ -225,75 +196,29 @@ namespace Xamarin.Forms
             return Task.CompletedTask;
         }
 
-        public Task PushModalAsync(Page page)
-        {
-            Page.Change(() =>
-            {
-                var top = Top;
-                page.OwnNavigation = this;
-                _modal.Add(page);
-                top?.SendDisappearing();
-                page.SendAppearing();
-            });
-            return Task.CompletedTask;
-        }
-
-        public Task<Page> PopModalAsync()
-        {
-            var page = _modal.LastOrDefault();
-            if (page == null)
-                return Task.FromResult<Page>(null);
-            Page.Change(() =>
-            {
-                _modal.Remove(page);
-                page.SendDisappearing();
-                Top?.SendAppearing();
-            });
-            return Task.FromResult(page);
-        }
-
         public void RemovePage(Page page)
         {
             _stack.Remove(page);
-        }
-
-        public void InsertPageBefore(Page page, Page before)
-        {
-            page.OwnNavigation = this;
-            _stack.Insert(_stack.IndexOf(before), page);
         }
     }
 
     public class NavigationPage : Page
     {
-        static readonly HashSet<Page> WithoutBar = new HashSet<Page>();
-
         public NavigationPage(Page root)
         {
             OwnNavigation = new NavigationProxy(root);
         }
 
         public Color BarBackgroundColor { get; set; } = Color.Default;
-        public Color BarTextColor { get; set; } = Color.Default;
 
         public Page RootPage => Navigation.NavigationStack.First();
-        public Page CurrentPage => Navigation.ModalStack.LastOrDefault() ?? Navigation.NavigationStack.Last();
+        public Page CurrentPage => Navigation.NavigationStack.Last();
 
+        /// <summary>
+        /// 导航条是否显示：不绘制，所以不记
+        /// </summary>
         public static void SetHasNavigationBar(BindableObject page, bool value)
         {
-            lock (WithoutBar)
-            {
-                if (value)
-                    WithoutBar.Remove((Page)page);
-                else
-                    WithoutBar.Add((Page)page);
-            }
-        }
-
-        public static bool GetHasNavigationBar(BindableObject page)
-        {
-            lock (WithoutBar)
-                return !WithoutBar.Contains((Page)page);
         }
 
         public static void SetBackButtonTitle(BindableObject page, string title)
@@ -321,8 +246,6 @@ namespace Xamarin.Forms
         }
 
         public IList<Page> Children { get; }
-        public Color BarBackgroundColor { get; set; } = Color.Default;
-        public Color BarTextColor { get; set; } = Color.Default;
 
         public Page CurrentPage
         {
@@ -335,11 +258,8 @@ namespace Xamarin.Forms
                     return;
                 old?.SendDisappearing();
                 value?.SendAppearing();
-                CurrentPageChanged?.Invoke(this, EventArgs.Empty);
             }
         }
-
-        public event EventHandler CurrentPageChanged;
 
         protected override void OnAppearing()
         {
@@ -385,8 +305,6 @@ namespace Xamarin.Forms
             }
         }
 
-        public Task SavePropertiesAsync() => Task.CompletedTask;
-
         protected virtual void OnStart()
         {
         }
@@ -403,8 +321,6 @@ namespace Xamarin.Forms
         /// 宿主（手机平台）启动应用
         /// </summary>
         public void SendStart() => OnStart();
-        public void SendSleep() => OnSleep();
-        public void SendResume() => OnResume();
     }
 
     public static class Device

@@ -11,7 +11,6 @@ namespace Rg.Plugins.Popup.Pages
     public class PopupPage : ContentPage
     {
         public bool CloseWhenBackgroundIsClicked { get; set; } = true;
-        public bool HasSystemPadding { get; set; } = true;
     }
 }
 
@@ -41,25 +40,6 @@ namespace Rg.Plugins.Popup.Services
             return Task.CompletedTask;
         }
 
-        public Task PopAsync(bool animate = true)
-        {
-            PopupPage page;
-            lock (_stack)
-            {
-                if (_stack.Count == 0)
-                    return Task.CompletedTask;
-                page = _stack[_stack.Count - 1];
-            }
-            return RemovePageAsync(page, animate);
-        }
-
-        public Task PopAllAsync(bool animate = true)
-        {
-            while (PopupStack.Count > 0)
-                PopAsync(animate);
-            return Task.CompletedTask;
-        }
-
         public Task RemovePageAsync(PopupPage page, bool animate = true)
         {
             bool removed;
@@ -80,8 +60,6 @@ namespace Rg.Plugins.Popup.Extensions
     public static class NavigationExtension
     {
         public static Task PushPopupAsync(this INavigation navigation, PopupPage page, bool animate = true) => PopupNavigation.Instance.PushAsync(page, animate);
-        public static Task PopPopupAsync(this INavigation navigation, bool animate = true) => PopupNavigation.Instance.PopAsync(animate);
-        public static Task PopAllPopupAsync(this INavigation navigation, bool animate = true) => PopupNavigation.Instance.PopAllAsync(animate);
         public static Task RemovePopupPageAsync(this INavigation navigation, PopupPage page, bool animate = true) => PopupNavigation.Instance.RemovePageAsync(page, animate);
     }
 }
@@ -93,7 +71,6 @@ namespace ZXing.Net.Mobile.Forms
         public delegate void ScanResultDelegate(ZXing.Result result);
 
         public bool IsScanning { get; set; } = true;
-        public bool IsAnalyzing { get; set; } = true;
 
         public event ScanResultDelegate OnScanResult;
 
@@ -180,8 +157,6 @@ namespace IconEntry.FormsPlugin.Abstractions
     public class IconEntry : Entry
     {
         public string Icon { get; set; }
-        public Color IconColor { get; set; } = Color.Default;
-        public int IconSize { get; set; }
     }
 }
 
@@ -189,7 +164,5 @@ namespace Xfx
 {
     public class XfxComboBox : Entry
     {
-        public System.Collections.IEnumerable ItemsSource { get; set; }
-        public object SelectedItem { get; set; }
     }
 }

@@ -25,8 +25,6 @@ namespace Xamarin.Forms
             return new Color(part(0), part(2), part(4), hex.Length == 8 ? part(6) : 1);
         }
 
-        public static Color FromRgb(int r, int g, int b) => new Color(r / 255.0, g / 255.0, b / 255.0);
-        public static Color FromRgba(int r, int g, int b, int a) => new Color(r / 255.0, g / 255.0, b / 255.0, a / 255.0);
 
         public static bool operator ==(Color a, Color b) => a.Equals(b);
         public static bool operator !=(Color a, Color b) => !a.Equals(b);
@@ -83,7 +81,6 @@ namespace Xamarin.Forms
         public static readonly LayoutOptions Fill = new LayoutOptions(LayoutAlignment.Fill, false);
         public static readonly LayoutOptions StartAndExpand = new LayoutOptions(LayoutAlignment.Start, true);
         public static readonly LayoutOptions CenterAndExpand = new LayoutOptions(LayoutAlignment.Center, true);
-        public static readonly LayoutOptions EndAndExpand = new LayoutOptions(LayoutAlignment.End, true);
         public static readonly LayoutOptions FillAndExpand = new LayoutOptions(LayoutAlignment.Fill, true);
     }
 
@@ -120,24 +117,16 @@ namespace Xamarin.Forms
     public enum StackOrientation { Vertical, Horizontal }
     public enum ScrollOrientation { Vertical, Horizontal, Both }
     public enum FontAttributes { None = 0, Bold = 1, Italic = 2 }
-    public enum TextAlignment { Start, Center, End }
     public enum LineBreakMode { NoWrap, WordWrap, CharacterWrap, HeadTruncation, TailTruncation, MiddleTruncation }
     public enum Aspect { AspectFit, AspectFill, Fill }
     public enum SeparatorVisibility { Default, None }
     public enum GestureStatus { Started, Running, Completed, Canceled }
-    public enum NamedSize { Default, Micro, Small, Medium, Large }
     public enum TargetPlatform { Other, iOS, Android, WinPhone, Windows }
-    public enum ToolbarItemOrder { Default, Primary, Secondary }
 
     public class Keyboard
     {
         public static readonly Keyboard Default = new Keyboard();
         public static readonly Keyboard Numeric = new Keyboard();
-        public static readonly Keyboard Telephone = new Keyboard();
-        public static readonly Keyboard Email = new Keyboard();
-        public static readonly Keyboard Text = new Keyboard();
-        public static readonly Keyboard Chat = new Keyboard();
-        public static readonly Keyboard Url = new Keyboard();
     }
 }
 

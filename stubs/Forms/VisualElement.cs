@@ -19,20 +19,14 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty WidthRequestProperty = BindableProperty.Of(nameof(WidthRequest));
         public static readonly BindableProperty HeightRequestProperty = BindableProperty.Of(nameof(HeightRequest));
-        public static readonly BindableProperty IsVisibleProperty = BindableProperty.Of(nameof(IsVisible));
-        public static readonly BindableProperty BackgroundColorProperty = BindableProperty.Of(nameof(BackgroundColor));
 
         public bool IsVisible { get; set; } = true;
         public bool IsEnabled { get; set; } = true;
-        public bool InputTransparent { get; set; }
         public Color BackgroundColor { get; set; } = Color.Default;
         public double WidthRequest { get; set; } = -1;
         public double HeightRequest { get; set; } = -1;
-        public double MinimumWidthRequest { get; set; } = -1;
-        public double MinimumHeightRequest { get; set; } = -1;
         public double Opacity { get; set; } = 1;
         public double Scale { get; set; } = 1;
-        public double Rotation { get; set; }
         public double AnchorX { get; set; } = 0.5;
         public double AnchorY { get; set; } = 0.5;
         public double TranslationX { get; set; }
@@ -42,9 +36,6 @@ namespace Xamarin.Forms
         public double Y { get; } = 0;
         public double Width => WidthRequest;
         public double Height => HeightRequest;
-        public bool IsFocused { get; private set; }
-
-        public event EventHandler<FocusEventArgs> Focused;
         public event EventHandler<FocusEventArgs> Unfocused;
 
         /// <summary>
@@ -61,16 +52,11 @@ namespace Xamarin.Forms
             }
         }
 
-        public bool Focus()
-        {
-            IsFocused = true;
-            Focused?.Invoke(this, new FocusEventArgs(this, true));
-            return true;
-        }
-
+        /// <summary>
+        /// 用户离开了这个输入框
+        /// </summary>
         public void Unfocus()
         {
-            IsFocused = false;
             Unfocused?.Invoke(this, new FocusEventArgs(this, false));
         }
     }
@@ -78,8 +64,6 @@ namespace Xamarin.Forms
     public class View : VisualElement
     {
         public static readonly BindableProperty VerticalOptionsProperty = BindableProperty.Of(nameof(VerticalOptions));
-        public static readonly BindableProperty HorizontalOptionsProperty = BindableProperty.Of(nameof(HorizontalOptions));
-        public static readonly BindableProperty MarginProperty = BindableProperty.Of(nameof(Margin));
 
         public LayoutOptions HorizontalOptions { get; set; } = LayoutOptions.Fill;
         public LayoutOptions VerticalOptions { get; set; } = LayoutOptions.Fill;
@@ -102,7 +86,6 @@ namespace Xamarin.Forms
 
     public class TapGestureRecognizer : GestureRecognizer
     {
-        public int NumberOfTapsRequired { get; set; } = 1;
         public System.Windows.Input.ICommand Command { get; set; }
         public object CommandParameter { get; set; }
 
@@ -143,7 +126,7 @@ namespace Xamarin.Forms
             _execute = execute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged { add { } remove { } }
         public bool CanExecute(object parameter) => true;
         public void Execute(object parameter) => _execute(parameter);
     }

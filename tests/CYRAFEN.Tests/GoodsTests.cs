@@ -13,7 +13,7 @@ namespace CYRAFEN.Tests
         /// <summary>
         /// 在商品编辑页填写并保存一个新商品：名称、一个新标签、单位、编码和一张照片
         /// </summary>
-        public static void AddGoods(App app, GoodsManage manage, string name, string tag, string unit)
+        internal static void AddGoods(App app, GoodsManage manage, string name, string tag, string unit)
         {
             UI.Toolbar(manage);
             var edit = UI.WaitPage<GoodsEdit>(app);

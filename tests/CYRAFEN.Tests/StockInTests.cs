@@ -13,7 +13,7 @@ namespace CYRAFEN.Tests
         /// <summary>
         /// 新账号，两个仓库，一号仓里两个库位
         /// </summary>
-        public static App LogInWithWarehouses()
+        internal static App LogInWithWarehouses()
         {
             string phone;
             var app = UI.LogIn(out phone);
@@ -30,7 +30,7 @@ namespace CYRAFEN.Tests
         /// <summary>
         /// 像用户那样在采购入库页入库：商品名称（新商品时加一个标签和单位）、仓库、库位、数量、预售价
         /// </summary>
-        public static void StockIn(App app, string goods, string tag, string unit, string warehouse, string bin, string quantity, string price)
+        internal static void StockIn(App app, string goods, string tag, string unit, string warehouse, string bin, string quantity, string price)
         {
             var page = UI.Open(app, new StockInC());
             page.goodsname.Text = goods;

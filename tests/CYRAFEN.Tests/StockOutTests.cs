@@ -16,7 +16,7 @@ namespace CYRAFEN.Tests
         /// <summary>
         /// 有库存的账号：苹果 30 斤（预售 8 元，成本 3 元），螺丝 100 个（预售 1 元），两个客户
         /// </summary>
-        public static App LogInWithStock()
+        internal static App LogInWithStock()
         {
             var app = StockInTests.LogInWithWarehouses();
             StockInTests.StockIn(app, "苹果", "水果", "斤", "一号仓", "A区", "30", "8");
@@ -42,7 +42,7 @@ namespace CYRAFEN.Tests
         /// <summary>
         /// 在出库页填数量、选客户和付款方式后保存
         /// </summary>
-        public static void FillAndSave(App app, StockOutNew page, string quantity, string customer)
+        internal static void FillAndSave(App app, StockOutNew page, string quantity, string customer)
         {
             UI.Find<BorderEntry>(page).Text = quantity;
             UI.Tap(page.lbtag);
@@ -53,7 +53,7 @@ namespace CYRAFEN.Tests
             UI.Click(page, "确 认");
         }
 
-        public static void StockOut(App app, string goods, string quantity, string customer)
+        internal static void StockOut(App app, string goods, string quantity, string customer)
         {
             var inventory = InventoryService.GetInventory(goods, null, null, 0, 10).First();
             OpenScanner(app).Scan(inventory.ID + "," + goods);

@@ -12,7 +12,7 @@ namespace CYRAFEN.Tests
         /// <summary>
         /// 在仓库管理页新增一个仓库：名称、地区（省市区）、地址
         /// </summary>
-        public static void AddWarehouse(App app, WarehouseManage manage, string name, params string[] region)
+        static void AddWarehouse(App app, WarehouseManage manage, string name, params string[] region)
         {
             UI.Toolbar(manage);
             var details = UI.WaitPage<WarehouseDetails>(app);
