@@ -98,8 +98,10 @@ namespace CYRAFEN.Server
         {
             var parts = (name ?? "").Split('.');
             var type = parts.Length == 3 ? Type.GetType(typeof(ApiServer).Namespace + "." + parts[1]) : null;
+            if (type != null && !typeof(Service).IsAssignableFrom(type))
+                type = null;
             var method = type?.GetMethod(parts[2], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-            if (method == null)
+            if (method == null || method.IsSpecialName)
                 throw new Exception("服务不存在：" + name);
             var service = (Service)Activator.CreateInstance(type);
             service.Store = Store;

@@ -9,9 +9,9 @@ namespace CYRAFEN.Server
 {
     public class BinService : Service
     {
-        public IEnumerable<Bin> Mine => Store.Bins.Where(b => b.AccountID == User.AccountID && !b.IsDelete);
+        internal IEnumerable<Bin> Mine => Store.Bins.Where(b => b.AccountID == User.AccountID && !b.IsDelete);
 
-        public string WarehouseName(Guid warehouseID) => Store.Warehouses.FirstOrDefault(w => w.ID == warehouseID)?.Name;
+        internal string WarehouseName(Guid warehouseID) => Store.Warehouses.FirstOrDefault(w => w.ID == warehouseID)?.Name;
 
         public List<BinService_BinList> GetList(string name, Guid? warehouseID, int pageIndex, int pageSize)
         {

@@ -9,7 +9,7 @@ namespace CYRAFEN.Server
 {
     public class CustomerService : Service
     {
-        public IEnumerable<Customer> Mine => Store.Customers.Where(c => c.AccountID == User.AccountID && !c.IsDelete);
+        internal IEnumerable<Customer> Mine => Store.Customers.Where(c => c.AccountID == User.AccountID && !c.IsDelete);
 
         /// <summary>
         /// 启用的客户

@@ -9,7 +9,7 @@ namespace CYRAFEN.Server
 {
     public class GoodsInfoService : Service
     {
-        public IEnumerable<Goods> Mine => Store.Goods.Where(g => g.AccountID == User.AccountID && g.IsDelete != true);
+        internal IEnumerable<Goods> Mine => Store.Goods.Where(g => g.AccountID == User.AccountID && g.IsDelete != true);
 
         public List<GoodsInfoService_GoodsInfo> GetGoodsInfoList(string name, string[] tags, string code, string barcode, int pageSize, int pageIndex)
         {

@@ -25,7 +25,7 @@ namespace CYRAFEN.Server
             return string.IsNullOrWhiteSpace(text) || Contains(g.Name, text) || g.Code == text.Trim() || g.Barcode == text.Trim();
         }
 
-        public InventoryService_InventoryForStockOut ForStockOut(Inventory i)
+        internal InventoryService_InventoryForStockOut ForStockOut(Inventory i)
         {
             var g = GoodsOf(i);
             var b = Store.Batches.First(x => x.ID == i.BatchID);

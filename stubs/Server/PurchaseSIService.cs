@@ -84,22 +84,29 @@ namespace CYRAFEN.Server
             else if (model.PreSale != 0)
                 batch.PreSale = model.PreSale;
             Store.ChangeInventory(User.AccountID, entity.ID, batch.ID, warehouse.ID, model.BinID, model.Quantity);
+            RecordStockIn(StockInType.Purchase, "CG", model.InnerNO, model.OutNO, model.LogisticsNO, Guid.Empty, entity.ID, batch, warehouse, model.BinID, model.Quantity);
+        }
 
-            var stockIn = new StockIn
+        /// <summary>
+        /// 记下一张入库单（一行明细）
+        /// </summary>
+        internal void RecordStockIn(StockInType type, string prefix, string innerNO, string outNO, string logisticsNO, Guid stockOutID, Guid goodsID, Batch batch, Warehouse warehouse, Guid binID, int quantity)
+        {
+            Store.StockIns.Add(new StockIn
             {
                 ID = Guid.NewGuid(),
                 AccountID = User.AccountID,
-                NO = Store.NextNO(User.AccountID, "CG"),
-                InnerNO = model.InnerNO,
-                OutNO = model.OutNO,
-                LogisticsNO = model.LogisticsNO,
+                NO = Store.NextNO(User.AccountID, prefix),
+                InnerNO = innerNO,
+                OutNO = outNO,
+                LogisticsNO = logisticsNO,
                 CreateTime = DateTime.Now,
                 UserID = User.ID,
                 User = User.Name,
-                StockInType = StockInType.Purchase
-            };
-            stockIn.StockInDetails = new StockInDetail { ID = Guid.NewGuid(), GoodsID = entity.ID, BatchID = batch.ID, BatchName = batch.Name, Quantity = model.Quantity, WarehouseID = warehouse.ID, BinID = model.BinID, Warehouse = warehouse.Name, Bin = Store.BinName(model.BinID) };
-            Store.StockIns.Add(stockIn);
+                StockInType = type,
+                StockOutID = stockOutID,
+                StockInDetails = new StockInDetail { ID = Guid.NewGuid(), GoodsID = goodsID, BatchID = batch.ID, BatchName = batch.Name, Quantity = quantity, WarehouseID = warehouse.ID, BinID = binID, Warehouse = warehouse.Name, Bin = Store.BinName(binID) }
+            });
         }
     }
 }

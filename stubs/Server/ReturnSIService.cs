@@ -79,22 +79,8 @@ namespace CYRAFEN.Server
                 ?? throw new Exception("请选择仓库");
             Store.ChangeInventory(User.AccountID, detail.GoodsID, detail.BatchID, warehouse.ID, model.BinID, model.Quantity);
             detail.ReturnQty += model.Quantity;
-            var stockIn = new StockIn
-            {
-                ID = Guid.NewGuid(),
-                AccountID = User.AccountID,
-                NO = Store.NextNO(User.AccountID, "TH"),
-                InnerNO = model.InnerNO,
-                OutNO = model.OutNO,
-                LogisticsNO = model.LogisticsNO,
-                CreateTime = DateTime.Now,
-                UserID = User.ID,
-                User = User.Name,
-                StockInType = StockInType.Return,
-                StockOutID = found.Item1.ID
-            };
-            stockIn.StockInDetails = new StockInDetail { ID = Guid.NewGuid(), GoodsID = detail.GoodsID, BatchID = detail.BatchID, BatchName = detail.BatchName, Quantity = model.Quantity, WarehouseID = warehouse.ID, BinID = model.BinID, Warehouse = warehouse.Name, Bin = Store.BinName(model.BinID) };
-            Store.StockIns.Add(stockIn);
+            new PurchaseSIService { Store = Store, User = User }.RecordStockIn(StockInType.Return, "TH", model.InnerNO, model.OutNO, model.LogisticsNO, found.Item1.ID,
+                detail.GoodsID, Store.Batches.First(b => b.ID == detail.BatchID), warehouse, model.BinID, model.Quantity);
         }
 
         /// <summary>

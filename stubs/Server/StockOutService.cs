@@ -12,7 +12,7 @@ namespace CYRAFEN.Server
 {
     public class StockOutService : Service
     {
-        public IEnumerable<Data.StockOut> Mine => Store.StockOuts.Where(s => s.AccountID == User.AccountID);
+        internal IEnumerable<Data.StockOut> Mine => Store.StockOuts.Where(s => s.AccountID == User.AccountID);
 
         /// <summary>
         /// 出库：每行库存减去出库数量（不可超过库存），生成出库单
@@ -67,7 +67,7 @@ namespace CYRAFEN.Server
             return entity.NO;
         }
 
-        public StockOutService_StockOutDetailView DetailView(StockOutDetail d)
+        internal StockOutService_StockOutDetailView DetailView(StockOutDetail d)
         {
             var g = Store.Goods.First(x => x.ID == d.GoodsID);
             return new StockOutService_StockOutDetailView

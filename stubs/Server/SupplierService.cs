@@ -9,7 +9,7 @@ namespace CYRAFEN.Server
 {
     public class SupplierService : Service
     {
-        public IEnumerable<Supplier> Mine => Store.Suppliers.Where(s => s.AccountID == User.AccountID && !s.IsDelete);
+        internal IEnumerable<Supplier> Mine => Store.Suppliers.Where(s => s.AccountID == User.AccountID && !s.IsDelete);
 
         public List<SupplierService_Supplier> Search(string name, int pageSize, int pageIndex)
         {

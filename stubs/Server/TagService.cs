@@ -9,7 +9,7 @@ namespace CYRAFEN.Server
 {
     public class TagService : Service
     {
-        public IEnumerable<Tag> Mine => Store.Tags.Where(t => t.AccountID == User.AccountID && !t.IsDelete);
+        internal IEnumerable<Tag> Mine => Store.Tags.Where(t => t.AccountID == User.AccountID && !t.IsDelete);
 
         public Tag GetByID(Guid id)
         {

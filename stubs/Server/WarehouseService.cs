@@ -9,7 +9,7 @@ namespace CYRAFEN.Server
 {
     public class WarehouseService : Service
     {
-        public IEnumerable<Warehouse> Mine => Store.Warehouses.Where(w => w.AccountID == User.AccountID && !w.IsDelete);
+        internal IEnumerable<Warehouse> Mine => Store.Warehouses.Where(w => w.AccountID == User.AccountID && !w.IsDelete);
 
         public Warehouse GetByID(Guid id)
         {
