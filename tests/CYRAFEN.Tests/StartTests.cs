@@ -120,8 +120,10 @@ namespace CYRAFEN.Tests
             TapModule(app, tabs[1], "采购记录", typeof(ProcurementRecords));
             TapModule(app, tabs[1], "退货记录", typeof(ReturnRecords));
             TapModule(app, tabs[1], "货损记录", typeof(GoodsDamage));
+            TapModule(app, tabs[1], "预警记录", typeof(GoodsWarning));
             TapModule(app, tabs[2], "商品库存", typeof(Views.Inventory.InventoryManage));
             TapModule(app, tabs[2], "仓库调拨", typeof(UploadVip));
+            TapModule(app, tabs[2], "预警设置", typeof(UploadVip));
             TapModule(app, tabs[3], "成本管理", typeof(Views.SuppliserAndCost.SupplierAndCostManage));
             TapModule(app, tabs[3], "客户管理", typeof(UploadVip));
             TapModule(app, tabs[3], "修改密码", typeof(Register));
@@ -162,6 +164,19 @@ namespace CYRAFEN.Tests
             ((NavigationPage)app.MainPage).Navigation.PopToRootAsync();
             UI.Tap(personal, "注销");
             UI.WaitFor(() => PhoneHost.Shown(app) is Login, "注销后回到登录页");
+        }
+
+        [Fact]
+        public void AnExpiredLoginGoesBackToTheLoginPage()
+        {
+            string phone;
+            var app = UI.LogIn(out phone);
+            UserService.ModifyPasswordPhoneVcode(phone);
+            UserService.ModifyPassword(phone, TestServer.SentCode(phone, "找回密码"), "changed elsewhere");
+
+            UI.Open(app, new Views.Warehouse.WarehouseManage());
+            Assert.Equal("出错啦：获取仓库列表失败，登录已过期，请重新登录", UI.LastAlert());
+            Assert.IsType<Login>(PhoneHost.Shown(app));
         }
     }
 }
