@@ -343,6 +343,7 @@ namespace CYRAFEN
             gridperson.Children.Add(commodity, 2, 2);
             gridperson.Children.Add(feeback,0,3);
             gridperson.Children.Add(exit, 1, 3);
+            gridperson.Children.Add(label, 2, 3);
 
             if (Device.RuntimePlatform == Device.iOS && Globe.ScreenWidth == 414.0) {
                 vipImage.WidthRequest = 40;
