@@ -39,8 +39,7 @@ namespace CYRAFEN.Server
                 Region = c.Region,
                 TaxID = c.TaxID,
                 Postcode = c.Postcode,
-                Tag = (c.Tag ?? new Guid[0]).Select(id => Store.Tags.FirstOrDefault(t => t.ID == id && !t.IsDelete)).Where(t => t != null)
-                    .Select(t => new CustomerService_Tag { ID = t.ID, TagName = t.TagName }).ToList()
+                Tag = new TagService { Store = Store, User = User }.ByIDs(c.Tag).Select(t => new CustomerService_Tag { ID = t.ID, TagName = t.TagName }).ToList()
             }).ToList();
         }
 

@@ -29,8 +29,7 @@ namespace CYRAFEN.Server
                 Region = s.Region,
                 TaxID = s.TaxID,
                 Postcode = s.Postcode,
-                Tag = (s.Tag ?? new Guid[0]).Select(id => Store.Tags.FirstOrDefault(t => t.ID == id && !t.IsDelete)).Where(t => t != null)
-                    .Select(t => new SupplierService_Tag { ID = t.ID, TagName = t.TagName }).ToList()
+                Tag = new TagService { Store = Store, User = User }.ByIDs(s.Tag).Select(t => new SupplierService_Tag { ID = t.ID, TagName = t.TagName }).ToList()
             }).ToList();
         }
 

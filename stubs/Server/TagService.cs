@@ -54,7 +54,15 @@ namespace CYRAFEN.Server
 
         public string[] GetTagsName(Guid[] ids)
         {
-            return (ids ?? new Guid[0]).Select(id => Mine.FirstOrDefault(t => t.ID == id)?.TagName).Where(n => n != null).ToArray();
+            return ByIDs(ids).Select(t => t.TagName).ToArray();
+        }
+
+        /// <summary>
+        /// 未删除的标签，按 ids 的顺序
+        /// </summary>
+        internal IEnumerable<Tag> ByIDs(Guid[] ids)
+        {
+            return (ids ?? new Guid[0]).Select(id => Mine.FirstOrDefault(t => t.ID == id)).Where(t => t != null);
         }
     }
 }
