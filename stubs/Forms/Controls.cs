@@ -227,7 +227,15 @@ namespace Xamarin.Forms
         public string Title { get; set; }
         public Color TextColor { get; set; } = Color.Default;
         public double FontSize { get; set; } = 14;
-        public IList<string> Items { get; } = new List<string>();
+        public IList<string> Items { get; }
+
+        public Picker()
+        {
+            // 与 Xamarin.Forms 相同：Items 变化后 SelectedIndex 保持在 -1..Count-1 之内
+            var items = new System.Collections.ObjectModel.ObservableCollection<string>();
+            items.CollectionChanged += (s, e) => SelectedIndex = Math.Min(SelectedIndex, items.Count - 1);
+            Items = items;
+        }
 
         public IList ItemsSource
         {

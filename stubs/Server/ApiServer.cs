@@ -40,6 +40,14 @@ namespace CYRAFEN.Server
         {
             return string.IsNullOrWhiteSpace(part) || (text ?? "").Contains(part.Trim());
         }
+
+        /// <summary>
+        /// 商品的名称、编码或条码相符
+        /// </summary>
+        public static bool Match(Data.Goods g, string text)
+        {
+            return string.IsNullOrWhiteSpace(text) || Contains(g.Name, text) || g.Code == text.Trim() || g.Barcode == text.Trim();
+        }
     }
 
     public class ApiServer : IDisposable
@@ -89,6 +97,7 @@ namespace CYRAFEN.Server
             }
             var bytes = Encoding.UTF8.GetBytes(text);
             context.Response.StatusCode = status;
+            context.Response.KeepAlive = false; // 监听器约 15 秒后丢弃空闲连接，而客户端仍会复用；每次应答后关闭连接
             context.Response.ContentType = status == 200 ? "application/json" : "text/plain; charset=utf-8";
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();

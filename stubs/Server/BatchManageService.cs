@@ -17,7 +17,7 @@ namespace CYRAFEN.Server
         {
             var batches = from b in Mine
                           let g = Store.Goods.First(x => x.ID == b.GoodsID)
-                          where g.IsDelete != true && Contains(g.Name, Name)
+                          where g.IsDelete != true && Match(g, Name)
                           orderby b.CreateTime descending
                           select new BatchManageService_Batch
                           {

@@ -23,7 +23,7 @@ namespace CYRAFEN.Server
 
         public List<CustomerService_Customer> Search(string name, int pageSize, int pageIndex)
         {
-            return Page(Mine.Where(c => Contains(c.Name, name)), pageIndex, pageSize).Select(c => new CustomerService_Customer
+            return Page(Mine.Where(c => Contains(c.Name, name) || Contains(c.NO, name)), pageIndex, pageSize).Select(c => new CustomerService_Customer
             {
                 AccountID = c.AccountID,
                 ID = c.ID,

@@ -17,14 +17,6 @@ namespace CYRAFEN.Server
 
         Goods GoodsOf(Inventory i) => Store.Goods.First(g => g.ID == i.GoodsID);
 
-        /// <summary>
-        /// 名称、编码或条码相符
-        /// </summary>
-        static bool Match(Goods g, string text)
-        {
-            return string.IsNullOrWhiteSpace(text) || Contains(g.Name, text) || g.Code == text.Trim() || g.Barcode == text.Trim();
-        }
-
         internal InventoryService_InventoryForStockOut ForStockOut(Inventory i)
         {
             var g = GoodsOf(i);

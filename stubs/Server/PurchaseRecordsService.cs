@@ -16,7 +16,7 @@ namespace CYRAFEN.Server
                           let d = s.StockInDetails
                           let g = Store.Goods.First(x => x.ID == d.GoodsID)
                           let b = Store.Batches.First(x => x.ID == d.BatchID)
-                          where Contains(g.Name, good) && (tags == null || tags.All(t => g.Tag.Contains(t)))
+                          where (Match(g, good) || Contains(s.NO, good)) && (tags == null || tags.All(t => g.Tag.Contains(t)))
                               && (string.IsNullOrWhiteSpace(supplierName) || Contains(Store.Suppliers.FirstOrDefault(x => x.ID == b.SupplierID)?.Name, supplierName))
                               && (start == null || s.CreateTime >= start) && (end == null || s.CreateTime < end.Value.Date.AddDays(1))
                           orderby s.CreateTime descending

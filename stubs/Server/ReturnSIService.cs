@@ -25,7 +25,7 @@ namespace CYRAFEN.Server
                     foreach (var d in s.StockOutDetails.Where(d => d.Quantity > d.ReturnQty + d.DamageQty))
                     {
                         var g = Store.Goods.First(x => x.ID == d.GoodsID);
-                        if (!Contains(g.Name, Name))
+                        if (!Match(g, Name))
                             continue;
                         order.Details.Add(new ReturnSIService_ReturnList.ReturnList_Detail
                         {

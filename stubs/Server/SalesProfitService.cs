@@ -16,8 +16,10 @@ namespace CYRAFEN.Server
             var profile = Store.AccountProfiles.First(p => p.AccountID == User.AccountID);
             decimal money = (decimal)Math.Pow(10, profile.CurrencyAccuracy), quantity = (decimal)Math.Pow(10, profile.QuantityAccuracy);
             var orders = new StockOutService { Store = Store, User = User }.Mine
-                .Where(s => Contains(s.NO, NO) && (type == 0 || (int)s.StockOutType == type)
-                    && (startdate == null || s.CreateTime >= startdate) && (enddate == null || s.CreateTime <= enddate))
+                .Where(s => (Contains(s.NO, NO) || Contains(Store.Customers.FirstOrDefault(c => c.ID == s.CustomerID)?.Name, NO)
+                        || s.StockOutDetails.Any(d => Contains(Store.Goods.First(g => g.ID == d.GoodsID).Name, NO)))
+                    && (type == 0 || (int)s.StockOutType == type)
+                    && (startdate == null || s.CreateTime >= startdate) && (enddate == null || s.CreateTime < enddate.Value.Date.AddDays(1)))
                 .OrderByDescending(s => s.CreateTime)
                 .Select(s =>
                 {

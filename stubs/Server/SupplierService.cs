@@ -13,7 +13,7 @@ namespace CYRAFEN.Server
 
         public List<SupplierService_Supplier> Search(string name, int pageSize, int pageIndex)
         {
-            return Page(Mine.Where(s => Contains(s.Name, name)), pageIndex, pageSize).Select(s => new SupplierService_Supplier
+            return Page(Mine.Where(s => Contains(s.Name, name) || Contains(s.NO, name)), pageIndex, pageSize).Select(s => new SupplierService_Supplier
             {
                 AccountID = s.AccountID,
                 ID = s.ID,

@@ -79,7 +79,7 @@ namespace CYRAFEN.Tests
             UI.WaitPage<SupplierManage>(app);
             Assert.True(SupplierService.Search("北方", 10, 0).Single().Disabled);
 
-            manage.searchbar.Text = "华南";
+            manage.searchbar.Text = "GYS0001";
             manage.searchbar.OnSearchButtonPressed();
             Assert.DoesNotContain("北方果业", UI.Texts(manage));
             UI.Answer("删除");

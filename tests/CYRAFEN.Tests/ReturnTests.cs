@@ -19,6 +19,10 @@ namespace CYRAFEN.Tests
             navigation.PopToRootAsync();
             UI.Tap(((Main)navigation.NavigationStack[0]).Children[0], "退货入库");
             var list = UI.WaitPage<StockInT>(app);
+            Assert.Contains("85.00", UI.Texts(list));
+            list.searchbar.Text = "6901234567890";
+            list.searchbar.OnSearchButtonPressed();
+            Assert.Contains("苹果", UI.Texts(list));
 
             UI.Click(list, "退 货");
             var back = UI.WaitPage<StockInT_TH>(app);
@@ -75,6 +79,7 @@ namespace CYRAFEN.Tests
             Assert.Equal("运输破损", record.Remarks);
             Assert.Contains(record.NO, UI.Text(damage));
             Assert.Contains("3斤", UI.Texts(damage));
+            Assert.Contains(record.UserName, UI.Texts(damage));
         }
     }
 }

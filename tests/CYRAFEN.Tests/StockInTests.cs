@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using CYRAFEN.Service;
+using CYRAFEN.Views.Bin;
 using CYRAFEN.Views.SupplierAndCost;
 using CYRAFEN.Views.SuppliserAndCost;
 using Xamarin.Forms;
@@ -28,13 +29,15 @@ namespace CYRAFEN.Tests
         }
 
         /// <summary>
-        /// 像用户那样在采购入库页入库：商品名称（新商品时加一个标签和单位）、仓库、库位、数量、预售价
+        /// 像用户那样在采购入库页入库：商品名称（新商品时加一个标签和单位）、仓库、库位、数量、预售价，可带条码
         /// </summary>
-        internal static void StockIn(App app, string goods, string tag, string unit, string warehouse, string bin, string quantity, string price)
+        internal static void StockIn(App app, string goods, string tag, string unit, string warehouse, string bin, string quantity, string price, string barcode = null)
         {
             var page = UI.Open(app, new StockInC());
             page.goodsname.Text = goods;
             page.goodsname.Unfocus();
+            if (barcode != null)
+                page.brcode.Text = barcode;
             if (tag != null && !UI.Texts(page.btnLayout).Contains(tag))
             {
                 UI.Tap(page.lbtag);
@@ -76,6 +79,13 @@ namespace CYRAFEN.Tests
             page.quantity.Text = "0";
             UI.Click(page, "确 认");
             Assert.Equal("提示：入库数量不可为0", UI.LastAlert());
+            UI.Pick(page.warehouse, "一号仓");
+            UI.Tap(UI.All<Label>(page).Last(l => l.Text == "添加"));
+            var bin = UI.WaitPage<BinAdd>(app);
+            bin.binname.Text = "C区";
+            UI.Back(app);
+            UI.WaitPage<StockInC>(app);
+            Assert.Equal("C区", page.bins.Items[page.bins.SelectedIndex]);
             UI.Back(app);
 
             StockIn(app, "苹果", "水果", "斤", "一号仓", "A区", "30", "5.5");
@@ -102,7 +112,7 @@ namespace CYRAFEN.Tests
             var numbers = PurchaseRecordsService.GetPurchaseRecords("", null, "", DateTime.Today, DateTime.Today, 0, 10).Select(r => r.NO).ToList();
             Assert.Equal(2, numbers.Distinct().Count());
 
-            records.searchbar.Text = "螺丝";
+            records.searchbar.Text = PurchaseRecordsService.GetPurchaseRecords("螺丝", null, "", null, null, 0, 10).Single().NO;
             records.searchbar.OnSearchButtonPressed();
             Assert.DoesNotContain("苹果", UI.Texts(records));
             UI.Tap(records, "螺丝");

@@ -14,12 +14,12 @@ namespace CYRAFEN.Tests
     public class StockOutTests
     {
         /// <summary>
-        /// 有库存的账号：苹果 30 斤（预售 8 元，成本 3 元），螺丝 100 个（预售 1 元），两个客户
+        /// 有库存的账号：苹果 30 斤（预售 8.50 元，成本 3 元，有条码），螺丝 100 个（预售 1 元），两个客户
         /// </summary>
         internal static App LogInWithStock()
         {
             var app = StockInTests.LogInWithWarehouses();
-            StockInTests.StockIn(app, "苹果", "水果", "斤", "一号仓", "A区", "30", "8");
+            StockInTests.StockIn(app, "苹果", "水果", "斤", "一号仓", "A区", "30", "8.5", "6901234567890");
             StockInTests.StockIn(app, "螺丝", "五金", "个", "二号仓", "B区", "100", "1");
             BatchManageService.ChangeCostPrice(BatchManageService.GetBatchs("苹果", 0, 10).Single().ID, 300);
             CustomerService.Save(new Data.Customer { Name = "张三", Phone = "13500000001" });
@@ -67,6 +67,7 @@ namespace CYRAFEN.Tests
         {
             var app = LogInWithStock();
             StockOut(app, "苹果", "10", "张三");
+            Assert.Equal(850, ReturnSIService.GetReturnList("", "苹果", null, null, 0, 10).Single().Details.Single().SalePrice);
 
             var scanner = OpenScanner(app);
             UI.Toolbar(scanner);
@@ -116,10 +117,15 @@ namespace CYRAFEN.Tests
             StockOut(app, "螺丝", "40", "李四");
             var statistics = UI.Open(app, new SalesStatistics());
             UI.Click(statistics, "本日利润");
-            Assert.Equal(120m, decimal.Parse(statistics.costprice.Text.TrimEnd('元')));
+            Assert.Equal(125m, decimal.Parse(statistics.costprice.Text.TrimEnd('元')));
             Assert.Equal("2", statistics.ordercount.Text);
-            Assert.Equal(90m, decimal.Parse(statistics.salestastic.Text.TrimEnd('元')));
+            Assert.Equal(95m, decimal.Parse(statistics.salestastic.Text.TrimEnd('元')));
             Assert.Contains(UI.All<Label>(statistics), l => l.Text.Replace(".0", "") == "苹果 x10斤");
+            UI.Click(statistics, "确 定");
+            Assert.Equal("2", statistics.ordercount.Text);
+            statistics.searchbar.Text = "张三";
+            statistics.searchbar.OnSearchButtonPressed();
+            Assert.Equal("1", statistics.ordercount.Text);
         }
     }
 }
