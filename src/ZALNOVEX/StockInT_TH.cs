@@ -330,6 +330,7 @@ namespace CYRAFEN
                     DisplayAlert("提示", "请先选择/添加仓库", "确定");
                     return;
                 }
+                StockInC._warehousename = warehousename;
                 this.Navigation.PushAsync(new BinAdd(new BinService_BinList(), "新增", true, true));
             };
             back.GestureRecognizers.Add(tapBack);     //返回上一级

@@ -204,7 +204,7 @@ namespace CYRAFEN
                         new ProcurementRecords_Label("操作人："),
                         new Label
                         {
-                        Text =data.Name ,
+                        Text =data.UserName ,
                         FontSize = 0.4*Globe.Rem,
                         },
                         }

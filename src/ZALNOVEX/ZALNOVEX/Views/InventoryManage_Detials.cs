@@ -228,7 +228,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                         Children ={
                         new Label
                         {
-                            Text = "所属仓库：",
+                            Text = "所属库位：",
                             FontSize = 0.4 * Globe.Rem,
                             TextColor = Color.Gray,
                             FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""

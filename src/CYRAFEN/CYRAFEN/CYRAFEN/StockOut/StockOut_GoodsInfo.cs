@@ -31,10 +31,10 @@ namespace CYRAFEN
 
             if (Globe.StockOutGoods == null || Globe.StockOutGoods.Count == 0)
             {
-                etQuantity.Text = Math.Round((decimal)(data.Quantity / Globe.QuantityAccuracy), Globe.QuantityCount).ToString();
-                etPrice.Text = Math.Round((decimal)(data.PreSale / Globe.MoneyAccuracy), Globe.MoneyCount).ToString();
-                data.SaleQuantity = Convert.ToInt32(etQuantity.Text) * Globe.QuantityAccuracy;
-                data.SalePrice = Convert.ToInt32(etPrice.Text) * Globe.MoneyAccuracy;
+                etQuantity.Text = Math.Round((decimal)data.Quantity / Globe.QuantityAccuracy, Globe.QuantityCount).ToString();
+                etPrice.Text = Math.Round((decimal)data.PreSale / Globe.MoneyAccuracy, Globe.MoneyCount).ToString();
+                data.SaleQuantity = (int)(Convert.ToDecimal(etQuantity.Text) * Globe.QuantityAccuracy);
+                data.SalePrice = (int)(Convert.ToDecimal(etPrice.Text) * Globe.MoneyAccuracy);
             }
             else
             {
@@ -47,7 +47,7 @@ namespace CYRAFEN
                     }
                     else
                     {
-                        etQuantity.Text = Math.Round((decimal)(data.Quantity / Globe.QuantityAccuracy), Globe.QuantityCount).ToString();
+                        etQuantity.Text = Math.Round((decimal)data.Quantity / Globe.QuantityAccuracy, Globe.QuantityCount).ToString();
                     }
                     if (!string.IsNullOrWhiteSpace(item.Price))
                     {
@@ -55,15 +55,15 @@ namespace CYRAFEN
                     }
                     else
                     {
-                        etPrice.Text = Math.Round((decimal)(data.PreSale / Globe.MoneyAccuracy), Globe.MoneyCount).ToString();
+                        etPrice.Text = Math.Round((decimal)data.PreSale / Globe.MoneyAccuracy, Globe.MoneyCount).ToString();
                     }
                 }
                 else
                 {
-                    etQuantity.Text = Math.Round((decimal)(data.Quantity / Globe.QuantityAccuracy), Globe.QuantityCount).ToString();
-                    etPrice.Text = Math.Round((decimal)(data.PreSale / Globe.MoneyAccuracy), Globe.MoneyCount).ToString();
-                    data.SaleQuantity = Convert.ToInt32(etQuantity.Text) * Globe.QuantityAccuracy;
-                    data.SalePrice = Convert.ToInt32(etPrice.Text) * Globe.MoneyAccuracy;
+                    etQuantity.Text = Math.Round((decimal)data.Quantity / Globe.QuantityAccuracy, Globe.QuantityCount).ToString();
+                    etPrice.Text = Math.Round((decimal)data.PreSale / Globe.MoneyAccuracy, Globe.MoneyCount).ToString();
+                    data.SaleQuantity = (int)(Convert.ToDecimal(etQuantity.Text) * Globe.QuantityAccuracy);
+                    data.SalePrice = (int)(Convert.ToDecimal(etPrice.Text) * Globe.MoneyAccuracy);
                 }
             }
             etQuantity.TextChanged += (sender, e) => {
@@ -165,6 +165,13 @@ namespace CYRAFEN
                     if (temp != null)
                     {
                         temp.Price = etPrice.Text;
+                    }
+                    else
+                    {
+                        var info = new StockOutGoodsInfo();
+                        info.GoodID = data.ID;
+                        info.Price = etPrice.Text;
+                        Globe.StockOutGoods.Add(info);
                     }
                 }
                 else

@@ -20,7 +20,7 @@ namespace CYRAFEN
             {
                 k++;
                 s += item.Quantity;  //商品数量
-                p += item.Quantity / Globe.QuantityAccuracy * (item.SalePrice / Globe.MoneyAccuracy);
+                p += (double)item.Quantity / Globe.QuantityAccuracy * item.SalePrice;
             }
             var content = new StackLayout
             {
