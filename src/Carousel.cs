@@ -28,7 +28,7 @@ namespace TorvaRen
             Device.StartTimer(timespan,
                 () =>
                 {
-                    if (cts.IsCancellationRequested || !shouldRepeat)
+                    if (cts.IsCancellationRequested)
                         return false;
                     callback.Invoke();
                     return shouldRepeat;

@@ -198,10 +198,10 @@ namespace CYRAFEN
                 tbUser.Text = (string)Xamarin.Forms.Application.Current.Properties[Globe.LoginUserKey];
                 tbUser_Android.Text = (string)Xamarin.Forms.Application.Current.Properties[Globe.LoginUserKey];
             }
-            if (Xamarin.Forms.Application.Current.Properties.ContainsKey(Globe.LoginPasswordKey))
+            if (Xamarin.Essentials.SecureStorage.GetAsync(Globe.LoginPasswordKey).Result != null)
             {
-                tbPassword.Text = (string)Xamarin.Forms.Application.Current.Properties[Globe.LoginPasswordKey];
-                tbPwd_Android.Text = (string)Xamarin.Forms.Application.Current.Properties[Globe.LoginPasswordKey];
+                tbPassword.Text = Xamarin.Essentials.SecureStorage.GetAsync(Globe.LoginPasswordKey).Result;
+                tbPwd_Android.Text = Xamarin.Essentials.SecureStorage.GetAsync(Globe.LoginPasswordKey).Result;
             }
         }
 
@@ -234,14 +234,16 @@ namespace CYRAFEN
                 {
                     //将信息存至Properties
                     Xamarin.Forms.Application.Current.Properties[Globe.LoginUserKey] = tbUser.Text;
-                    Xamarin.Forms.Application.Current.Properties[Globe.LoginPasswordKey] = tbPassword.Text;
+                    Xamarin.Essentials.SecureStorage.SetAsync(Globe.LoginPasswordKey, tbPassword.Text);
                 }
                 else if (Device.RuntimePlatform == Device.Android)
                 {
                     //将信息存至Properties
                     Xamarin.Forms.Application.Current.Properties[Globe.LoginUserKey] = tbUser_Android.Text;
-                    Xamarin.Forms.Application.Current.Properties[Globe.LoginPasswordKey] = tbPwd_Android.Text;
+                    Xamarin.Essentials.SecureStorage.SetAsync(Globe.LoginPasswordKey, tbPwd_Android.Text);
                 }
+                //密码只存在安全存储里，不再明文留在 Properties 中
+                Xamarin.Forms.Application.Current.Properties.Remove(Globe.LoginPasswordKey);
                 Xamarin.Forms.Application.Current.MainPage = new NavigationPage(new Main()) { BarBackgroundColor=StyleKit.BarBackgroundColor};
             }
             catch (Exception ee)

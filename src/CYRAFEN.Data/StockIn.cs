@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Newtonsoft.Json;
 using CYRAFEN.Data;
 using CYRAFEN.Enums;
@@ -81,6 +82,6 @@ namespace CYRAFEN.Data
         public Guid StockOutID { get; set; }
 
         //创建一个属性，返回字表
-        public StockInDetail StockInDetails { get; set; }
+        public List<StockInDetail> StockInDetails { get; set; }
     }
 }

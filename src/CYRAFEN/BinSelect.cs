@@ -149,10 +149,12 @@ namespace CYRAFEN
 		public void OnPickerSelectedIndexChanged(object sender, EventArgs e)
 		{
 			var picker = (Picker)sender;
+			if (picker.SelectedIndex == -1)
+				return;
 			switch (picker.ClassId.ToString())
 			{
 				case "节点一":
-					deep20 = data.Where(t => t.Deep == 20).ToList();
+					deep20 = data.Where(t => t.Deep == 20 && t.ParentID == deep10[pkBin1.SelectedIndex].ID).ToList();
 					List<string> ckInfo2 = deep20.Select(t => t.Name).ToList();
 					if (ckInfo2 != null && ckInfo2.Count > 0)
 					{
@@ -167,7 +169,7 @@ namespace CYRAFEN
 					break;
 
 				case "节点二":
-					deep30 = data.Where(t => t.Deep == 30).ToList();
+					deep30 = data.Where(t => t.Deep == 30 && t.ParentID == deep20[pkBin2.SelectedIndex].ID).ToList();
 					List<string> ckInfo3 = deep30.Select(t => t.Name).ToList();
 					if (ckInfo3 != null && ckInfo3.Count > 0)
 					{
@@ -178,11 +180,11 @@ namespace CYRAFEN
 					{
 						Globe.BinID = deep20.FirstOrDefault(t => t.Name == pkBin2.Items[pkBin2.SelectedIndex]).ID;
 					}
-					Globe.BinTag = Globe.BinTag + "/" + pkBin2.Items[pkBin2.SelectedIndex];
+					Globe.BinTag = string.Join("/", Globe.BinTag.Split('/').Take(1)) + "/" + pkBin2.Items[pkBin2.SelectedIndex];
 					break;
 
 				case "节点三":
-					deep40 = data.Where(t => t.Deep == 40).ToList();
+					deep40 = data.Where(t => t.Deep == 40 && t.ParentID == deep30[pkBin3.SelectedIndex].ID).ToList();
 					List<string> ckInfo4 = deep40.Select(t => t.Name).ToList();
 					if (ckInfo4 != null && ckInfo4.Count > 0)
 					{
@@ -193,11 +195,11 @@ namespace CYRAFEN
 					{
 						Globe.BinID = deep30.FirstOrDefault(t => t.Name == pkBin3.Items[pkBin3.SelectedIndex]).ID;
 					}
-					Globe.BinTag = Globe.BinTag + "/" + pkBin3.Items[pkBin3.SelectedIndex];
+					Globe.BinTag = string.Join("/", Globe.BinTag.Split('/').Take(2)) + "/" + pkBin3.Items[pkBin3.SelectedIndex];
 					break;
 
 				case "节点四":
-					deep50 = data.Where(t => t.Deep == 50).ToList();
+					deep50 = data.Where(t => t.Deep == 50 && t.ParentID == deep40[pkBin4.SelectedIndex].ID).ToList();
 					List<string> ckInfo5 = deep50.Select(t => t.Name).ToList();
 					if (ckInfo5 != null && ckInfo5.Count > 0)
 					{
@@ -208,12 +210,12 @@ namespace CYRAFEN
 					{
 						Globe.BinID = deep40.FirstOrDefault(t => t.Name == pkBin4.Items[pkBin4.SelectedIndex]).ID;
 					}
-					Globe.BinTag = Globe.BinTag + "/" + pkBin4.Items[pkBin4.SelectedIndex];
+					Globe.BinTag = string.Join("/", Globe.BinTag.Split('/').Take(3)) + "/" + pkBin4.Items[pkBin4.SelectedIndex];
 					break;
 
 				case "节点五":
 					Globe.BinID = deep50.FirstOrDefault(t => t.Name == pkBin5.Items[pkBin5.SelectedIndex]).ID;
-					Globe.BinTag = Globe.BinTag + "/" + pkBin5.Items[pkBin5.SelectedIndex];
+					Globe.BinTag = string.Join("/", Globe.BinTag.Split('/').Take(4)) + "/" + pkBin5.Items[pkBin5.SelectedIndex];
 					break;
 
 

@@ -44,7 +44,7 @@ namespace CYRAFEN.Views
                     }
                 }
             };
-            Content= loadingLabel;
+            Content= But_LayoutRoot;
         }
 
     }

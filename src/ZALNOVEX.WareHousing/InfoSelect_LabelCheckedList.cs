@@ -75,13 +75,13 @@ namespace CYRAFEN
                     {
                         if (img.Source.ToString() == "File: UnChecked.png")
                         {
+                            if (Globe.selecttag.Count == 5)
+                                return;
                             var t = Globe.tag.FirstOrDefault(b => b.TagName == lab.Text);
                             if(t != null)
                             {
                                 t.Has = Icons.Checked;
                             }
-                            if (Globe.selecttag.Count == 5)
-                                return;
                             Globe.selecttag.Add(lab.Text);
                             
                             img.Source = Icons.Checked;

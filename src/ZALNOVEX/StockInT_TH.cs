@@ -232,7 +232,6 @@ namespace CYRAFEN
                 DisplayAlert("提示", "退货入库获取商品图片失败" + Globe.MessageFormat(ex.Message), "确定");
                 Globe.LogDebugError("退货入库获取商品图片失败" + ex.Message, "OrderManage_Detials/GetAttachedFile");
                 Globe.Login(ex.Message);
-                return;
             }
             //Layout部分
             var grid = new Grid()

@@ -353,6 +353,8 @@ namespace Xamarin.Forms
 
         public static void BeginInvokeOnMainThread(Action action) => action();
 
+        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => funcTask();
+
         /// <summary>
         /// 打开过的网址
         /// </summary>

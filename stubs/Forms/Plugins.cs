@@ -1,5 +1,5 @@
-// 替身：界面插件 Rg.Plugins.Popup、ZXing.Net.Mobile.Forms、Xam.Plugin.Media、IconEntry.FormsPlugin、Xfx.Controls。
-// 扫码和相机、相册是设备：扫码页在宿主交给它文字时触发 OnScanResult；相册和相机返回宿主交给它的文件。
+// 替身：界面插件 Rg.Plugins.Popup、ZXing.Net.Mobile.Forms、Xam.Plugin.Media、IconEntry.FormsPlugin、Xfx.Controls，
+// 以及 Xamarin.Essentials 的安全存储。扫码和相机、相册、安全存储是设备：扫码页在宿主交给它文字时触发 OnScanResult；相册和相机返回宿主交给它的文件。
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -164,5 +164,30 @@ namespace Xfx
 {
     public class XfxComboBox : Entry
     {
+    }
+}
+
+namespace Xamarin.Essentials
+{
+    /// <summary>
+    /// 手机的安全存储（Android Keystore、iOS Keychain）：设备，这里只在内存里保存，应用再次启动时还在
+    /// </summary>
+    public static class SecureStorage
+    {
+        static readonly Dictionary<string, string> Saved = new Dictionary<string, string>();
+
+        public static Task<string> GetAsync(string key)
+        {
+            string value;
+            lock (Saved)
+                return Task.FromResult(Saved.TryGetValue(key, out value) ? value : null);
+        }
+
+        public static Task SetAsync(string key, string value)
+        {
+            lock (Saved)
+                Saved[key] = value;
+            return Task.CompletedTask;
+        }
     }
 }

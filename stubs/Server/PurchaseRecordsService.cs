@@ -13,7 +13,7 @@ namespace CYRAFEN.Server
         {
             var records = from s in Store.StockIns
                           where s.AccountID == User.AccountID && s.StockInType == StockInType.Purchase
-                          let d = s.StockInDetails
+                          from d in s.StockInDetails
                           let g = Store.Goods.First(x => x.ID == d.GoodsID)
                           let b = Store.Batches.First(x => x.ID == d.BatchID)
                           where (Match(g, good) || Contains(s.NO, good)) && (tags == null || tags.All(t => g.Tag.Contains(t)))
@@ -47,7 +47,7 @@ namespace CYRAFEN.Server
         public PurchaseRecordsService_RecordDetail GetPurchaseRecordByID(Guid id)
         {
             var s = Store.StockIns.First(x => x.ID == id && x.AccountID == User.AccountID);
-            var d = s.StockInDetails;
+            var d = s.StockInDetails.First();
             var g = Store.Goods.First(x => x.ID == d.GoodsID);
             var b = Store.Batches.First(x => x.ID == d.BatchID);
             return new PurchaseRecordsService_RecordDetail

@@ -105,7 +105,7 @@ namespace CYRAFEN.Server
                 User = User.Name,
                 StockInType = type,
                 StockOutID = stockOutID,
-                StockInDetails = new StockInDetail { ID = Guid.NewGuid(), GoodsID = goodsID, BatchID = batch.ID, BatchName = batch.Name, Quantity = quantity, WarehouseID = warehouse.ID, BinID = binID, Warehouse = warehouse.Name, Bin = Store.BinName(binID) }
+                StockInDetails = new List<StockInDetail> { new StockInDetail { ID = Guid.NewGuid(), GoodsID = goodsID, BatchID = batch.ID, BatchName = batch.Name, Quantity = quantity, WarehouseID = warehouse.ID, BinID = binID, Warehouse = warehouse.Name, Bin = Store.BinName(binID) } }
             });
         }
     }

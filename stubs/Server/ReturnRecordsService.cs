@@ -13,7 +13,7 @@ namespace CYRAFEN.Server
         {
             var records = from s in Store.StockIns
                           where s.AccountID == User.AccountID && s.StockInType == StockInType.Return
-                          let d = s.StockInDetails
+                          from d in s.StockInDetails
                           let g = Store.Goods.First(x => x.ID == d.GoodsID)
                           let b = Store.Batches.First(x => x.ID == d.BatchID)
                           where (Match(g, good) || Contains(s.NO, good)) && (tags == null || tags.Length == 0 || tags.All(t => g.Tag.Contains(t)))
@@ -45,7 +45,7 @@ namespace CYRAFEN.Server
         public ReturnRecordsService_ReturnRecordDetail GetReturnRecordByID(Guid id)
         {
             var s = Store.StockIns.First(x => x.ID == id && x.AccountID == User.AccountID);
-            var d = s.StockInDetails;
+            var d = s.StockInDetails.First();
             var g = Store.Goods.First(x => x.ID == d.GoodsID);
             return new ReturnRecordsService_ReturnRecordDetail
             {

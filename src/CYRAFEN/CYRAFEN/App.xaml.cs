@@ -45,13 +45,13 @@ namespace CYRAFEN
 
             try
             {
-                if (Current.Properties.ContainsKey(Normal.Globe.LoginUserKey) && Current.Properties.ContainsKey(Normal.Globe.LoginPasswordKey))
+                if (Current.Properties.ContainsKey(Normal.Globe.LoginUserKey) && Xamarin.Essentials.SecureStorage.GetAsync(Normal.Globe.LoginPasswordKey).Result != null)
                 {
                     Normal.Globe.list.Add((string)Current.Properties[Normal.Globe.LoginUserKey]);
                     var userinfo = Api.ApiClient.Instance.Login
 					(
                         (string)Current.Properties[Normal.Globe.LoginUserKey],
-                        (string)Current.Properties[Normal.Globe.LoginPasswordKey]
+                        Xamarin.Essentials.SecureStorage.GetAsync(Normal.Globe.LoginPasswordKey).Result
                     );
                     Normal.Globe.UserID = userinfo.id;
                     Normal.Globe.UserName = userinfo.name;

@@ -69,7 +69,7 @@ namespace CYRAFEN
                 {
                     var id = ((MenuItem)sender).CommandParameter.ToString();
 
-                    Normal.Globe.customerTagList.Remove(lab.Text);
+                    Normal.Globe.supplierTagList.Remove(lab.Text);
                     var tag = _data.FirstOrDefault(t => t.ID == new Guid(id));
 
                     try

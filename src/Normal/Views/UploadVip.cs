@@ -314,7 +314,7 @@ namespace CYRAFEN.Views
         public async Task GetPrice()
         {
             if (Globe.edition == null) return;
-            double money = (Double)Globe.edition.SalePrice*1 / 100;
+            decimal money = (decimal)Globe.edition.SalePrice*1 / 100;
             fee = money.ToString();
             if (Device.RuntimePlatform == "Android")
             {

@@ -204,14 +204,15 @@ namespace CYRAFEN.Views
                                 await DisplayAlert("恭喜您", "会员充值成功", "确定");
                                 Globe.PayState = 10;
                                 await Navigation.PopAsync();
-                                break;
+                                return;
                             }
 
-                            if (n == 30)
+                            if (n >= 30)
                             {
                                 await Navigation.RemovePopupPageAsync(Globe.loadingPage);//结束loding
                                 await DisplayAlert("提示", "支付超时，请稍后查询支付状态", "确定");
                                 await Navigation.PopAsync();
+                                return;
                             }
 
                             await Task.Delay(1000);
@@ -236,7 +237,10 @@ namespace CYRAFEN.Views
                     }
 
                 }
-
+                //一直没有收到支付结果
+                await Navigation.RemovePopupPageAsync(Globe.loadingPage);//结束loding
+                await DisplayAlert("提示", "支付超时，请稍后查询支付状态", "确定");
+                await Navigation.PopAsync();
             }
             catch (Exception ex)
             {

@@ -152,6 +152,7 @@ namespace CYRAFEN.Views.SupplierAndCost
             {
                 mainLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
+                count = 0;
                 GetSupplier(0);
                 _activityIndicator.IsVisible = false;
             }
@@ -162,6 +163,7 @@ namespace CYRAFEN.Views.SupplierAndCost
         {
             mainLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
+            count = 0;
             GetSupplier(0);
             _activityIndicator.IsVisible = false;
         }

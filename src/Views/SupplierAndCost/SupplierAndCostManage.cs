@@ -125,6 +125,7 @@ namespace CYRAFEN.Views.SuppliserAndCost
             {
                 orderLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
+                count = 0;
                 GetBatchs(0);
                 _activityIndicator.IsVisible = false;
             }
@@ -135,6 +136,7 @@ namespace CYRAFEN.Views.SuppliserAndCost
         {
             orderLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
+            count = 0;
             GetBatchs(0);
             _activityIndicator.IsVisible = false;
         }

@@ -138,6 +138,7 @@ namespace CYRAFEN
             {
                 this.mainLayout.Children.Clear();
                 this._activityIndicator.IsVisible = true;
+                count = 0;
                 GetCustomer(0);
                 this._activityIndicator.IsVisible = false;
             }
@@ -164,6 +165,7 @@ namespace CYRAFEN
         {
             this.mainLayout.Children.Clear();
             this._activityIndicator.IsVisible = true;
+            count = 0;
             GetCustomer(0);
             this._activityIndicator.IsVisible = false;
         }

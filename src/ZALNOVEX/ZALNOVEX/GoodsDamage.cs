@@ -131,6 +131,7 @@ namespace CYRAFEN
             {//清空了搜索框
                 orderLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
+                count = 0;
                 GetProcurementRecoredsList(0);
                 _activityIndicator.IsVisible = false;
             }
@@ -139,6 +140,7 @@ namespace CYRAFEN
         {
             orderLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
+            count = 0;
             GetProcurementRecoredsList(0);
             _activityIndicator.IsVisible = false;
         }

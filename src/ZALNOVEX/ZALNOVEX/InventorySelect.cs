@@ -1,6 +1,7 @@
 using ZALNOVEX.Trans.Trans_Layout;
 using Rg.Plugins.Popup.Extensions;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -229,6 +230,7 @@ namespace CYRAFEN
         {
             this.mainLayout.Children.Clear();
             this._code = searchbar.Text;
+            count = 0;
             GetInventory(0);
         }
         /// <summary>
@@ -245,6 +247,7 @@ namespace CYRAFEN
                 _code = "";
                 this.mainLayout.Children.Clear();
                 this._activityIndicator.IsVisible = true;
+                count = 0;
                 GetInventory(0);
                 this._activityIndicator.IsVisible = false;
             }
@@ -327,8 +330,9 @@ namespace CYRAFEN
                         {
                             var model = InventoryService.GetQRCodeInventory(new Guid(value));
                             //检验是否存在
-                            if (Globe.inventoryData == null && Globe.inventoryData.Count == 0)
+                            if (Globe.inventoryData == null || Globe.inventoryData.Count == 0)
                             {
+                                Globe.inventoryData = Globe.inventoryData ?? new List<InventoryService_InventoryForStockOut>();
                                 Globe.inventoryData.Add(model);
                             }
                             else

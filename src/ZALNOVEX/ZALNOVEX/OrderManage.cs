@@ -76,6 +76,7 @@ namespace CYRAFEN
                         this.code = "";
                         this._activityIndicator.IsVisible = true;
                         this.orderLayout.Children.Clear();
+                        Count = 0;
                         GetOrderList(0);
                         this._activityIndicator.IsVisible = false;
                         this.hasscolled = true;
@@ -175,6 +176,7 @@ namespace CYRAFEN
             {
                 orderLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
+                Count = 0;
                 GetOrderList(0);
                 _activityIndicator.IsVisible = false;
             }
@@ -183,6 +185,7 @@ namespace CYRAFEN
         {
             orderLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
+            Count = 0;
             GetOrderList(0);
             _activityIndicator.IsVisible = false;
         }
@@ -211,7 +214,8 @@ namespace CYRAFEN
                     {
                         this.btnLoadMore.IsVisible = false;
                     }
-                    this.gid.Children.Add(this.cellwap, 0, 3);
+                    if (!this.gid.Children.Contains(this.cellwap))
+                        this.gid.Children.Add(this.cellwap, 0, 3);
                 }
                 else
                 {
@@ -220,7 +224,8 @@ namespace CYRAFEN
                     {
                         this.img.IsVisible = true;
                         this.gid.Children.Remove(this.cellwap);
-                        this.gid.Children.Add(this.img, 0, 3);
+                        if (!this.gid.Children.Contains(this.img))
+                            this.gid.Children.Add(this.img, 0, 3);
                     }
                 }
             }
@@ -265,12 +270,14 @@ namespace CYRAFEN
             {
                 _startTime = System.Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd") + " 00:00:00");
                 orderLayout.Children.Clear();
+                Count = 0;
                 GetOrderList(0);
             }
             else if (action == MONTH)
             {
                 _startTime = DateTime.Now.Date.AddDays(-(DAYData - 1));
                 orderLayout.Children.Clear();
+                Count = 0;
                 GetOrderList(0);
             }
             else if (action == YEAR)
@@ -279,12 +286,14 @@ namespace CYRAFEN
                 _startTime = DateTime.Now.Date.AddMonths(-(monthData - 1));
                 _startTime = _startTime.AddDays(-(DAYData - 1));
                 orderLayout.Children.Clear();
+                Count = 0;
                 GetOrderList(0);
             }
             else if (action == ALL)
             {
                 _startTime = DateTime.MinValue;
                 orderLayout.Children.Clear();
+                Count = 0;
                 GetOrderList(0);
             }
             this._activityIndicator.IsVisible = false;

@@ -636,7 +636,8 @@ namespace CYRAFEN.Views.Goods
                 goodsname.TextChanged += OnTextChanged;
             }
             GetGoodsByNameAndTags();
-            GetAttachFiles();
+            if (index == 1)
+                GetAttachFiles();
             GetById();
         }
 
@@ -874,7 +875,7 @@ namespace CYRAFEN.Views.Goods
                     }
                     else
                     {
-                        Device.BeginInvokeOnMainThread(async () =>
+                        await Device.InvokeOnMainThreadAsync(async () =>
                         {
                             var file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions
                             {
@@ -907,7 +908,7 @@ namespace CYRAFEN.Views.Goods
                     }
                     else
                     {
-                        Device.BeginInvokeOnMainThread(async () =>
+                        await Device.InvokeOnMainThreadAsync(async () =>
                         {
                             var file = await CrossMedia.Current.PickPhotoAsync();
                             if (file == null)

@@ -72,6 +72,7 @@ namespace CYRAFEN.Views.Inventory
                     _activityIndicator.IsVisible= true;
                     //从数据跟新数据
                     orderLayout.Children.Clear();
+                    count = 0;
                     GetProcurementRecoredsList(0,10);
                     _activityIndicator.IsVisible= false;
                     hasscolled=true;
@@ -243,6 +244,7 @@ namespace CYRAFEN.Views.Inventory
                 _activityIndicator.IsVisible= true;
                 cellwap.IsVisible= false;
                 orderLayout.Children.Clear();
+                count = 0;
                 GetProcurementRecoredsList(0,10);
                 _activityIndicator.IsVisible= false;
                 cellwap.IsVisible= true;
@@ -250,8 +252,10 @@ namespace CYRAFEN.Views.Inventory
         }
         public void SearchInventory(Object sender, EventArgs e)
         {
+            ISQRCODE = false;
             orderLayout.Children.Clear();
             _activityIndicator.IsVisible= true;
+            count = 0;
             GetProcurementRecoredsList(0,10);
             _activityIndicator.IsVisible= false;
         }
@@ -286,7 +290,8 @@ namespace CYRAFEN.Views.Inventory
                         {
                             btnLoadMore.IsVisible= false;
                         }
-                        gid.Children.Add(cellwap, 0, 3);
+                        if (!gid.Children.Contains(cellwap))
+                            gid.Children.Add(cellwap, 0, 3);
                     }
                     else 
                     {
@@ -295,7 +300,8 @@ namespace CYRAFEN.Views.Inventory
                         {
                             img.IsVisible= true;
                             gid.Children.Remove(cellwap);
-                            gid.Children.Add(img, 0, 3);
+                            if (!gid.Children.Contains(img))
+                                gid.Children.Add(img, 0, 3);
                         }
                     }
                 }
@@ -308,7 +314,8 @@ namespace CYRAFEN.Views.Inventory
                     var list = InventoryService.QRCodeInventorySearch(new Guid(searchbar.Text));
                     if(list!=null)                   {
                         gid.Children.Remove(img);
-                        gid.Children.Add(cellwap, 0, 3);
+                        if (!gid.Children.Contains(cellwap))
+                            gid.Children.Add(cellwap, 0, 3);
                         orderLayout.Children.Add(new View_InventoryManage(list));
                         btnLoadMore.IsVisible= false;
                     }
@@ -319,7 +326,8 @@ namespace CYRAFEN.Views.Inventory
                         {
                             img.IsVisible= true;
                             gid.Children.Remove(cellwap);
-                            gid.Children.Add(img, 0, 3);
+                            if (!gid.Children.Contains(img))
+                                gid.Children.Add(img, 0, 3);
                         }
                     }
                 }

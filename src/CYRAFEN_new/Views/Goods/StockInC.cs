@@ -1209,6 +1209,11 @@ namespace CYRAFEN
             }
             if (!string.IsNullOrWhiteSpace(price.Text))
             {
+                if (!Normal.Globe.IsDecimal(price.Text))
+                {
+                    DisplayAlert("提示", "价格格式不正确", "确定");
+                    return;
+                }
                 if (Convert.ToDecimal(price.Text) * Normal.Globe.MoneyAccuracy > int.MaxValue)
                 {
                     DisplayAlert("提示", "价格超出最大限额", "确定");
@@ -1330,7 +1335,7 @@ namespace CYRAFEN
                     }
 
 
-                    Device.BeginInvokeOnMainThread(async () =>
+                    await Device.InvokeOnMainThreadAsync(async () =>
                     {
                         var savephoto = CrossMedia.Current;
                         var file2 = await savephoto.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions()
@@ -1374,7 +1379,7 @@ namespace CYRAFEN
                     }
 
 
-                    Device.BeginInvokeOnMainThread(async () =>
+                    await Device.InvokeOnMainThreadAsync(async () =>
                     {
                         var file2 = await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions()
                         {

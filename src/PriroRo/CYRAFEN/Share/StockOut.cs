@@ -158,8 +158,9 @@ namespace CYRAFEN
 					return;
 				}
 				InventoryService_InventoryForStockOut model = InventoryService.GetQRCodeInventory(new Guid(QRCode));
-				if (Globe.inventoryData == null && Globe.inventoryData.Count == 0)
+				if (Globe.inventoryData == null || Globe.inventoryData.Count == 0)
 				{
+					Globe.inventoryData = Globe.inventoryData ?? new List<InventoryService_InventoryForStockOut>();
 					Globe.inventoryData.Add(model);
 				}
 				else
@@ -231,7 +232,7 @@ namespace CYRAFEN
 				{
 					InnerNO = internalno.Text == null ? "" : internalno.Text,
 					OutNO = externalno.Text == null ? "" : externalno.Text,
-					Freight = Convert.ToInt32(fee.Text),
+					Freight = Globe.MoneyFormat(fee.Text),
 					PayWay = paywayenum,
 					StockOutType = 10,
 					CustomerID = Globe.customerselect.ID
@@ -279,6 +280,7 @@ namespace CYRAFEN
 							  {
 								  Navigation.PopAsync();
 								  var qrcode = result.Text.Split(',')[0];
+								  GetInventoryByQRCode(qrcode);
 							  }
 						  }
 						);

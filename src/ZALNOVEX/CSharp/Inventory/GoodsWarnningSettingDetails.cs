@@ -96,7 +96,6 @@ namespace ZALNOVEX.Views.Inventory
             catch (Exception)
             {
                 Globe.LogDebugError("订单详情获取商品图片失败", "OrderManage_Detials/GetAttachedFile");
-                return;
             }
             #endregion
 
@@ -279,6 +278,7 @@ namespace ZALNOVEX.Views.Inventory
             try
             {
                 GoodsWarningService.ChangeWarningQtyAndExpired(BatchID,BatchTime,Quantity);
+                this.ErrorMessage = "";
             }
             catch (Exception e)
             {

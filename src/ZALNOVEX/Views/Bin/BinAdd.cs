@@ -141,7 +141,7 @@ namespace CYRAFEN.Views.Bin
         {
             try
             {
-                entity = BinService.GetByID(_data.ID);
+                entity = BinService.GetByID(_data == null ? Guid.Empty : _data.ID);
             }
             catch (Exception e)
             {

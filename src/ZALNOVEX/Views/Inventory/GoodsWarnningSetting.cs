@@ -41,6 +41,7 @@ namespace ZALNOVEX.Views.Inventory
                     {
                         _activityIndicator.IsVisible = true;
                         mainLayout.Children.Clear();
+                        count = 0;
                         GetGoodsList(0);
                         _activityIndicator.IsVisible = false;
                         hasscolled = true;//修改控制符
@@ -120,6 +121,7 @@ namespace ZALNOVEX.Views.Inventory
             
             mainLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
+            count = 0;
             GetGoodsList(0);
             _activityIndicator.IsVisible = false;
         }
@@ -131,6 +133,7 @@ namespace ZALNOVEX.Views.Inventory
             if (string.IsNullOrWhiteSpace (searchbar.Text)) {
                 mainLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
+                count = 0;
                 GetGoodsList(0);
                 _activityIndicator.IsVisible = false;
             }

@@ -21,6 +21,7 @@ namespace CYRAFEN
 		public StackLayout btnLayout;
 
 		public Label regionLab;
+		public int index;
 
 		public CustomerService_Customer _data;
 
@@ -164,8 +165,8 @@ namespace CYRAFEN
 		protected override void OnAppearing()
 		{
 			base.OnAppearing();
-
-			if (_data != null) {
+			index++;
+			if (_data != null && index == 1) {
 
 				etCompanyName.Text = _data.CompanyName;
 				etCustomerName.Text = _data.Name;

@@ -119,7 +119,7 @@ namespace CYRAFEN
                         img.Source = StyleKit.Icons.Checked;
                         Checked = true;
                         Globe.IsCheckedAll = true;
-                        if (any != null)
+                        if (Globe.inventoryData.FirstOrDefault(t => t.ID == data.ID) != null)
                         {
                             return;
                         }

@@ -206,6 +206,7 @@ namespace CYRAFEN
             {
                 mainLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
+                count = 0;
                 GetCustomer(0);
                 _activityIndicator.IsVisible = false;
             }
@@ -214,6 +215,7 @@ namespace CYRAFEN
         {
             mainLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
+            count = 0;
             GetCustomer(0);
             _activityIndicator.IsVisible = false;
         }

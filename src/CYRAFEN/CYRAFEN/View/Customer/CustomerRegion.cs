@@ -78,6 +78,7 @@ namespace CYRAFEN
                 this.sheng = this.pkSHENG.Items[this.pkSHENG.SelectedIndex];
 
                 this.pkSHI.ItemsSource = this.GetRegion(this.sheng);
+                this.pkSHI.SelectedIndex = -1;
                 Globe.Region = sheng + "/";
 
             };
@@ -88,12 +89,15 @@ namespace CYRAFEN
             {
                 if (pkSHI.SelectedIndex == -1)
                 {
+                    this.shi = "";
+                    this.pkQU.ItemsSource = null;
                     return;
                 }
                 Globe.Region = "";
                 this.shi = this.pkSHI.Items[this.pkSHI.SelectedIndex];
 
                 this.pkQU.ItemsSource = this.GetRegion(this.shi);
+                this.pkQU.SelectedIndex = -1;
                 Globe.Region = sheng + shi + "/";
 
             };
@@ -102,11 +106,14 @@ namespace CYRAFEN
             {
                 if (pkQU.SelectedIndex == -1)
                 {
+                    this.qu = "";
+                    this.pkJIEDAO.ItemsSource = null;
                     return;
                 }
                 Globe.Region = "";
                 this.qu = this.pkQU.Items[this.pkQU.SelectedIndex];
                 this.pkJIEDAO.ItemsSource = this.GetRegion(this.qu);
+                this.pkJIEDAO.SelectedIndex = -1;
                 Globe.Region = sheng + shi + qu + "/";
 
             };
@@ -115,6 +122,7 @@ namespace CYRAFEN
             {
                 if (pkJIEDAO.SelectedIndex == -1)
                 {
+                    this.jiedao = "";
                     return;
                 }
 

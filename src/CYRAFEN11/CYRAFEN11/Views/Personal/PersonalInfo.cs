@@ -257,7 +257,7 @@ namespace CYRAFEN.Views.Personal
 						await this.DisplayAlert("设备故障", ":( 无相机支持", "确定");
 						return;
 					}
-					Device.BeginInvokeOnMainThread(async () =>
+					await Device.InvokeOnMainThreadAsync(async () =>
 					{
 						Plugin.Media.Abstractions.MediaFile photo = await Plugin.Media.CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions
 						{
@@ -278,7 +278,7 @@ namespace CYRAFEN.Views.Personal
 						await this.DisplayAlert("相册故障", ":( 相册未授权", "确定");
 						return;
 					}
-					Device.BeginInvokeOnMainThread(async () =>
+					await Device.InvokeOnMainThreadAsync(async () =>
 					{
 						Plugin.Media.Abstractions.MediaFile photo_pick = await Plugin.Media.CrossMedia.Current.PickPhotoAsync();
 
@@ -292,6 +292,7 @@ namespace CYRAFEN.Views.Personal
 				{
 					img.Source = Normal.StyleKit.Images.Upload;
 					btimg = null;
+					entity.Icon = null;
 				}
 			}
 			catch(Exception ex)

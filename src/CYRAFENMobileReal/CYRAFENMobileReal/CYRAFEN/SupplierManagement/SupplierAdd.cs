@@ -257,7 +257,7 @@ public class SupplierAdd:ContentPage
 
 		public void GetEntity(){
 			try {
-				entity = SupplierService.GetByID (_data.ID);
+				entity = SupplierService.GetByID (_data == null ? Guid.Empty : _data.ID);
 			} catch (Exception ee) {
 				DisplayAlert ("出错啦", Globe.MessageFormat (ee.Message), "确定");
 				Globe.LogDebugError ("供应商新增：获取供应商实体失败【"+ee.Message+"】",

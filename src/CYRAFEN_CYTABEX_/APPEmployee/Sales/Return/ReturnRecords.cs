@@ -131,6 +131,7 @@ namespace CYRAFEN {
 				orderLayout.Children.Clear();
 				//记录显示加语indicator
 				_activityIndicator.IsVisible = true;
+				count = 0;
 				GetProcurementRecoredsList(0);
 				//记录显示加载indicator消除
 				_activityIndicator.IsVisible = false;
@@ -142,6 +143,7 @@ namespace CYRAFEN {
 			orderLayout.Children.Clear();
 			//记录显示加语indicator
 			_activityIndicator.IsVisible = true;
+			count = 0;
 			GetProcurementRecoredsList(0);
 			//记录显示加载indicator消除
 			_activityIndicator.IsVisible = false;

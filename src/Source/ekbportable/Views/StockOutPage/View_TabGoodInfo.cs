@@ -155,6 +155,8 @@ namespace CYRAFEN
 			bodyGrid.Children.Add(goodsinfo,0,1);
 			bodyGrid.Children.Add(otherLayout,0,2);
 			bodyGrid.Children.Add (tabFrm, 0, 3);
+			bodyGrid.Children.Add (customerLayout, 0, 4);
+			bodyGrid.Children.Add (customer, 0, 5);
 
 			var mainPage = new ScrollView { Content=bodyGrid,
 				Padding=new Thickness(0),

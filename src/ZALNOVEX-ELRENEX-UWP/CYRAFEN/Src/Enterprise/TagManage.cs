@@ -147,6 +147,7 @@ namespace CYRAFEN
             {
                 mainLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
+                count = 0;
                 GetTag(0);
                 _activityIndicator.IsVisible = false;
 
@@ -156,6 +157,7 @@ namespace CYRAFEN
         {
             mainLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
+            count = 0;
             GetTag(0);
             _activityIndicator.IsVisible = false;
         }

@@ -91,6 +91,7 @@ namespace CYRAFEN
                 {
                     _activityIndicator.IsVisible = true;
                     mainLayout.Children.Clear();
+                    count = 0;
                     GetReturnList(0);
                      _activityIndicator.IsVisible = false;
                     hasscolled = true;
@@ -193,6 +194,7 @@ namespace CYRAFEN
             {
                  mainLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
+                count = 0;
                 GetReturnList(0);
                 _activityIndicator.IsVisible = false;
             }
@@ -201,6 +203,7 @@ namespace CYRAFEN
         {
             mainLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
+            count = 0;
             GetReturnList(0);
             _activityIndicator.IsVisible = false;
         }
@@ -231,7 +234,8 @@ namespace CYRAFEN
                         {
                             btnLoadMore.IsVisible = false;
                         }
-                        gid.Children.Add(cellwap, 0, 3);
+                        if (!gid.Children.Contains(cellwap))
+                            gid.Children.Add(cellwap, 0, 3);
 
                     }
                     else
@@ -242,7 +246,8 @@ namespace CYRAFEN
                         {
                             img.IsVisible = true;
                             gid.Children.Remove(cellwap);
-                            gid.Children.Add(img, 0, 3);
+                            if (!gid.Children.Contains(img))
+                                gid.Children.Add(img, 0, 3);
                         }
                     }
                 }

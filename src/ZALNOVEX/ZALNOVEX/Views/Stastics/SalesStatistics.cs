@@ -330,6 +330,8 @@ namespace ZALNOVEX.Views.Stastics
                 lyout.IsVisible = false;
                 _activityIndicator.IsVisible = true;
                 cellwap.IsVisible = false;
+                startTime = startDate.Date;
+                endTime = endDate.Date;
                 GetStatistics(0, startDate.Date, endDate.Date, false);
                 _activityIndicator.IsVisible = false;
                 cellwap.IsVisible = true;
@@ -479,11 +481,11 @@ namespace ZALNOVEX.Views.Stastics
                     }
                     return;
                 }
+                costprice.Text = model.TotleSalePrice + Globe.MoneyName;
+                ordercount.Text = model.TotleCount.ToString();
+                salestastic.Text = model.TotleProfit + Globe.MoneyName;
                 if (model.Data != null && model.Data.Count != 0)
                 {
-                    costprice.Text = model.TotleSalePrice + Globe.MoneyName;
-                    ordercount.Text = model.TotleCount.ToString();
-                    salestastic.Text = model.TotleProfit + Globe.MoneyName;
                     img.IsVisible = false;
                     foreach (var row in model.Data)
                     {

@@ -23,6 +23,7 @@ namespace CYRAFEN.Views.Warehouse
         public int index;
         public WarehouseService_Warehouse _data;
         public bool _isSrcond;
+        bool _regionPicking;                                                            //正在选择区域（页面被区域选择页盖住）
 
         public WarehouseDetails(WarehouseService_Warehouse data,bool isSecond)
         {
@@ -102,6 +103,7 @@ namespace CYRAFEN.Views.Warehouse
             };
             regionTap.Tapped += (object sender, EventArgs e) =>
             {
+                _regionPicking = true;
                 Navigation.PushAsync(new CustomerRegion());
             };
             backBarButton.GestureRecognizers.Add(returnTap);
@@ -159,6 +161,7 @@ namespace CYRAFEN.Views.Warehouse
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            _regionPicking = false;
             index++;
             if(!string.IsNullOrWhiteSpace(Globe.Region))
             {
@@ -218,7 +221,7 @@ namespace CYRAFEN.Views.Warehouse
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            if (!_isSrcond)
+            if (!_isSrcond || _regionPicking)
                 return;
             if (string.IsNullOrWhiteSpace(warehousename.Text))
             {

@@ -178,6 +178,7 @@ namespace CYRAFEN.Views.Warehouse
             {
                 mainLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
+                count = 0;
                 GetWarehouse(0);
                 _activityIndicator.IsVisible = false;
             }
@@ -187,6 +188,7 @@ namespace CYRAFEN.Views.Warehouse
         {
             mainLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
+            count = 0;
             GetWarehouse(0);                //searchbar不为空时搜索数据
             _activityIndicator.IsVisible = false;
 
