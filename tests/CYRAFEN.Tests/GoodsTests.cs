@@ -67,6 +67,23 @@ namespace CYRAFEN.Tests
             Assert.StartsWith("data:image/jpeg;base64,", GoodsInfoService.GetAttachedFile(apple.ID).Single());
             Assert.Equal(new[] { "水果" }, PurchaseSIService.GetGoodsGroupTags("苹果"));
 
+            // 已选五个标签时点第六个：不选中
+            UI.Toolbar(manage);
+            var goods = UI.WaitPage<GoodsEdit>(app);
+            goods.goodsname.Text = "梨";
+            UI.Tap(goods.lbtag);
+            var labels = UI.WaitPage<LabelSelect>(app);
+            for (var i = 1; i <= 6; i++)
+            {
+                UI.Toolbar(labels);
+                UI.Find<Entry>(labels).Text = "丁" + i;
+                UI.Click(labels, "确 定");
+            }
+            UI.Tap(labels, "丁6");
+            Assert.Equal((string)Normal.StyleKit.Icons.UnChecked, Normal.Globe.tag.Single(t => t.TagName == "丁6").Has);
+            UI.Back(app);
+            UI.Back(app);
+
             manage.searchbar.Text = "螺";
             manage.searchbar.OnSearchButtonPressed();
             Assert.DoesNotContain("苹果", UI.Texts(manage));
@@ -81,6 +98,8 @@ namespace CYRAFEN.Tests
         {
             var app = StockInTests.LogInWithWarehouses();
             StockInTests.StockIn(app, "苹果", "水果", "斤", "一号仓", "A区", "30", "5");
+            var id = GoodsInfoService.GetGoodsInfoList("苹果", null, "", "", 10, 0).Single().ID;
+            GoodsInfoService.EditSaveGoods(GoodsInfoService.GetByID(id), new[] { "data:image/jpeg;base64,/9gA" });
             var manage = UI.Open(app, new GoodsManage());
             UI.Tap(manage, "苹果");
             UI.WaitFor(() => UI.Texts(manage).Contains("批次号："), "展开批次");
@@ -89,11 +108,21 @@ namespace CYRAFEN.Tests
             Assert.Equal("苹果", edit.goodsname.Text);
             edit.code.Text = "PG-002";
             edit.price.Text = "7.5";
+            var photo = Path.GetTempFileName();
+            File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 1 });
+            CrossMedia.Current.Photos.Enqueue(photo);
+            UI.Answer("相册上传");
+            UI.Tap(UI.All<Image>(edit).First(i => i.GestureRecognizers.Count > 0 && !(i.Source is FileImageSource)));
+            UI.Tap(edit.lbtag);
+            UI.WaitPage<LabelSelect>(app);
+            UI.Back(app);
+            UI.WaitPage<GoodsEdit>(app);
             UI.Click(edit, "确 认");
             Assert.Equal("提示：保存商品信息成功", UI.LastAlert());
             UI.WaitPage<GoodsManage>(app);
             Assert.Contains("PG-002", UI.Texts(manage));
             Assert.Equal(750, GoodsInfoService.GetGoodsInfoList("苹果", null, "", "", 10, 0).Single().Batch.Single().PreSale);
+            Assert.Equal(new[] { "data:image/jpeg;base64,/9gB" }, GoodsInfoService.GetAttachedFile(id));
         }
 
         [Fact]
@@ -131,6 +160,10 @@ namespace CYRAFEN.Tests
             UI.Tap(manage, "厂家");
             UI.WaitFor(() => !UI.Texts(manage).Contains("厂家"), "删除后列表");
             Assert.Empty(TagService.GetAll(20));
+
+            for (var i = 1; i <= 11; i++)
+                TagService.Save(new Data.Tag { TagName = "丙" + i.ToString("D2"), TagType = 20 });
+            UI.LoadMoreAfterANewSearch(manage, manage.searchbar, "丙");
         }
     }
 }

@@ -45,6 +45,16 @@ namespace CYRAFEN.Tests
             Assert.Contains("B区", texts);
             Assert.Contains("30", texts);
             Assert.Contains("20", texts);
+
+            UI.Back(app);
+            var alerts = UI.AlertCount();
+            manage.searchbar.Text = "苹果";
+            manage.searchbar.OnSearchButtonPressed();
+            Assert.Equal(alerts, UI.AlertCount());
+            Assert.Contains("苹果", UI.Texts(manage));
+            StockInTests.StockInElevenGoods("丙");
+            UI.LoadMoreAfterANewSearch(manage, manage.searchbar, "丙");
+            Assert.Single(manage.gid.Children, c => c == manage.cellwap);
         }
 
         [Fact]
@@ -81,11 +91,15 @@ namespace CYRAFEN.Tests
             UI.Tap(setting, "苹果");
             var details = UI.WaitPage<GoodsWarnningSettingDetails>(app);
             var quantity = UI.All<Layout_StyleNoneEntry>(details).First(e => e.Keyboard == Keyboard.Numeric);
+            quantity.Text = "-1";
+            quantity.Unfocus();
             quantity.Text = "60";
             quantity.Unfocus();
             var expired = UI.All<DatePicker>(details).First();
             expired.Date = DateTime.Today.AddDays(-1);
             expired.Unfocus();
+            UI.Click(details, "确 认");
+            Assert.Equal("提示：设置成功", UI.LastAlert());
             var batches = GoodsWarningService.GetWarningList("苹果", null, null, 0, 0, 10).Single().Batch;
             Assert.Contains(batches, b => b.WarningQty == 60 && b.Expired == DateTime.Today.AddDays(-1));
 
@@ -96,6 +110,9 @@ namespace CYRAFEN.Tests
             Assert.Contains("苹果", UI.Texts(warning.Children[1]));
             warning.CurrentPage = warning.Children[2];
             Assert.Contains("梨", UI.Texts(warning.Children[2]));
+
+            StockInTests.StockInElevenGoods("丙");
+            UI.LoadMoreAfterANewSearch(setting, setting.searchbar, "丙");
         }
     }
 }

@@ -16,6 +16,11 @@ namespace CYRAFEN.Tests
             UI.Pick(picker.pkSHENG, province);
             UI.Pick(picker.pkSHI, city);
             UI.Pick(picker.pkQU, district);
+            UI.Pick(picker.pkSHENG, "北京市");
+            Assert.Empty(picker.pkQU.Items);
+            UI.Pick(picker.pkSHENG, province);
+            UI.Pick(picker.pkSHI, city);
+            UI.Pick(picker.pkQU, district);
             UI.Back(app);
         }
 
@@ -54,6 +59,18 @@ namespace CYRAFEN.Tests
                 PickRegion(app, "广东省", "深圳市", "南山区");
                 UI.Tap(add.lbtag);
                 PickTag(app, "厂家", name == "华南五金");
+                if (name == "华南五金")
+                {
+                    // 在选择标签页新增一个标签后用菜单删除：不再算作已选
+                    UI.Tap(add.lbtag);
+                    var tags = UI.WaitPage<CustomerTag>(app);
+                    UI.Toolbar(tags);
+                    UI.Find<Entry>(tags).Text = "临时";
+                    UI.Click(tags, "确 定");
+                    UI.All<ViewCell>(tags).Single(c => ((CustomerTag.Tags)c.BindingContext).TagName == "临时").ContextActions[0].Activate();
+                    Assert.Equal(new[] { "厂家" }, Normal.Globe.supplierTagList);
+                    UI.Back(app);
+                }
                 UI.Click(add, "确 认");
                 Assert.Equal("提示：保存供应商信息成功", UI.LastAlert());
                 UI.WaitPage<SupplierManage>(app);
@@ -137,6 +154,12 @@ namespace CYRAFEN.Tests
             UI.Tap(manage, "张三");
             UI.WaitFor(() => !UI.Texts(manage).Contains("张三"), "删除后列表");
             Assert.Equal(new[] { "李四" }, CustomerService.Search("", 10, 0).Select(c => c.Name));
+
+            for (var i = 1; i <= 11; i++)
+                CustomerService.Save(new Data.Customer { Name = "丙" + i.ToString("D2"), Phone = "137000000" + i.ToString("D2") });
+            UI.LoadMoreAfterANewSearch(manage, manage.searchbar, "丙");
+            var select = UI.Open(app, new CustomerSelect());
+            UI.LoadMoreAfterANewSearch(select, select.searchbar, "丙");
         }
 
         [Fact]

@@ -50,13 +50,18 @@ namespace CYRAFEN.Tests
         [Fact]
         public void ReturnToStockRaisesInventoryAndDamageDoesNot()
         {
-            ReturnPartAndDamagePart();
+            var app = ReturnPartAndDamagePart();
             var apple = InventoryService.Search("苹果", 0, 10).Single();
             Assert.Equal(24, apple.Quantity);
             Assert.Contains(InventoryService.GetInventoryDetail(apple.GoodsID).Inventory, i => i.Warehouse == "二号仓" && i.Quantity == 4);
             var line = ReturnSIService.GetReturnList("", "苹果", null, null, 0, 10).Single().Details.Single();
             Assert.Equal(4, line.ReturnQty);
             Assert.Equal(3, line.DamageQty);
+
+            StockOutTests.StockOutElevenGoods("丙");
+            var list = UI.Open(app, new StockInT());
+            UI.LoadMoreAfterANewSearch(list, list.searchbar, "丙");
+            Assert.Single(list.gid.Children, c => c == list.cellwap);
         }
 
         [Fact]
@@ -80,6 +85,18 @@ namespace CYRAFEN.Tests
             Assert.Contains(record.NO, UI.Text(damage));
             Assert.Contains("3斤", UI.Texts(damage));
             Assert.Contains(record.UserName, UI.Texts(damage));
+
+            StockOutTests.StockOutElevenGoods("丙");
+            var warehouse = PurchaseSIService.GetWarehouse().First().ID;
+            foreach (var detail in ReturnSIService.GetReturnList("", "丙", null, null, 0, 20).SelectMany(r => r.Details))
+            {
+                ReturnSIService.ReturnStockIn(new ReturnSIService_StockInModel { StockOutDetailID = detail.StockOutDetailID, WarehouseID = warehouse, Quantity = 1 });
+                ReturnSIService.DamageGoods(new ReturnSIService_DamageModel { StockOutDetailID = detail.StockOutDetailID, Quantity = 1 });
+            }
+            returns = UI.Open(app, new ReturnRecords());
+            UI.LoadMoreAfterANewSearch(returns, returns.searchbar, "丙");
+            damages = UI.Open(app, new GoodsDamage());
+            UI.LoadMoreAfterANewSearch(damages, damages.searchbar, "丙");
         }
     }
 }

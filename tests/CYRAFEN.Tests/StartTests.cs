@@ -21,6 +21,7 @@ namespace CYRAFEN.Tests
             string phone;
             var app = UI.LogIn(out phone);
             Assert.Equal(new[] { "首页", "记录", "库存", "用户" }, MainOf(app).Children.Select(p => p.Title));
+            Assert.False(Application.Current.Properties.ContainsKey(Normal.Globe.LoginPasswordKey));
 
             var again = PhoneHost.Start(TestServer.Server.Url);
             Assert.IsType<Main>(((NavigationPage)again.MainPage).RootPage);
@@ -149,6 +150,11 @@ namespace CYRAFEN.Tests
             var user = SaaSSystemService.GetUserByID(Normal.Globe.UserID);
             Assert.Equal("王老板", user.Name);
             Assert.Equal("data:image/jpeg;base64,/9gJ", user.Icon);
+            TapModule(app, personal, "个人信息", typeof(PersonalInfo));
+            UI.Answer("删除");
+            UI.Tap(UI.All<Image>(UI.Top(app)).First(i => i.GestureRecognizers.Count > 0));
+            UI.Click(UI.Top(app), "确 认");
+            Assert.Null(SaaSSystemService.GetUserByID(Normal.Globe.UserID).Icon);
 
             TapModule(app, personal, "意见反馈", typeof(CustomerFeeBack));
             var feedback = UI.Top(app);

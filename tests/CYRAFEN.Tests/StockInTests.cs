@@ -4,6 +4,7 @@ using CYRAFEN.Service;
 using CYRAFEN.Views.Bin;
 using CYRAFEN.Views.SupplierAndCost;
 using CYRAFEN.Views.SuppliserAndCost;
+using CYRAFEN.Views.Warehouse;
 using Xamarin.Forms;
 using Xunit;
 
@@ -26,6 +27,17 @@ namespace CYRAFEN.Tests
                 BinService.Save(new Data.Bin { Name = "B区", WarehouseID = warehouse.ID });
             }
             return app;
+        }
+
+        /// <summary>
+        /// 用服务在一号仓入库 11 种商品（prefix01…prefix11，各 10 个）
+        /// </summary>
+        internal static void StockInElevenGoods(string prefix)
+        {
+            var warehouse = PurchaseSIService.GetWarehouse().Single(w => w.Name == "一号仓");
+            for (var i = 1; i <= 11; i++)
+                PurchaseSIService.StockIn(new Data.Goods { Name = prefix + i.ToString("D2"), Unit = "个" },
+                    new PurchaseSIService_StockInModel { WarehouseID = warehouse.ID, Quantity = 10, PreSale = 100 }, new string[0], new Guid[0]);
         }
 
         /// <summary>
@@ -86,6 +98,18 @@ namespace CYRAFEN.Tests
             UI.Back(app);
             UI.WaitPage<StockInC>(app);
             Assert.Equal("C区", page.bins.Items[page.bins.SelectedIndex]);
+            UI.Tap(UI.All<Label>(page).First(l => l.Text == "添加"));
+            var warehouse = UI.WaitPage<WarehouseDetails>(app);
+            warehouse.warehousename.Text = "三号仓";
+            UI.Tap(warehouse.regionLab);
+            UI.Pick(UI.WaitPage<CustomerRegion>(app).pkSHENG, "广东省");
+            UI.Back(app);
+            UI.Back(app);
+            Assert.Equal("广东省", WarehouseService.Search("三号", 10, 0).Single().Region);
+            page.quantity.Text = "5";
+            page.price.Text = ".";
+            UI.Click(page, "确 认");
+            Assert.Equal("提示：价格格式不正确", UI.LastAlert());
             UI.Back(app);
 
             StockIn(app, "苹果", "水果", "斤", "一号仓", "A区", "30", "5.5");
@@ -146,6 +170,13 @@ namespace CYRAFEN.Tests
             Assert.Equal(35, batch.CostPrice);
             Assert.Equal("华南五金", batch.SupplierName);
             Assert.Contains("0.35", UI.Text(manage));
+
+            StockInElevenGoods("丙");
+            UI.LoadMoreAfterANewSearch(manage, manage.searchbar, "丙");
+            for (var i = 1; i <= 13; i++)
+                SupplierService.Save(new Data.Supplier { Name = "丙" + i.ToString("D2") });
+            var suppliers = UI.Open(app, new SelectSupplier());
+            UI.LoadMoreAfterANewSearch(suppliers, suppliers.searchbar, "丙", 12);
         }
     }
 }

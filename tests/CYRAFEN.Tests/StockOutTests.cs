@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CYRAFEN.Api.Controls;
 using CYRAFEN.Service;
@@ -25,6 +26,20 @@ namespace CYRAFEN.Tests
             CustomerService.Save(new Data.Customer { Name = "张三", Phone = "13500000001" });
             CustomerService.Save(new Data.Customer { Name = "李四", Phone = "13500000002" });
             return app;
+        }
+
+        /// <summary>
+        /// 入库 11 种商品，再各出库 2 个给张三（11 张出库单）
+        /// </summary>
+        internal static void StockOutElevenGoods(string prefix)
+        {
+            StockInTests.StockInElevenGoods(prefix);
+            var customer = CustomerService.Search("张三", 10, 0).Single().ID;
+            foreach (var inventory in InventoryService.GetInventory(prefix, null, null, 0, 20))
+            {
+                inventory.SaleQuantity = 2;
+                StockOutService.Save(new StockOutService.StockOutService_StockOutViewModel { CustomerID = customer, StockOutType = 10 }, new List<InventoryService_InventoryForStockOut> { inventory });
+            }
         }
 
         /// <summary>
@@ -76,6 +91,14 @@ namespace CYRAFEN.Tests
             select.searchbar.OnSearchButtonPressed();
             Assert.DoesNotContain("苹果", UI.Texts(select));
             UI.Tap(select, "螺丝");
+            select.searchbar.OnSearchButtonPressed();
+            UI.Tap(select.CheckedAll);
+            Assert.Single(Normal.Globe.inventoryData, i => i.Goods == "螺丝");
+            UI.Tap(select.CheckedAll);
+            UI.Tap(select.CheckedAll);
+            Assert.Single(Normal.Globe.inventoryData, i => i.Goods == "螺丝");
+            UI.Tap(select.CheckedAll);
+            UI.Tap(select, "螺丝");
             UI.Click(select, "确 认");
             var page = UI.WaitPage<StockOutNew>(app);
             Assert.DoesNotContain(scanner, page.Navigation.NavigationStack);
@@ -107,6 +130,11 @@ namespace CYRAFEN.Tests
             var details = UI.WaitPage<OrderDetials>(app);
             Assert.Contains("螺丝", UI.Texts(details));
             Assert.Contains("40个", UI.Text(details).Replace(" ", ""));
+
+            StockOutElevenGoods("丙");
+            manage = UI.Open(app, new OrderManage());
+            UI.LoadMoreAfterANewSearch(manage, manage.searchbar, "丙");
+            Assert.Single(manage.gid.Children, c => c == manage.cellwap);
         }
 
         [Fact]
@@ -126,6 +154,10 @@ namespace CYRAFEN.Tests
             statistics.searchbar.Text = "张三";
             statistics.searchbar.OnSearchButtonPressed();
             Assert.Equal("1", statistics.ordercount.Text);
+            foreach (var date in UI.All<DatePicker>(statistics))
+                date.Date = DateTime.Today.AddYears(-1);
+            UI.Click(statistics, "确 定");
+            Assert.Equal("0", statistics.ordercount.Text);
         }
     }
 }

@@ -129,6 +129,20 @@ namespace CYRAFEN.Tests
         public static Page Top(App app) => PhoneHost.Shown(app);
 
         /// <summary>
+        /// 搜索 prefix 并翻到第二页，再搜索一次再翻页：第二次也接着第一页列出，共 pageSize + 1 条以 prefix 开头的
+        /// </summary>
+        public static void LoadMoreAfterANewSearch(Page page, SearchBar searchbar, string prefix, int pageSize = 10)
+        {
+            searchbar.Text = prefix;
+            for (var i = 0; i < 2; i++)
+            {
+                searchbar.OnSearchButtonPressed();
+                Click(page, "加载更多...");
+            }
+            Assert.Equal(pageSize + 1, Texts(page).Where(t => t.StartsWith(prefix) && t != prefix).Distinct().Count());
+        }
+
+        /// <summary>
         /// 等到新页面出现
         /// </summary>
         public static T WaitPage<T>(App app) where T : Page

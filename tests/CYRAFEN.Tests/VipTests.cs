@@ -19,6 +19,7 @@ namespace CYRAFEN.Tests
             UI.Tap(UploadVip.three);
             UI.Click(upload, "立 即 开 通");
             var pay = UI.WaitPage<OrderPayInfo>(app);
+            Assert.Contains("加载中", UI.Texts(Normal.Globe.loadingPage));
             var alerts = UI.AlertCount();
             UI.Click(pay, "确 认 支 付");
             UI.WaitFor(() => UI.AlertCount() > alerts, "支付结果");

@@ -69,6 +69,10 @@ namespace CYRAFEN.Tests
             UI.Tap(manage, "二号仓");
             UI.WaitFor(() => !UI.Texts(manage).Contains("二号仓"), "删除后列表");
             Assert.Empty(WarehouseService.Search("二号", 10, 0));
+
+            for (var i = 1; i <= 11; i++)
+                WarehouseService.Save(new Data.Warehouse { Name = "丙" + i.ToString("D2") });
+            UI.LoadMoreAfterANewSearch(manage, manage.searchbar, "丙");
         }
 
         static void AddBin(App app, BinManage manage, string name, string warehouse)
