@@ -110,9 +110,14 @@ namespace CYRAFEN.Tests
             edit.price.Text = "7.5";
             var photo = Path.GetTempFileName();
             File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 1 });
+            var first = UI.All<Image>(edit).First(i => i.GestureRecognizers.Count > 0 && !(i.Source is FileImageSource));
+            CrossMedia.Current.Photos.Enqueue(photo + ".missing");
+            UI.Answer("相册上传");
+            UI.Tap(first);
+            Assert.StartsWith("出错啦：上传照片失败", UI.LastAlert());
             CrossMedia.Current.Photos.Enqueue(photo);
             UI.Answer("相册上传");
-            UI.Tap(UI.All<Image>(edit).First(i => i.GestureRecognizers.Count > 0 && !(i.Source is FileImageSource)));
+            UI.Tap(first);
             UI.Tap(edit.lbtag);
             UI.WaitPage<LabelSelect>(app);
             UI.Back(app);

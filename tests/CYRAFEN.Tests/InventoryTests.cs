@@ -87,6 +87,7 @@ namespace CYRAFEN.Tests
         {
             var app = LogInWithApplesInTwoBins();
             GoodsInfoService.SaveGoods(new Data.Goods { Name = "梨" }, new string[0]);
+            TestServer.StorePngPhoto("苹果");
             var setting = UI.Open(app, new GoodsWarnningSetting());
             UI.Tap(setting, "苹果");
             var details = UI.WaitPage<GoodsWarnningSettingDetails>(app);

@@ -58,8 +58,12 @@ namespace CYRAFEN.Tests
             Assert.Equal(4, line.ReturnQty);
             Assert.Equal(3, line.DamageQty);
 
-            StockOutTests.StockOutElevenGoods("丙");
+            TestServer.StorePngPhoto("苹果");
             var list = UI.Open(app, new StockInT());
+            UI.Click(list, "退 货");
+            Assert.Contains("苹果", UI.Texts(UI.WaitPage<StockInT_TH>(app)));
+            UI.Back(app);
+            StockOutTests.StockOutElevenGoods("丙");
             UI.LoadMoreAfterANewSearch(list, list.searchbar, "丙");
             Assert.Single(list.gid.Children, c => c == list.cellwap);
         }

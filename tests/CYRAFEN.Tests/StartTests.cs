@@ -142,6 +142,10 @@ namespace CYRAFEN.Tests
             info.username.Text = "王老板";
             var photo = System.IO.Path.GetTempFileName();
             System.IO.File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 9 });
+            CrossMedia.Current.Photos.Enqueue(photo + ".missing");
+            UI.Answer("相册上传");
+            UI.Tap(UI.All<Image>(info).First(i => i.GestureRecognizers.Count > 0));
+            Assert.StartsWith("出错啦：上传照片失败", UI.LastAlert());
             CrossMedia.Current.Photos.Enqueue(photo);
             UI.Answer("相册上传");
             UI.Tap(UI.All<Image>(info).First(i => i.GestureRecognizers.Count > 0));

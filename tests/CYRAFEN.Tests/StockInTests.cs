@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using CYRAFEN.Service;
 using CYRAFEN.Views.Bin;
 using CYRAFEN.Views.SupplierAndCost;
 using CYRAFEN.Views.SuppliserAndCost;
 using CYRAFEN.Views.Warehouse;
+using Plugin.Media;
 using Xamarin.Forms;
 using Xunit;
 
@@ -110,6 +112,10 @@ namespace CYRAFEN.Tests
             page.price.Text = ".";
             UI.Click(page, "确 认");
             Assert.Equal("提示：价格格式不正确", UI.LastAlert());
+            CrossMedia.Current.Photos.Enqueue(Path.GetTempFileName() + ".missing");
+            UI.Answer("相册上传");
+            UI.Tap(UI.Find<Image>(page, i => i.Source is FileImageSource f && f.File == "Upload.png"));
+            Assert.StartsWith("出错啦：上传照片失败", UI.LastAlert());
             UI.Back(app);
 
             StockIn(app, "苹果", "水果", "斤", "一号仓", "A区", "30", "5.5");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using CYRAFEN.Api;
@@ -39,6 +40,15 @@ namespace CYRAFEN.Tests
         /// 短信替身发出的验证码
         /// </summary>
         public static string SentCode(string phone, string purpose) => Server.Store.Sms.Codes[phone + "/" + purpose];
+
+        /// <summary>
+        /// 别的终端给商品另存了一张本应用读不了的照片（PNG，缩略图不变）
+        /// </summary>
+        public static void StorePngPhoto(string goods)
+        {
+            var id = Service.GoodsInfoService.GetGoodsInfoList(goods, null, "", "", 10, 0).Single().ID;
+            Server.Store.Files.Add(new Data.AttachedFile { AccountID = Server.Store.Goods.First(g => g.ID == id).AccountID, ID = Guid.NewGuid(), SourceID = id, Content = "data:image/png;base64,AAAA" });
+        }
 
         /// <summary>
         /// 用 App 的服务类注册一个新账号并登录
