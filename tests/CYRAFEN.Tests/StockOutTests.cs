@@ -111,6 +111,11 @@ namespace CYRAFEN.Tests
 
             Assert.Equal(20, InventoryService.Search("苹果", 0, 10).Single().Quantity);
             Assert.Equal(60, InventoryService.Search("螺丝", 0, 10).Single().Quantity);
+
+            StockInTests.StockInElevenGoods("丙");
+            UI.Toolbar(OpenScanner(app));
+            select = UI.WaitPage<InventorySelect>(app);
+            UI.LoadMoreAfterANewSearch(select, select.searchbar, "丙");
         }
 
         [Fact]
