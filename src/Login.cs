@@ -187,7 +187,7 @@ namespace CYRAFEN
         }
 
         /// <summary>
-        /// 从Properties中读取用户信息
+        /// 从Properties中读取用户信息，从安全存储中读取密码
         /// </summary>
         protected override void OnAppearing()
         {
@@ -198,10 +198,11 @@ namespace CYRAFEN
                 tbUser.Text = (string)Xamarin.Forms.Application.Current.Properties[Globe.LoginUserKey];
                 tbUser_Android.Text = (string)Xamarin.Forms.Application.Current.Properties[Globe.LoginUserKey];
             }
-            if (Xamarin.Essentials.SecureStorage.GetAsync(Globe.LoginPasswordKey).Result != null)
+            var password = Xamarin.Essentials.SecureStorage.GetAsync(Globe.LoginPasswordKey).Result;
+            if (password != null)
             {
-                tbPassword.Text = Xamarin.Essentials.SecureStorage.GetAsync(Globe.LoginPasswordKey).Result;
-                tbPwd_Android.Text = Xamarin.Essentials.SecureStorage.GetAsync(Globe.LoginPasswordKey).Result;
+                tbPassword.Text = password;
+                tbPwd_Android.Text = password;
             }
         }
 

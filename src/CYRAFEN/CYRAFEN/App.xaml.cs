@@ -45,13 +45,14 @@ namespace CYRAFEN
 
             try
             {
-                if (Current.Properties.ContainsKey(Normal.Globe.LoginUserKey) && Xamarin.Essentials.SecureStorage.GetAsync(Normal.Globe.LoginPasswordKey).Result != null)
+                var password = Xamarin.Essentials.SecureStorage.GetAsync(Normal.Globe.LoginPasswordKey).Result;
+                if (Current.Properties.ContainsKey(Normal.Globe.LoginUserKey) && password != null)
                 {
                     Normal.Globe.list.Add((string)Current.Properties[Normal.Globe.LoginUserKey]);
                     var userinfo = Api.ApiClient.Instance.Login
 					(
                         (string)Current.Properties[Normal.Globe.LoginUserKey],
-                        Xamarin.Essentials.SecureStorage.GetAsync(Normal.Globe.LoginPasswordKey).Result
+                        password
                     );
                     Normal.Globe.UserID = userinfo.id;
                     Normal.Globe.UserName = userinfo.name;

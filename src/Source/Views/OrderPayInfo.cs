@@ -207,7 +207,7 @@ namespace CYRAFEN.Views
                                 return;
                             }
 
-                            if (n >= 30)
+                            if (n == 30)
                             {
                                 await Navigation.RemovePopupPageAsync(Globe.loadingPage);//结束loding
                                 await DisplayAlert("提示", "支付超时，请稍后查询支付状态", "确定");
@@ -237,7 +237,7 @@ namespace CYRAFEN.Views
                     }
 
                 }
-                //一直没有收到支付结果
+                //轮询结束仍未得到支付结果
                 await Navigation.RemovePopupPageAsync(Globe.loadingPage);//结束loding
                 await DisplayAlert("提示", "支付超时，请稍后查询支付状态", "确定");
                 await Navigation.PopAsync();
