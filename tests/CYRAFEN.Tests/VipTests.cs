@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CYRAFEN.Service.Common;
 using CYRAFEN.Service.EditionOrder;
 using CYRAFEN.Views;
@@ -37,6 +38,20 @@ namespace CYRAFEN.Tests
             EditionService.OnNotifyEvent(orderNo, "54");
             Assert.Equal(0, EditionService.GetEditionOrderState(orderNo));
             Assert.False(SaaSPermissionService.GetUserPermissionByModuleName("商品管理"));
+
+            // 售价有角分时套餐价不带二进制小数的尾巴
+            var edition = TestServer.Server.Store.Editions.Single(e => e.SalePrice == 1800);
+            edition.SalePrice = 1810;
+            try
+            {
+                app = UI.LogIn(out phone);
+                UI.Open(app, new UploadVip(Normal.Globe._Account));
+                Assert.Equal("54.3", UploadVip.three.Text);
+            }
+            finally
+            {
+                edition.SalePrice = 1800;
+            }
         }
 
         [Fact]
