@@ -30,6 +30,7 @@ namespace CYRAFEN.Tests
         public void InventorySearchByTextAndQRCodeWithDetails()
         {
             var app = LogInWithApplesInTwoBins();
+            StockInTests.StockIn(app, "螺丝", "五金", "个", "一号仓", "A区", "100", "1");
             GoodsInfoService.SaveGoods(new Data.Goods { Name = "梨" }, new string[0]);
             var manage = UI.Open(app, new InventoryManage());
             Assert.Contains("苹果", UI.Texts(manage));
@@ -37,7 +38,9 @@ namespace CYRAFEN.Tests
             UI.Toolbar(manage);
             UI.WaitPage<ZXingScannerPage>(app).Scan(InventoryIn("B区") + ",苹果");
             UI.WaitPage<InventoryManage>(app);
+            manage.searchbar.OnSearchButtonPressed();
             Assert.Contains("苹果", UI.Texts(manage));
+            Assert.DoesNotContain("螺丝", UI.Texts(manage));
             UI.Tap(manage, "苹果");
             var details = UI.WaitPage<InventoryDetails>(app);
             var texts = UI.Text(details);
@@ -48,10 +51,10 @@ namespace CYRAFEN.Tests
 
             UI.Back(app);
             var alerts = UI.AlertCount();
-            manage.searchbar.Text = "苹果";
+            manage.searchbar.Text = "螺丝";
             manage.searchbar.OnSearchButtonPressed();
             Assert.Equal(alerts, UI.AlertCount());
-            Assert.Contains("苹果", UI.Texts(manage));
+            Assert.Contains("螺丝", UI.Texts(manage));
             StockInTests.StockInElevenGoods("丙");
             UI.LoadMoreAfterANewSearch(manage, manage.searchbar, "丙");
             Assert.Single(manage.gid.Children, c => c == manage.cellwap);

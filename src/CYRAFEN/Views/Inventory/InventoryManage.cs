@@ -157,8 +157,8 @@ namespace CYRAFEN.Views.Inventory
                                 }
                                 else 
                                 {
-                                    ISQRCODE=true;
                                     searchbar.Text = result_temp;
+                                    ISQRCODE=true;
                                 }
                                 _activityIndicator.IsVisible= true;
                             }      
@@ -204,8 +204,8 @@ namespace CYRAFEN.Views.Inventory
                             }
                             else
                             {
-                                ISQRCODE=true;
                                 searchbar.Text = result_temp;
+                                ISQRCODE=true;
                             }
                             _activityIndicator.IsVisible= true;
                         }                
@@ -232,6 +232,7 @@ namespace CYRAFEN.Views.Inventory
         }
         private void TextChangedSearch(object sender,TextChangedEventArgs e)
         {
+            ISQRCODE = false;
             index++;
             if(index==1)
             {
@@ -252,7 +253,6 @@ namespace CYRAFEN.Views.Inventory
         }
         public void SearchInventory(Object sender, EventArgs e)
         {
-            ISQRCODE = false;
             orderLayout.Children.Clear();
             _activityIndicator.IsVisible= true;
             count = 0;
