@@ -125,7 +125,7 @@ namespace CYRAFEN.Tests
             TapModule(app, tabs[2], "商品库存", typeof(Views.Inventory.InventoryManage));
             TapModule(app, tabs[2], "仓库调拨", typeof(UploadVip));
             TapModule(app, tabs[2], "预警设置", typeof(UploadVip));
-            TapModule(app, tabs[3], "成本管理", typeof(Views.SuppliserAndCost.SupplierAndCostManage));
+            TapModule(app, tabs[3], "成本管理", typeof(Views.SupplierAndCost.SupplierAndCostManage));
             TapModule(app, tabs[3], "标签管理", typeof(TagManage));
             TapModule(app, tabs[3], "客户管理", typeof(UploadVip));
             TapModule(app, tabs[3], "修改密码", typeof(Register));

@@ -4,7 +4,6 @@ using System.Linq;
 using CYRAFEN.Service;
 using CYRAFEN.Views.Bin;
 using CYRAFEN.Views.SupplierAndCost;
-using CYRAFEN.Views.SuppliserAndCost;
 using CYRAFEN.Views.Warehouse;
 using Plugin.Media;
 using Xamarin.Forms;

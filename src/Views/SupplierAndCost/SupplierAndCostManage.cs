@@ -8,7 +8,7 @@ using CYRAFEN.Trans;
 using CYRAFEN.Trans.Trans_Layout;
 using CYRAFEN.Trans.Trans_Views;
 
-namespace CYRAFEN.Views.SuppliserAndCost
+namespace CYRAFEN.Views.SupplierAndCost
 {
     public class SupplierAndCostManage : ContentPage
     {

@@ -247,7 +247,7 @@ namespace CYRAFEN
                 cost.BackgroundColor = Color.White;
                 if (await GetPermission("供应商和成本管理"))
                 {
-                    await Navigation.PushAsync(new CYRAFEN.Views.SuppliserAndCost.SupplierAndCostManage());
+                    await Navigation.PushAsync(new CYRAFEN.Views.SupplierAndCost.SupplierAndCostManage());
                 }
                 cost.IsEnabled = true;
             };
