@@ -7,14 +7,14 @@ namespace CYRAFEN.Service
 {
     public class InventoryService
     {
-        public static List<InventoryService_InventoryForStockOut> GetInventory(string Name,string[] tags,Guid[] ids, int pageSize, int pageIndex)
+        public static List<InventoryService_InventoryForStockOut> GetInventory(string Name,string[] tags,Guid[] ids, int pageIndex, int pageSize)
         {
-            object[] _ = new object[] { Name, tags, ids, pageIndex, pageSize };
+            object[] _ = new object[] { Name, tags, ids, pageSize, pageIndex };
             return ApiClient.Instance.Invoke<List<InventoryService_InventoryForStockOut>, object>("ZALNOVEX.InventoryService.GetInventory", _);
         }
-        public static List<InventoryService_Inventory> Search(string Name, int pageSize, int pageIndex)
+        public static List<InventoryService_Inventory> Search(string Name, int pageIndex, int pageSize)
         {
-            object[] _ = new object[] { Name, null, null, pageIndex, pageSize };
+            object[] _ = new object[] { Name, null, null, pageSize, pageIndex };
             return ApiClient.Instance.Invoke<List<InventoryService_Inventory>, object>("ZALNOVEX.InventoryService.Search", _);
         }
 

@@ -9,8 +9,7 @@ namespace CYRAFEN.Service
         public static AccountUser GetUserByID(Guid id)
         {
             object[] _p = { id };
-            var res = ApiClient.Instance.Invoke<AccountUser, object>("ZALNOVEX.SaaSSystemService.GetUserByID", _p);
-            return res;
+            return ApiClient.Instance.Invoke<AccountUser, object>("ZALNOVEX.SaaSSystemService.GetUserByID", _p);
         }
 
 

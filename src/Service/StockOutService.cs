@@ -31,9 +31,7 @@ namespace CYRAFEN.Service
         public static List<StockOutService_StockOutListView> Search(string NO, int Type, string Good, string Customer, string User, DateTime StartDate, DateTime EndDate, int pageSize, int pageIndex)
         {
             object[] _p = { NO, Type, Good, Customer, User, StartDate, EndDate, pageSize, pageIndex };
-            var res = ApiClient.Instance.Invoke<List<StockOutService_StockOutListView>, object>("ZALNOVEX.StockOutService.Search", _p);
-
-            return res;
+            return ApiClient.Instance.Invoke<List<StockOutService_StockOutListView>, object>("ZALNOVEX.StockOutService.Search", _p);
         }
 
 
@@ -61,8 +59,7 @@ namespace CYRAFEN.Service
         {
 
             object[] _p = { StockOutID};
-            var res = ApiClient.Instance.Invoke<List<StockOutService_StockOutDetailView>, object>("ZALNOVEX.StockOutService.GetStockOutDetail", _p);
-            return res;
+            return ApiClient.Instance.Invoke<List<StockOutService_StockOutDetailView>, object>("ZALNOVEX.StockOutService.GetStockOutDetail", _p);
         }
 
         public class StockOutService_StockOutDetailView

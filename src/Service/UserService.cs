@@ -15,8 +15,7 @@ namespace CYRAFEN.Service
         public static string RegisterPhoneVcode(string phone)
         {
             object[] _p = { phone };
-            var res = ApiClient.Instance.Invoke<object>("ZALNOVEX.SaaSUserService.RegisterPhoneVcode", _p);
-            return (string)res;
+            return (string)ApiClient.Instance.Invoke<object>("ZALNOVEX.SaaSUserService.RegisterPhoneVcode", _p);
         }
 
 
@@ -28,8 +27,7 @@ namespace CYRAFEN.Service
         public static string ModifyPasswordPhoneVcode(string phone)
         {
             object[] _p = { phone };
-            var res = ApiClient.Instance.Invoke<object>("ZALNOVEX.SaaSUserService.ForgotPasswordPhoneVcode", _p);
-            return (string)res;
+            return (string)ApiClient.Instance.Invoke<object>("ZALNOVEX.SaaSUserService.ForgotPasswordPhoneVcode", _p);
         }
 
         /// <summary>
@@ -55,8 +53,7 @@ namespace CYRAFEN.Service
         public static bool ModifyPassword(string account, string valimark, string newpassword)
         {
             object[] _p = { account, valimark, newpassword };
-            var res = ApiClient.Instance.InvokeReturnValue<bool, object>("ZALNOVEX.SaaSUserService.UserPassWordEditByForgot", _p);
-            return res;
+            return ApiClient.Instance.InvokeReturnValue<bool, object>("ZALNOVEX.SaaSUserService.UserPassWordEditByForgot", _p);
         }
 
         /// <summary>
@@ -67,9 +64,7 @@ namespace CYRAFEN.Service
         public static UserService_Info GetUserInfo(string account)
         {
             object[] _p = { account};
-            var res = ApiClient.Instance.Invoke<UserService_Info, object>("ZALNOVEX.SaaSUserService.GetUserInfo", _p);
-
-            return res;
+            return ApiClient.Instance.Invoke<UserService_Info, object>("ZALNOVEX.SaaSUserService.GetUserInfo", _p);
         }
     }
 

@@ -13,8 +13,7 @@ namespace CYRAFEN.Service.Common
         public static bool GetUserPermissionByModuleName(string ModuleName)
         {
             object[] _p = { ModuleName };
-            var res = ApiClient.Instance.InvokeReturnValue<bool, object>("ZALNOVEX.SaaSPermissionService.GetUserPermissionByModuleName", _p);
-            return res;
+            return ApiClient.Instance.InvokeReturnValue<bool, object>("ZALNOVEX.SaaSPermissionService.GetUserPermissionByModuleName", _p);
         }
     }
 }

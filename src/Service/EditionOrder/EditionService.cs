@@ -9,46 +9,40 @@ namespace CYRAFEN.Service.EditionOrder
         public static string InsertEditionOrder(string accountID, string EditionID, int timeline, string fee)
         {
             object[] _p = { accountID, EditionID, timeline, fee };
-            var res = ApiClient.Instance.Invoke<object>("ZALNOVEX.EditionService.InsertEditionOrder", _p);
-            return (string)res;
+            return (string)ApiClient.Instance.Invoke<object>("ZALNOVEX.EditionService.InsertEditionOrder", _p);
         }
         public static string CancelEditionOrder(string orderNo)
         {
             object[] _p = { orderNo };
-            var res = ApiClient.Instance.Invoke<object>("ZALNOVEX.EditionService.CancelEditionOrder", _p);
-            return (string)res;
+            return (string)ApiClient.Instance.Invoke<object>("ZALNOVEX.EditionService.CancelEditionOrder", _p);
         }
 
         public static string FailEditionOrder(string orderNo, string ex)
         {
             object[] _p = { orderNo, ex };
-            var res = ApiClient.Instance.Invoke<object>("ZALNOVEX.EditionService.FailEditionOrder", _p);
-            return (string)res;
+            return (string)ApiClient.Instance.Invoke<object>("ZALNOVEX.EditionService.FailEditionOrder", _p);
         }
 
         public static void OnNotifyEvent(string no, string feeStr)
         {
             object[] _p = { no, feeStr, "EditionOrder" };
-            var res = ApiClient.Instance.Invoke<object>("ZALNOVEX.EditionService.OnNotifyEvent", _p);
+            ApiClient.Instance.Invoke<object>("ZALNOVEX.EditionService.OnNotifyEvent", _p);
         }
         public static string GetAliAppPaySignString(string orderNo, double fee, string title, string detial)
         {
             object[] _p = { orderNo, "EditionOrder", fee.ToString(), title, detial };
-            var res = ApiClient.Instance.Invoke<object>("ZALNOVEX.AlipayService.GetAliAppPaySignString", _p);
-            return (string)res;
+            return (string)ApiClient.Instance.Invoke<object>("ZALNOVEX.AlipayService.GetAliAppPaySignString", _p);
         }
         public static int GetEditionOrderState(string orderNo, string orderType = "EditionOrder")
         {
             object[] _p = { orderNo, orderType };
-            var res = ApiClient.Instance.InvokeReturnValue<int, object>("ZALNOVEX.EditionService.GetEditionOrderState", _p);
-            return res;
+            return ApiClient.Instance.InvokeReturnValue<int, object>("ZALNOVEX.EditionService.GetEditionOrderState", _p);
         }
 
         public static Data.Edition GetEditionEntities(string editionID)
         {
             object[] _p = { editionID };
-            var res = ApiClient.Instance.Invoke<Edition, object>("ZALNOVEX.EditionService.GetEditionEntities", _p);
-            return res;
+            return ApiClient.Instance.Invoke<Edition, object>("ZALNOVEX.EditionService.GetEditionEntities", _p);
         }
 
 
