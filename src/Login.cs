@@ -46,14 +46,14 @@ namespace CYRAFEN
                 HorizontalOptions = LayoutOptions.End
             };
 
-            var updategG = new TapGestureRecognizer();
-            updategG.Tapped += async (object sender, EventArgs e) => {
+            var updateTap = new TapGestureRecognizer();
+            updateTap.Tapped += async (object sender, EventArgs e) => {
                 updatelab.TextColor = Color.Black;
                 await Task.Delay(100);
                 updatelab.TextColor = Color.Gray;
                 await Navigation.PushAsync(new Views.Register.Register(false));
             };
-            updatelab.GestureRecognizers.Add(updategG);
+            updatelab.GestureRecognizers.Add(updateTap);
 
             var regist = new Label
             {

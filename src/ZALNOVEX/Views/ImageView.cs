@@ -20,12 +20,12 @@ namespace ZALNOVEX.Views
             };
             image.GestureRecognizers.Add(ImageTimeTap);
 
-            StackLayout xixi = new StackLayout()
+            StackLayout stack = new StackLayout()
             {
                 VerticalOptions = LayoutOptions.CenterAndExpand
             };
-            xixi.Children.Add(image);
-            Content = xixi;
+            stack.Children.Add(image);
+            Content = stack;
         }
            
         }

@@ -31,7 +31,7 @@ namespace ZALNOVEX.Trans.Trans_Layout
             };
 
             BackgroundColor = Color.LightGray;
-            var stackaaa = new StackLayout
+            var wrapper = new StackLayout
             {
                 BackgroundColor = Color.LightGray,
                 Padding=2,
@@ -40,7 +40,7 @@ namespace ZALNOVEX.Trans.Trans_Layout
                     stack
                 }
             };
-            Content = stackaaa;
+            Content = wrapper;
         }
     }
 }
