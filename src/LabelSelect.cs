@@ -169,7 +169,7 @@ namespace CYRAFEN
                         Btn_Ok
                     },
             };
-            var gree = new Frame()
+            var dialog = new Frame()
             {
                 Content = contenter,
                 OutlineColor = Color.Silver,
@@ -190,7 +190,7 @@ namespace CYRAFEN
                     return 0;
 
                 }));
-            lyout.Children.Add(gree,
+            lyout.Children.Add(dialog,
                 Constraint.RelativeToParent(parent =>
                 {
                     return parent.Width / 4;
@@ -222,21 +222,21 @@ namespace CYRAFEN
             }
             #endregion
 
-            var lfinal = new RelativeLayout();
-            lfinal.Children.Add(ly,
+            var root = new RelativeLayout();
+            root.Children.Add(ly,
                 Constraint.RelativeToParent(parent =>
                 {
                     return 0;
 
                 }));
-            lfinal.Children.Add(lyout,
+            root.Children.Add(lyout,
     Constraint.RelativeToParent(parent =>
     {
         return 0;
 
     }));
             var page = new StackLayout();
-            page.Children.Add(lfinal);
+            page.Children.Add(root);
             Content = page;
         }
         #endregion

@@ -7,14 +7,14 @@ namespace CYRAFEN.Trans.Trans_Views
         public static RelativeLayout layout;
         public View_BinManage(Service.BinService_BinList data, Frame frm)
         {
-            FileImageSource Fis = new FileImageSource();
+            FileImageSource statusIcon = new FileImageSource();
             if (data.Disabled)
             {
-                Fis.File = Normal.StyleKit.Icons.Alert;
+                statusIcon.File = Normal.StyleKit.Icons.Alert;
             }
             else
             {
-                Fis.File = Normal.StyleKit.Icons.Completed;
+                statusIcon.File = Normal.StyleKit.Icons.Completed;
             }
             Grid grid = new Grid
             {
@@ -33,7 +33,7 @@ namespace CYRAFEN.Trans.Trans_Views
             grid.Children.Add(new Trans.Trans_Format.Format_BinManage.BinManage_Details(data), 1, 4, 0, 1);
             grid.Children.Add(new Trans.Trans_Format.Format_BinManage.BinManage_IconLabel(new FileImageSource { File = Normal.StyleKit.Icons.Report }, data.Warehouse), 1, 1
                 );
-            grid.Children.Add(new Trans.Trans_Format.Format_BinManage.BinManage_IconLabel(Fis, data.Disabled ? "禁用" : "启用"), 2, 1);
+            grid.Children.Add(new Trans.Trans_Format.Format_BinManage.BinManage_IconLabel(statusIcon, data.Disabled ? "禁用" : "启用"), 2, 1);
             grid.Children.Add(new ConfigIcon_OrderManage(), 3, 1);
             layout = new RelativeLayout
             {

@@ -73,7 +73,7 @@ namespace CYRAFEN.Views.Inventory
                     //从数据跟新数据
                     orderLayout.Children.Clear();
                     count = 0;
-                    GetProcurementRecoredsList(0,10);
+                    GetInventoryList(0,10);
                     _activityIndicator.IsVisible= false;
                     hasscolled=true;
                 }
@@ -227,7 +227,7 @@ namespace CYRAFEN.Views.Inventory
             base.OnAppearing();
             count=0;
             orderLayout.Children.Clear();
-            GetProcurementRecoredsList(count,10);
+            GetInventoryList(count,10);
             _activityIndicator.IsVisible= false;
         }
         private void TextChangedSearch(object sender,TextChangedEventArgs e)
@@ -246,7 +246,7 @@ namespace CYRAFEN.Views.Inventory
                 cellwap.IsVisible= false;
                 orderLayout.Children.Clear();
                 count = 0;
-                GetProcurementRecoredsList(0,10);
+                GetInventoryList(0,10);
                 _activityIndicator.IsVisible= false;
                 cellwap.IsVisible= true;
             }
@@ -256,15 +256,15 @@ namespace CYRAFEN.Views.Inventory
             orderLayout.Children.Clear();
             _activityIndicator.IsVisible= true;
             count = 0;
-            GetProcurementRecoredsList(0,10);
+            GetInventoryList(0,10);
             _activityIndicator.IsVisible= false;
         }
         public void OnLoadMore(Object sender, EventArgs e)
         {
             count++;
-            GetProcurementRecoredsList(count,10);
+            GetInventoryList(count,10);
         }
-        public void GetProcurementRecoredsList (int Count,int Size)
+        public void GetInventoryList (int Count,int Size)
         {
             try
             {
@@ -335,7 +335,7 @@ namespace CYRAFEN.Views.Inventory
             catch (Exception ex)
             {
                 DisplayAlert("出错啦","查询库存失败"+Globe.MessageFormat(ex.Message),"确定");
-                Globe.LogDebugError("库存管理：查询库存失败【"+ex.Message+"】","InventoryManage/GetProcurementRecoredsList");
+                Globe.LogDebugError("库存管理：查询库存失败【"+ex.Message+"】","InventoryManage/GetInventoryList");
                 Globe.Login(ex.Message);
             }
         }
