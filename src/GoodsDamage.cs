@@ -110,7 +110,7 @@ namespace CYRAFEN
             base.OnAppearing();
             count = 0;
             this.orderLayout.Children.Clear();
-            GetProcurementRecoredsList(count);
+            GetGoodsDamageList(count);
             this._activityIndicator.IsVisible = false;
 
         }
@@ -118,7 +118,7 @@ namespace CYRAFEN
         public void OnLoadMore(object sender, EventArgs e)
         {
             count++;
-            GetProcurementRecoredsList(count);
+            GetGoodsDamageList(count);
         }
         private void TextChangedSearch(object sender, TextChangedEventArgs e)
         {
@@ -132,7 +132,7 @@ namespace CYRAFEN
                 orderLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
                 count = 0;
-                GetProcurementRecoredsList(0);
+                GetGoodsDamageList(0);
                 _activityIndicator.IsVisible = false;
             }
         }
@@ -141,10 +141,10 @@ namespace CYRAFEN
             orderLayout.Children.Clear();
             _activityIndicator.IsVisible = true;
             count = 0;
-            GetProcurementRecoredsList(0);
+            GetGoodsDamageList(0);
             _activityIndicator.IsVisible = false;
         }
-        public void GetProcurementRecoredsList(int Count)
+        public void GetGoodsDamageList(int Count)
         {
             if (String.IsNullOrWhiteSpace(searchbar.Text))
             {
@@ -179,7 +179,7 @@ namespace CYRAFEN
             catch (Exception ex)
             {
                 DisplayAlert("出错啦", "查询货损记录失败" + Globe.MessageFormat(ex.Message), "确定");
-                Globe.LogDebugError("货损记录：获取记录信息失败【" + ex.Message + "】", "GoodsDamage/GetProcurementRecoredsList");
+                Globe.LogDebugError("货损记录：获取记录信息失败【" + ex.Message + "】", "GoodsDamage/GetGoodsDamageList");
 
                 Globe.Login(ex.Message);
             }

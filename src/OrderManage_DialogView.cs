@@ -4,7 +4,7 @@ namespace CYRAFEN
 {
     public class OrderManage_DialogView:ContentView
     {
-      public OrderManage_DialogView(Xamarin.Forms.ScrollView scawapper)
+      public OrderManage_DialogView(Xamarin.Forms.ScrollView scrollView)
         {
             StackLayout sk = new StackLayout
             {

@@ -103,14 +103,14 @@ namespace CYRAFEN
 			base.OnAppearing ();
 			count = 0;
 			this.orderLayout.Children.Clear ();
-			GetProcurementRecoredsList (count);
+			GetProcurementRecordsList (count);
 			_activityIndicator.IsVisible = false;
 		}
 		// 读取更多
 		public void OnLoadMore (object sender, EventArgs e)
 		{
 			count++;
-			GetProcurementRecoredsList (count);
+			GetProcurementRecordsList (count);
 		}
 		// 自动查询
 		void TextChangedSeatch (object sender, TextChangedEventArgs e)
@@ -123,7 +123,7 @@ namespace CYRAFEN
 				this.orderLayout.Children.Clear ();
 				_activityIndicator.IsVisible = true;
 				count = 0;
-				GetProcurementRecoredsList (0);
+				GetProcurementRecordsList (0);
 				_activityIndicator.IsVisible = false;
 			}
 		}
@@ -133,12 +133,12 @@ namespace CYRAFEN
 			this.orderLayout.Children.Clear ();
 			_activityIndicator.IsVisible = true;
 			count = 0;
-			GetProcurementRecoredsList (0);
+			GetProcurementRecordsList (0);
 			_activityIndicator.IsVisible = false;
 		}
 
 		// 获取采购记录
-		public void GetProcurementRecoredsList (int Count)
+		public void GetProcurementRecordsList (int Count)
 		{
 			if (string.IsNullOrWhiteSpace (searchbar.Text)) {
 				searchbar.Text = "";
@@ -163,7 +163,7 @@ namespace CYRAFEN
 				}
 			} catch (Exception ex) {
 				DisplayAlert ("出错啦", "查询采购记录失败" + Globe.MessageFormat (ex.Message), "确定");
-				Globe.LogDebugError ("采购记录：获取记录信息失败【" + ex.Message + "】", "ProcurementRecords/GetProcurementRecoredsList");
+				Globe.LogDebugError ("采购记录：获取记录信息失败【" + ex.Message + "】", "ProcurementRecords/GetProcurementRecordsList");
 				Globe.Login (ex.Message);
 			}
 		}

@@ -221,10 +221,10 @@ namespace CYRAFEN
 
             };
 
-            string ods = string.Empty;
+            string tagText = string.Empty;
             foreach (var i in data.Tag)
             {
-                ods = ods + i + " ";
+                tagText = tagText + i + " ";
             }
             var imgs = new StackLayout
             {
@@ -296,7 +296,7 @@ namespace CYRAFEN
                             },
                             new Label
                             {
-                                Text=ods,
+                                Text=tagText,
                                 FontSize = 0.4 * Globe.Rem,
                             },
                         }

@@ -111,13 +111,13 @@ namespace CYRAFEN {
 			base.OnAppearing();
 			count = 0;
 			orderLayout.Children.Clear();
-			GetProcurementRecoredsList(count);
+			GetReturnRecordsList(count);
 			_activityIndicator.IsVisible = false;
 		}
 
 		public void OnLoadMore(object sender, EventArgs e) {
 			count++;
-			GetProcurementRecoredsList(count);
+			GetReturnRecordsList(count);
 		}
 		#region 搜索框搜索  索取全部盘点记录的方法
 		private void TextChangedSearch(object sender, TextChangedEventArgs e)
@@ -132,7 +132,7 @@ namespace CYRAFEN {
 				//记录显示加语indicator
 				_activityIndicator.IsVisible = true;
 				count = 0;
-				GetProcurementRecoredsList(0);
+				GetReturnRecordsList(0);
 				//记录显示加载indicator消除
 				_activityIndicator.IsVisible = false;
 			}
@@ -144,12 +144,12 @@ namespace CYRAFEN {
 			//记录显示加语indicator
 			_activityIndicator.IsVisible = true;
 			count = 0;
-			GetProcurementRecoredsList(0);
+			GetReturnRecordsList(0);
 			//记录显示加载indicator消除
 			_activityIndicator.IsVisible = false;
 		}
 		#endregion
-		public void GetProcurementRecoredsList(int Count) {
+		public void GetReturnRecordsList(int Count) {
 			//获取退货状态
 			List<string> State = new List<string>();
 			//编号是空的就是空字符串
@@ -176,7 +176,7 @@ namespace CYRAFEN {
 				}
 			} catch(Exception e) {
 				DisplayAlert ("出错啦", "查询退货记录失败" + e.Message, "确定");
-				Globe.LogDebugError ("退货记录：获取记录信息失败【"+e.Message+"】","ReturnRecords/GetProcurementRecoredsList");
+				Globe.LogDebugError ("退货记录：获取记录信息失败【"+e.Message+"】","ReturnRecords/GetReturnRecordsList");
 			} 
 		}
 	}

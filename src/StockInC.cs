@@ -34,12 +34,12 @@ namespace CYRAFEN
         public Layout_StyleNonePicker warehouse;
         public Layout_StyleNonePicker bins;
         public Switch switchs;
-        public Layout_StyleNonePicker batich;
+        public Layout_StyleNonePicker batchPicker;
         public Label lbtag;
         public Label labunit;
 
         public Layout_CustomizeSwitchCell switchlayout;
-        public Layout_CustomizeCell batichlayout;
+        public Layout_CustomizeCell batchLayout;
 
         Button btnCommit;
         Image img1, img2, img3;
@@ -54,11 +54,11 @@ namespace CYRAFEN
         public List<Guid> idlist = new List<Guid>();
 
         List<PurchaseSIService_Warehouse> warehouseList;
-        PurchaseSIService_GoodsInfo goodsIndo;
+        PurchaseSIService_GoodsInfo goodsInfo;
         List<BinService_BinOption> bin;
         Guid binID;
         Guid warehouseID;
-        Guid bitchID;
+        Guid batchID;
         int index;
         private string TAKEPHOTO = "拍照";
         private string PICKPHOTO = "相册上传";
@@ -282,8 +282,8 @@ namespace CYRAFEN
 
             var warehouselayout = new Layout_StockInQuantityCell("选择仓库:",warehouse,false,scanframe);
 
-            Label bitchimg = new Label { Text = "添加", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions = LayoutOptions.Center };
-            var bitchframe = new Frame
+            Label binAddLabel = new Label { Text = "添加", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions = LayoutOptions.Center };
+            var binAddFrame = new Frame
             {
                 Content = new StackLayout
                 {
@@ -294,7 +294,7 @@ namespace CYRAFEN
                             HeightRequest=46,Orientation=StackOrientation.Horizontal,HorizontalOptions=LayoutOptions.Center,
                             Children=
                              {
-                                 bitchimg,
+                                 binAddLabel,
                              }
                         }
                     },
@@ -308,7 +308,7 @@ namespace CYRAFEN
 
             bins = new Layout_StyleNonePicker("请选择");
 
-            var binlayout = new Layout_StockInQuantityCell("选择库位:", bins, false, bitchframe);
+            var binlayout = new Layout_StockInQuantityCell("选择库位:", bins, false, binAddFrame);
             bins.SelectedIndexChanged+= (object sender, EventArgs e) =>
             {
                
@@ -325,13 +325,13 @@ namespace CYRAFEN
             switchlayout.IsEnabled = false;
             switchlayout.BackgroundColor = Color.FromHex("f5f5f5");
 
-            batich = new Layout_StyleNonePicker("请选择");
-            batich.WidthRequest = 240;
-            batich.IsEnabled = false;
-            batichlayout = new Layout_CustomizeCell("选择批次:", batich);
-            batichlayout.IsEnabled = false;
-            batichlayout.BackgroundColor = Color.FromHex("f5f5f5");
-            batich.SelectedIndexChanged += OnBitchSelected;
+            batchPicker = new Layout_StyleNonePicker("请选择");
+            batchPicker.WidthRequest = 240;
+            batchPicker.IsEnabled = false;
+            batchLayout = new Layout_CustomizeCell("选择批次:", batchPicker);
+            batchLayout.IsEnabled = false;
+            batchLayout.BackgroundColor = Color.FromHex("f5f5f5");
+            batchPicker.SelectedIndexChanged += OnBatchSelected;
 
 
 
@@ -413,7 +413,7 @@ namespace CYRAFEN
 			add.Children.Add(quantitylayout, 0, 2);
 			add.Children.Add(pricelayout, 0, 3);
 			add.Children.Add(switchlayout, 0, 4);
-			add.Children.Add(batichlayout, 0, 5);
+			add.Children.Add(batchLayout, 0, 5);
 
 			add.Children.Add(imgsLayout, 0, 6);
 			add.Children.Add(codelayout, 0, 7);
@@ -686,7 +686,7 @@ namespace CYRAFEN
             framed.GestureRecognizers.Add(taphas);
             brframe.GestureRecognizers.Add(tapscan);
             scanframe.GestureRecognizers.Add(taprepo);
-            bitchframe.GestureRecognizers.Add(tapbit);
+            binAddFrame.GestureRecognizers.Add(tapbit);
 
             //标题菜单
             if (Device.RuntimePlatform == Device.iOS)
@@ -728,15 +728,15 @@ namespace CYRAFEN
             GetWarehouse();
             AddWarehouseAndBin();
             switchs.IsToggled = switchIstoggled;
-            if (switchs.IsToggled && goodsIndo.Batchs != null && goodsIndo.Batchs.Count != 0)
+            if (switchs.IsToggled && goodsInfo.Batchs != null && goodsInfo.Batchs.Count != 0)
             {
                 var p = -1;
-                foreach (var item in goodsIndo.Batchs)
+                foreach (var item in goodsInfo.Batchs)
                 {
                     p = p + 1;
-                    if (item.ID == bitchID)
+                    if (item.ID == batchID)
                     {
-                        batich.SelectedIndex = p;
+                        batchPicker.SelectedIndex = p;
                     }
                 }
             }
@@ -843,27 +843,27 @@ namespace CYRAFEN
                 {
                     return;
                 }
-                goodsIndo = PurchaseSIService.GetGoodsByNameAndTags(goodsname.Text, Normal.Globe.selecttag.ToArray());
+                goodsInfo = PurchaseSIService.GetGoodsByNameAndTags(goodsname.Text, Normal.Globe.selecttag.ToArray());
 
-                if (goodsIndo.Goods != null)
+                if (goodsInfo.Goods != null)
                 {
-                    if (!string.IsNullOrWhiteSpace(goodsIndo.Goods.Unit))
+                    if (!string.IsNullOrWhiteSpace(goodsInfo.Goods.Unit))
                     {
-                        labunit.Text = goodsIndo.Goods.Unit;
+                        labunit.Text = goodsInfo.Goods.Unit;
                     }
-                    if (!string.IsNullOrWhiteSpace(goodsIndo.Goods.Code))
+                    if (!string.IsNullOrWhiteSpace(goodsInfo.Goods.Code))
                     {
-                        code.Text = goodsIndo.Goods.Code;
+                        code.Text = goodsInfo.Goods.Code;
                     }
-                    if (!string.IsNullOrWhiteSpace(goodsIndo.Goods.Barcode))
+                    if (!string.IsNullOrWhiteSpace(goodsInfo.Goods.Barcode))
                     {
-                        brcode.Text = goodsIndo.Goods.Barcode;
+                        brcode.Text = goodsInfo.Goods.Barcode;
                     }
                 }
-                if (goodsIndo.Files != null)
+                if (goodsInfo.Files != null)
                 {
                     var i = 0;
-                    foreach (var item in goodsIndo.Files)
+                    foreach (var item in goodsInfo.Files)
                     {
                         i++;
                         if (item != null)
@@ -919,7 +919,7 @@ namespace CYRAFEN
                 }
                 else
                 {
-                    if (goodsIndo.Goods != null)
+                    if (goodsInfo.Goods != null)
                     {
                         img1.Source = StyleKit.Images.Upload;
                         img2.Source = StyleKit.Images.Upload;
@@ -928,41 +928,41 @@ namespace CYRAFEN
 
                     switchlayout.IsEnabled = false;
                     switchlayout.BackgroundColor = Color.FromHex("f5f5f5");
-                    batichlayout.IsEnabled = false;
-                    batichlayout.BackgroundColor = Color.FromHex("f5f5f5");
-                    batich.Items.Clear();
+                    batchLayout.IsEnabled = false;
+                    batchLayout.BackgroundColor = Color.FromHex("f5f5f5");
+                    batchPicker.Items.Clear();
                 }
 
-                if (goodsIndo.Batchs != null && goodsIndo.Batchs.Count != 0)
+                if (goodsInfo.Batchs != null && goodsInfo.Batchs.Count != 0)
                 {
-                    batich.Items.Clear();
+                    batchPicker.Items.Clear();
                     switchs.IsToggled = false;
                     switchlayout.IsEnabled = true;
                     switchlayout.BackgroundColor = Color.White;
-                    batichlayout.IsEnabled = true;
-                    batichlayout.BackgroundColor = Color.White;
+                    batchLayout.IsEnabled = true;
+                    batchLayout.BackgroundColor = Color.White;
                     switchs.IsEnabled = true;
                     switchs.Toggled += (object sender, ToggledEventArgs e) =>
                      {
                          if (e.Value == true)
                          {
                              switchIstoggled = true;
-                             batich.IsEnabled = true;
-                             if (batich.Items != null && batich.Items.Count != 0)
+                             batchPicker.IsEnabled = true;
+                             if (batchPicker.Items != null && batchPicker.Items.Count != 0)
                              {
                                  return;
                              }
                              else
                              {
                                  var i = -1;
-                                 foreach (var item in goodsIndo.Batchs)
+                                 foreach (var item in goodsInfo.Batchs)
                                  {
                                      i = i + 1;
                                      var batch = Convert.ToDateTime(item.Name).ToString("yyyy-MM-dd") + " " + "批次号:" + item.SequenceNO;
-                                     batich.Items.Add(batch);
+                                     batchPicker.Items.Add(batch);
                                      if (batchname == batch)
                                      {
-                                         batich.SelectedIndex = i;
+                                         batchPicker.SelectedIndex = i;
                                      }
                                  }
                              }
@@ -970,8 +970,8 @@ namespace CYRAFEN
 
                          else
                          {
-                             batich.IsEnabled = false;
-                             batich.Items.Clear();
+                             batchPicker.IsEnabled = false;
+                             batchPicker.Items.Clear();
                          }
 
                      };
@@ -981,9 +981,9 @@ namespace CYRAFEN
                     switchs.IsToggled = false;
                     switchlayout.IsEnabled = false;
                     switchlayout.BackgroundColor = Color.FromHex("f5f5f5");
-                    batichlayout.IsEnabled = false;
-                    batichlayout.BackgroundColor = Color.FromHex("f5f5f5");
-                    batich.Items.Clear();
+                    batchLayout.IsEnabled = false;
+                    batchLayout.BackgroundColor = Color.FromHex("f5f5f5");
+                    batchPicker.Items.Clear();
                 }
             }
             catch (Exception e)
@@ -1157,18 +1157,18 @@ namespace CYRAFEN
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public void OnBitchSelected(object sender, EventArgs e)
+        public void OnBatchSelected(object sender, EventArgs e)
         {
             try
             {
-                if (batich.SelectedIndex != -1)
+                if (batchPicker.SelectedIndex != -1)
                 {
-                    batchname = batich.Items[batich.SelectedIndex];
-                    var batch = batich.Items[batich.SelectedIndex].Split('批')[0];
-                    var seqno = batich.Items[batich.SelectedIndex].Split(':')[1];
+                    batchname = batchPicker.Items[batchPicker.SelectedIndex];
+                    var batch = batchPicker.Items[batchPicker.SelectedIndex].Split('批')[0];
+                    var seqno = batchPicker.Items[batchPicker.SelectedIndex].Split(':')[1];
 
 
-                    bitchID = goodsIndo.Batchs.FirstOrDefault(t => Convert.ToDateTime(t.Name).ToString("yyyy-MM-dd") + " " == batch && t.SequenceNO.ToString() == seqno).ID;
+                    batchID = goodsInfo.Batchs.FirstOrDefault(t => Convert.ToDateTime(t.Name).ToString("yyyy-MM-dd") + " " == batch && t.SequenceNO.ToString() == seqno).ID;
 
                 }
             }
@@ -1250,9 +1250,9 @@ namespace CYRAFEN
                     imglist.Add(btimg3);
                 }
 
-                if (goodsIndo.Goods != null)
+                if (goodsInfo.Goods != null)
                 {
-                    goods = goodsIndo.Goods;
+                    goods = goodsInfo.Goods;
                 }
                 //集体信息
                 goods.Tag = Normal.Globe.selecttag.ToArray();
@@ -1271,16 +1271,16 @@ namespace CYRAFEN
                 subModel.WarehouseID = warehouseID;
                 if (bin != null && bins.SelectedIndex != -1)
                 {
-                    var bitchid= bin.FirstOrDefault(t => t.Name == bins.Items[bins.SelectedIndex]).ID;
-                    if (bitchid != Guid.Empty)
+                    var selectedBinID= bin.FirstOrDefault(t => t.Name == bins.Items[bins.SelectedIndex]).ID;
+                    if (selectedBinID != Guid.Empty)
                     {
-                        subModel.BinID = bitchid;
+                        subModel.BinID = selectedBinID;
                     }
                 }
                
                 if (switchs.IsToggled)
                 {
-                    subModel.BatchID = bitchID;
+                    subModel.BatchID = batchID;
                 }
 
               

@@ -27,7 +27,7 @@ namespace CYRAFEN
         private StackLayout btnLayout;
         private Label labBin, labName;
         private List<PurchaseSIService_Warehouse> warehouseList;//仓库
-        private PurchaseSIService_GoodsInfo goodsIndo;
+        private PurchaseSIService_GoodsInfo goodsInfo;
         public static string warehousename, binname;
         private List<BinService_BinOption> bin;
         private Button btnCommit;
@@ -186,7 +186,7 @@ namespace CYRAFEN
                 {
                     foreach (var item in img.ToList())
                     {
-                        byte[] barr = ImageSourceFormat.SourceFormat(item); //转换base64
+                        byte[] imgBytes = ImageSourceFormat.SourceFormat(item); //转换base64
                         //添加商品图片
                         var imgview = new Image()
                         {
@@ -201,15 +201,15 @@ namespace CYRAFEN
                             WidthRequest = 100,
                         };
 
-                        if (barr != null)
+                        if (imgBytes != null)
                         {
                             imgview.Source = ImageSource.FromStream(() =>
                             {
-                                return new MemoryStream(barr);
+                                return new MemoryStream(imgBytes);
                             });
                             img1.Source = ImageSource.FromStream(() =>
                             {
-                                return new MemoryStream(barr);
+                                return new MemoryStream(imgBytes);
                             });
                         }
                         else

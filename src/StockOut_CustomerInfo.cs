@@ -19,9 +19,9 @@ namespace CYRAFEN
 			string tag = "";
 			if (Normal.Globe.customerselect.Tag!=null&& Normal.Globe.customerselect.Tag.Count>0)
 			{
-				foreach (Service.CustomerService_Tag kk in Normal.Globe.customerselect.Tag)
+				foreach (Service.CustomerService_Tag tagItem in Normal.Globe.customerselect.Tag)
 				{
-					tag =tag+kk.TagName+"、";
+					tag =tag+tagItem.TagName+"、";
 				}
 				tag= tag.Substring(0, tag.Length - 1);
 			}
@@ -76,9 +76,9 @@ namespace CYRAFEN
 			string tag = "";
 			if (data.Tag!=null&&data.Tag.Count>0)
 			{
-				foreach (Service.CustomerService_Tag kk in data.Tag)
+				foreach (Service.CustomerService_Tag tagItem in data.Tag)
 				{
-					tag =tag+kk.TagName+"、";
+					tag =tag+tagItem.TagName+"、";
 				}
 				tag= tag.Substring(0, tag.Length - 1);
 			}

@@ -150,12 +150,12 @@ namespace CYRAFEN
                     }
                     if (Globe.IsDecimal(etPrice.Text))
                     {
-                        var Svalue = Convert.ToDecimal(etPrice.Text);
+                        var price = Convert.ToDecimal(etPrice.Text);
                         if (!etPrice.Text.Contains("."))
                         {
-                            etPrice.Text = Svalue.ToString();
+                            etPrice.Text = price.ToString();
                         }
-                        data.SalePrice = (int)(Svalue * Globe.MoneyAccuracy);
+                        data.SalePrice = (int)(price * Globe.MoneyAccuracy);
                     }
                 }
 

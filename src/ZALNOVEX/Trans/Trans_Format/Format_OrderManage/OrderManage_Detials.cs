@@ -206,26 +206,26 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                 {
                     foreach (var i in images.ToList())
                     {
-                        var bty = ImageSourceFormat.SourceFormat(i);
+                        var bytes = ImageSourceFormat.SourceFormat(i);
                         Image imgview = new Image() { WidthRequest = Globe.ScreenWidth, HeightRequest = Globe.ScreenHeight };
                         Image img = new Image() { HeightRequest = 100, WidthRequest = 100 };
-                        if (bty == null)
+                        if (bytes == null)
                         {
                             imgview.Source = i;
                             img.Source = i;
                         }
                         else
                         {
-                           imgview.Source = ImageSource.FromStream(() => new MemoryStream(bty));
-                           img.Source = ImageSource.FromStream(() => new MemoryStream(bty));
+                           imgview.Source = ImageSource.FromStream(() => new MemoryStream(bytes));
+                           img.Source = ImageSource.FromStream(() => new MemoryStream(bytes));
                         }
                         row.Children.Add(img);
                         TapGestureRecognizer tap = new TapGestureRecognizer();
-                        async void invec(object sender, EventArgs e)
+                        async void imageTapped(object sender, EventArgs e)
                         {
                             await Navigation.PushPopupAsync(new ImageView(imgview));
                         };
-                        tap.Tapped += invec;
+                        tap.Tapped += imageTapped;
                         img.GestureRecognizers.Add(tap);
                     }
                 }

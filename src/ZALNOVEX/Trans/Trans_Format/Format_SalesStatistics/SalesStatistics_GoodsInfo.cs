@@ -12,7 +12,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
     {
         public SalesStatistics_GoodsInfo(ZALNOVEX.Service.Stastics.StasticsService.Goods data)
         {
-            var iswe = new Image
+            var image = new Image
             {
                 HeightRequest = 100,
                 WidthRequest = 100
@@ -22,16 +22,16 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
                 var source = CYRAFEN.ImageSourceFormat.SourceFormat(data.Thumbnail);
                 if (source == null)
                 {
-                    iswe.Source = data.Thumbnail;
+                    image.Source = data.Thumbnail;
                 }
                 else
                 {
-                    iswe.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(source));
+                    image.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(source));
                 }
             }
             else
             {
-                iswe.Source = CYRAFEN.Normal.StyleKit.Images.NoImage;
+                image.Source = CYRAFEN.Normal.StyleKit.Images.NoImage;
             }
             var showimage = new Image
             {
@@ -44,7 +44,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
             {
                 await Navigation.PushPopupAsync(new ImageView(showimage) { }, true);
             };
-            iswe.GestureRecognizers.Add(clickTap);
+            image.GestureRecognizers.Add(clickTap);
 
             Content = new StackLayout
             {
@@ -55,7 +55,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
                 Padding=new Thickness(5,5,5,5),
                 Children=
                 {
-                    iswe,
+                    image,
                     new StackLayout
                     {
                         WidthRequest=Globe.ScreenWidth/3*2-20,
