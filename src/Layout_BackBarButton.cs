@@ -21,24 +21,24 @@ namespace CYRAFEN
                 Text = "返回",
                 TextColor = Color.White,
                 FontSize = .46 * Normal.Globe.Rem,
-                FontFamily = Xamarin.Forms.Device.RuntimePlatform == "iOS" ? "Avenir-Book" : ""
+                FontFamily = Xamarin.Forms.Device.RuntimePlatform == Device.iOS ? Normal.StyleKit.FontFamily.Avenir_Book : ""
             };
 
             Orientation = StackOrientation.Horizontal;
             VerticalOptions = LayoutOptions.Center;
 
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 Padding = new Thickness(5, 0, 0, 0);
             }
-            else if (Device.RuntimePlatform == "iOS")
+            else if (Device.RuntimePlatform == Device.iOS)
             {
                 WidthRequest = Normal.Globe.ScreenWidth / 3;
                 Padding = new Thickness(5, 20, 0, 0);
             }
             Children.Add(img);
 
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 Children.Add(label);
             }

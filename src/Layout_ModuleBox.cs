@@ -24,7 +24,7 @@ namespace CYRAFEN
             {
                 Text = title,
                 FontSize = 0.36 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 TextColor = StyleKit.LightBlack,
                 HorizontalOptions = LayoutOptions.Center
             });
@@ -48,7 +48,7 @@ namespace CYRAFEN
             {
                 Text = title,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 TextColor = StyleKit.LightBlack,
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 VerticalOptions = LayoutOptions.Center

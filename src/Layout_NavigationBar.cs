@@ -19,7 +19,7 @@ namespace CYRAFEN
                 Text = title,
                 TextColor = Color.White,
                 FontSize = 0.48 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 VerticalOptions = LayoutOptions.CenterAndExpand
             });
@@ -47,7 +47,7 @@ namespace CYRAFEN
                 Text = title,
                 TextColor = Color.White,
                 FontSize = 0.48 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
                 LineBreakMode = LineBreakMode.TailTruncation

@@ -44,7 +44,7 @@ namespace CYRAFEN
                  TextColor = Color.White,
                  FontSize = 0.4 * Globe.Rem,
                  VerticalOptions = LayoutOptions.Center,
-                 FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Book" : "",
+                 FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : "",
              };
             btnvip = new Button()
             {
@@ -56,7 +56,7 @@ namespace CYRAFEN
                 WidthRequest = 80,
                 FontSize = 0.3 * Globe.Rem,
                 Margin = new Thickness(0, 0, 0, 10),
-                FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Book" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : "",
             };
             btnvip.Clicked += (object sender, System.EventArgs e) =>
             {

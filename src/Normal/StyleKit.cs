@@ -79,9 +79,9 @@ namespace CYRAFEN.Normal
             public static FileImageSource GoodsManage = new FileImageSource {File = "GoodsManage.png"};
 
             public static FileImageSource TimeSelect = new FileImageSource{File="TimeSelect.png"};
-            public static FileImageSource GoodsManage_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/GoodsManage_New.png" : "GoodsManage_New.png" };
-            public static FileImageSource Perosnal_Cost_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/Perosnal_Cost_New.png" : "Perosnal_Cost_New.png" };
-            public static FileImageSource Personal_Supplier_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/Personal_Supplier_New.png" : "Personal_Supplier_New.png" };
+            public static FileImageSource GoodsManage_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/GoodsManage_New.png" : "GoodsManage_New.png" };
+            public static FileImageSource Perosnal_Cost_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/Perosnal_Cost_New.png" : "Perosnal_Cost_New.png" };
+            public static FileImageSource Personal_Supplier_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/Personal_Supplier_New.png" : "Personal_Supplier_New.png" };
 
             public static FileImageSource FeeBack = new FileImageSource{File = "FeeBack.png"};
         }
@@ -119,22 +119,22 @@ namespace CYRAFEN.Normal
 
             public static FileImageSource ALLogo = new FileImageSource{File="ALLogo.png"};
             public static FileImageSource ALTab = new FileImageSource { File = "ALTab.png" };
-            public static FileImageSource StockInC_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/StockInC_New.png" : "StockInC_New.png" };
-            public static FileImageSource OrderManage_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/OrderManage_New.png" : "OrderManage_New.png" };
-            public static FileImageSource StockOut_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/StockOut_New.png" : "StockOut_New.png" };
-            public static FileImageSource Inventory_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/Inventory_New.png" : "Inventory_New.png" };
-            public static FileImageSource StockInT_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/StockInT_New.png" : "StockInT_New.png" };
-            public static FileImageSource EarlyWarningRecord_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/EarlyWarningRecord_New.png" : "EarlyWarningRecord_New.png" };
-            public static FileImageSource Warehouse_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/Warehouse_New.png" : "Warehouse_New.png" };
-            public static FileImageSource Bin_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/Bin_New.png" : "Bin_New.png" };
-            public static FileImageSource Statistics_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/Statistics_New.png" : "Statistics_New.png" };
-            public static FileImageSource Purchase_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/Purchase_New.png" : "Purchase_New.png" };
-            public static FileImageSource Returns_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/Returns_New.png" : "Returns_New.png" };
-            public static FileImageSource CargoDamage_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/CargoDamage_New.png" : "CargoDamage_New.png" };
-            public static FileImageSource Warning_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/Warning_New.png" : "Warning_New.png" };
-            public static FileImageSource InventoryCheck_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/InventoryCheck_New.png" : "InventoryCheck_New.png" };
-            public static FileImageSource WarehouseTransfer_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/WarehouseTransfer_New.png" : "WarehouseTransfer_New.png" };
-            public static FileImageSource WarnningSet_New = new FileImageSource { File = Device.RuntimePlatform == "iOS" ? "./NewIcons/WarnningSet_New.png" : "WarnningSet_New.png" };
+            public static FileImageSource StockInC_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/StockInC_New.png" : "StockInC_New.png" };
+            public static FileImageSource OrderManage_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/OrderManage_New.png" : "OrderManage_New.png" };
+            public static FileImageSource StockOut_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/StockOut_New.png" : "StockOut_New.png" };
+            public static FileImageSource Inventory_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/Inventory_New.png" : "Inventory_New.png" };
+            public static FileImageSource StockInT_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/StockInT_New.png" : "StockInT_New.png" };
+            public static FileImageSource EarlyWarningRecord_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/EarlyWarningRecord_New.png" : "EarlyWarningRecord_New.png" };
+            public static FileImageSource Warehouse_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/Warehouse_New.png" : "Warehouse_New.png" };
+            public static FileImageSource Bin_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/Bin_New.png" : "Bin_New.png" };
+            public static FileImageSource Statistics_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/Statistics_New.png" : "Statistics_New.png" };
+            public static FileImageSource Purchase_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/Purchase_New.png" : "Purchase_New.png" };
+            public static FileImageSource Returns_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/Returns_New.png" : "Returns_New.png" };
+            public static FileImageSource CargoDamage_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/CargoDamage_New.png" : "CargoDamage_New.png" };
+            public static FileImageSource Warning_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/Warning_New.png" : "Warning_New.png" };
+            public static FileImageSource InventoryCheck_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/InventoryCheck_New.png" : "InventoryCheck_New.png" };
+            public static FileImageSource WarehouseTransfer_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/WarehouseTransfer_New.png" : "WarehouseTransfer_New.png" };
+            public static FileImageSource WarnningSet_New = new FileImageSource { File = Device.RuntimePlatform == Device.iOS ? "./NewIcons/WarnningSet_New.png" : "WarnningSet_New.png" };
 
         }
 

@@ -64,7 +64,7 @@ namespace CYRAFEN.Views
                 FontSize = 0.4 * Normal.Globe.Rem,
                 TextColor = Color.Orange,
                 VerticalOptions = LayoutOptions.Center,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
             };
             three = new Label()
             {
@@ -72,21 +72,21 @@ namespace CYRAFEN.Views
 
                 TextColor = Color.Orange,
                 VerticalOptions = LayoutOptions.Center,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
             };
             six = new Label()
             {
                 FontSize = 0.4 * Normal.Globe.Rem,
                 TextColor = Color.Orange,
                 VerticalOptions = LayoutOptions.Center,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
             };
             year = new Label()
             {
                 FontSize = 0.4 * Normal.Globe.Rem,
                 TextColor = Color.Orange,
                 VerticalOptions = LayoutOptions.Center,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
             };
             UploadVip_VipInfo useMode = new UploadVip_VipInfo("一个月", one, img);
             UploadVip_VipInfo purchase = new UploadVip_VipInfo("三个月", three, img2);
@@ -300,7 +300,7 @@ namespace CYRAFEN.Views
             base.OnDisappearing();
             try
             {
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     DependencyService.Get<Api.Controls.InAppPurchase>().RemoveNSNotificationCenter();
                 }
@@ -316,7 +316,7 @@ namespace CYRAFEN.Views
             if (Globe.edition == null) return;
             decimal money = (decimal)Globe.edition.SalePrice*1 / 100;
             fee = money.ToString();
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 _activityIndicator.IsVisible = false;
                 view.IsVisible = true;
@@ -325,7 +325,7 @@ namespace CYRAFEN.Views
                 six.Text = (money*6).ToString();
                 year.Text = (money*12).ToString();
             }
-            else if (Device.RuntimePlatform == "iOS")
+            else if (Device.RuntimePlatform == Device.iOS)
             {
                 try
                 {

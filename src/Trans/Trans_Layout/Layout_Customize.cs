@@ -16,7 +16,7 @@ namespace CYRAFEN.Trans.Trans_Layout
                 Text = "*",
                 TextColor = Color.Red,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             Label required_1 = new Label
@@ -24,14 +24,14 @@ namespace CYRAFEN.Trans.Trans_Layout
                 Text = "*",
                 TextColor = Color.White,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             Label label = new Label
             {
                 Text = lab,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             StackLayout content = new StackLayout
@@ -64,7 +64,7 @@ namespace CYRAFEN.Trans.Trans_Layout
                 Text = "*",
                 TextColor = Color.Red,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             Label required_1 = new Label
@@ -72,14 +72,14 @@ namespace CYRAFEN.Trans.Trans_Layout
                 Text = " ",
                 TextColor = Color.White,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             Label label = new Label
             {
                 Text = Title,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(4, 0, 0, 0)
             };
@@ -129,7 +129,7 @@ namespace CYRAFEN.Trans.Trans_Layout
             IsVisible = false;
             BackgroundColor = Color.Transparent;
             TextColor = StyleKit.ButtonBackgroudColor;
-            FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Book" : "";
+            FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : "";
         }
     }
     public class Layout_NothingImage : Image
@@ -149,7 +149,7 @@ namespace CYRAFEN.Trans.Trans_Layout
             HeightRequest = 46;
             WidthRequest = 240;
             FontSize = 0.4 * Globe.Rem;
-            FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "";
+            FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "";
         }
     }
     public class Layout_StyleNonePicker : StyleNonePicker

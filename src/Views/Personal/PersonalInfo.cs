@@ -62,8 +62,8 @@ namespace CYRAFEN.Views.Personal
 						Padding = new Thickness(10,0,0,0),
 						Children =
 						{
-							new Label(){ Text="*",TextColor=Color.White, FontSize=0.4* Normal.Globe.Rem,FontFamily = Device.OnPlatform("Avenir-Light","",""),VerticalOptions=LayoutOptions.Center},
-							new Label(){ Text="个人头像:",FontSize=0.4* Normal.Globe.Rem ,FontFamily = Device.OnPlatform("Avenir-Light","",""),} ,
+							new Label(){ Text="*",TextColor=Color.White, FontSize=0.4* Normal.Globe.Rem,FontFamily = Device.OnPlatform(Normal.Globe.FontFamily_IOS,"",""),VerticalOptions=LayoutOptions.Center},
+							new Label(){ Text="个人头像:",FontSize=0.4* Normal.Globe.Rem ,FontFamily = Device.OnPlatform(Normal.Globe.FontFamily_IOS,"",""),} ,
 					    }
 					},
 					new StackLayout()

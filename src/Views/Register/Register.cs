@@ -38,7 +38,7 @@ namespace CYRAFEN.Views.Register
                 Text = "获取验证码",
                 TextColor = StyleKit.BarBackgroundColor,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
             };
             codeButton.Clicked += (sender, e) =>
             {

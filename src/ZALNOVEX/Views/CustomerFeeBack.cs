@@ -23,7 +23,7 @@ namespace ZALNOVEX.Views
             Layout_CustomizeCell LayoutPhone = new Layout_CustomizeCell("电话号码:", Phone, true);
             Email = new Layout_StyleNoneEntry();
             Layout_CustomizeCell LayoutEmail = new Layout_CustomizeCell("电子邮件:", Email, true);
-            opinion = new Xamarin.Forms.Editor() { WidthRequest = Globe.ScreenWidth - 20, HeightRequest = 200, BackgroundColor = Color.Transparent,FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Light" : "" };
+            opinion = new Xamarin.Forms.Editor() { WidthRequest = Globe.ScreenWidth - 20, HeightRequest = 200, BackgroundColor = Color.Transparent,FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "" };
             Layout_StyleNoneEntry customerservice = new Layout_StyleNoneEntry(); customerservice.Text = "support_service";
             Layout_CustomizeCell layoutservice = new Layout_CustomizeCell("客服微信:", customerservice, false) { IsEnabled = false };
             Frame fra = new Frame() { Content = opinion, Margin = new Thickness(10, 10, 10, 10), Padding = 0, HasShadow = false, CornerRadius = 10, OutlineColor = Color.FromHex("9d9d9d") };

@@ -36,7 +36,7 @@ namespace ZALNOVEX.Views
                 Text = "更新",
                 FontSize = 0.4 * Globe.Rem,
                 TextColor = Color.White,
-                FontFamily =Device.RuntimePlatform== "iOS"? Globe.FontFamily_IOS:"",
+                FontFamily =Device.RuntimePlatform== Device.iOS? Globe.FontFamily_IOS:"",
                 HorizontalOptions = LayoutOptions.Center,
                 Margin = new Thickness(0, 10, 0, 0)
             };
@@ -45,7 +45,7 @@ namespace ZALNOVEX.Views
                 Text = "检测到新版本1.11",
                 FontSize = 0.4 * Globe.Rem,
                 TextColor = Color.White,
-                FontFamily =Device.RuntimePlatform == "iOS"? Globe.FontFamily_IOS:"",
+                FontFamily =Device.RuntimePlatform == Device.iOS? Globe.FontFamily_IOS:"",
                 HorizontalOptions = LayoutOptions.Center,
                 Margin = new Thickness(0, 30, 0, 0)
             };
@@ -95,7 +95,7 @@ namespace ZALNOVEX.Views
         }
         void GoToUpdate(object sender, EventArgs e)
         {
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 Device.OpenUri(new Uri("https://itunes.apple.com/cn/app/忆库宝-库存管理专家/id985056782?mt=8"));
             }

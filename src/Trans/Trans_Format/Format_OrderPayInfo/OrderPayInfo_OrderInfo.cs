@@ -33,7 +33,7 @@ namespace CYRAFEN.Trans.Trans_Format.Format_OrderPayInfo
                                     {
                                         Text=Title,
                                         FontSize=.4*Globe.Rem,
-                                        FontFamily=Device.RuntimePlatform=="iOS"?"Avenir-Light":""
+                                        FontFamily=Device.RuntimePlatform==Device.iOS?Globe.FontFamily_IOS:""
 
                                     }
                                 }
@@ -53,7 +53,7 @@ namespace CYRAFEN.Trans.Trans_Format.Format_OrderPayInfo
                                         Text=text,
                                         FontSize=.4*Globe.Rem,
                                         HorizontalOptions=LayoutOptions.End,
-                                        FontFamily=Device.RuntimePlatform=="iOS"?"Avenir-Light":""
+                                        FontFamily=Device.RuntimePlatform==Device.iOS?Globe.FontFamily_IOS:""
 
                                     }
                                 }

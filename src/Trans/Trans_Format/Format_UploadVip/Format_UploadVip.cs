@@ -33,14 +33,14 @@ namespace CYRAFEN.Trans.Trans_Format.Format_UploadVip
                 Text = data.Name,
                 TextColor = Color.Black,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
             };
             Label title = new Label
             {
                 Text = "忆库宝会员尊享更多特权",
                 TextColor = Color.Orange,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
             };
             StackLayout UserInfo = new StackLayout
             {
@@ -90,14 +90,14 @@ namespace CYRAFEN.Trans.Trans_Format.Format_UploadVip
                                 Text = date + "会员 仅需",
                                 FontSize = 0.4*Globe.Rem,
                                 VerticalOptions = LayoutOptions.Center,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                             },
                             price,
                             new Label{
                                 Text = "元",
                                 FontSize = 0.4*Globe.Rem,
                                 VerticalOptions = LayoutOptions.Center,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                             }
                         }
                     },

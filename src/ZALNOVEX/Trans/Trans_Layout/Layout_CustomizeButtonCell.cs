@@ -13,7 +13,7 @@ namespace ZALNOVEX.Trans.Trans_Layout
                 Text = "*",
                 TextColor = Color.Red,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             var NotRequire = new Label
@@ -21,14 +21,14 @@ namespace ZALNOVEX.Trans.Trans_Layout
                 Text = "*",
                 TextColor = Color.White,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             Label Label = new Label
             {
                 Text = Title,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
 
             };
