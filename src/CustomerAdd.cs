@@ -40,7 +40,7 @@ namespace CYRAFEN
                 Text = "点击添加",
                 TextColor = Xamarin.Forms.Color.Gray,
                 FontSize = 0.4 * Normal.Globe.Rem,
-                FontFamily = Xamarin.Forms.Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Xamarin.Forms.Device.RuntimePlatform == Device.iOS ? Normal.Globe.FontFamily_IOS : "",
                 Margin = new Thickness(20, 5, 0, 0),
                 VerticalOptions = LayoutOptions.Center
             };
@@ -77,7 +77,7 @@ namespace CYRAFEN
             {
                 Margin = new Thickness(20, 0, 0, 0),
                 FontSize = 0.4 * Normal.Globe.Rem,
-                FontFamily = Xamarin.Forms.Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Xamarin.Forms.Device.RuntimePlatform == Device.iOS ? Normal.Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             region = new Trans.Trans_Layout.Layout_StyleNoneEntry();
@@ -162,7 +162,7 @@ namespace CYRAFEN
             regionCel.GestureRecognizers.Add(chooseRegionTap);
             tagCel.GestureRecognizers.Add(chooseTagTap);
 
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 if (Normal.Globe.ScreenHeight == 812)
                 {
@@ -195,7 +195,7 @@ namespace CYRAFEN
                 #endregion
                 Content = insert_mainLayout;
             }
-            else if (Device.RuntimePlatform == "Android")
+            else if (Device.RuntimePlatform == Device.Android)
             {
                 base.Title = Title;
 
@@ -332,7 +332,7 @@ namespace CYRAFEN
                         Text = item,
                         TextColor = Xamarin.Forms.Color.White,
                         FontSize = 0.4 * Normal.Globe.Rem,
-                        FontFamily = Xamarin.Forms.Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                        FontFamily = Xamarin.Forms.Device.RuntimePlatform == Device.iOS ? Normal.Globe.FontFamily_IOS : "",
                     };
                     var frame = new Frame
                     {

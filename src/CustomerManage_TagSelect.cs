@@ -33,7 +33,7 @@ namespace CYRAFEN
                 {
                     FontSize = .4 * Normal.Globe.Rem,
                     VerticalOptions = LayoutOptions.Center,
-                    FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Book" : "",
+                    FontFamily = Device.RuntimePlatform == Device.iOS ? Normal.StyleKit.FontFamily.Avenir_Book : "",
                 }; lab.SetBinding(Label.TextProperty, "TagName");
 
 

@@ -98,10 +98,10 @@ namespace CYRAFEN
 				Margin=new Thickness(10, 0,10,0)
 			};
 
-			if (Device.RuntimePlatform == "iOS")
+			if (Device.RuntimePlatform == Device.iOS)
 			{
 				NewTag.Children.Add(etTag_IOS);
-			} else if (Device.RuntimePlatform == "Android")
+			} else if (Device.RuntimePlatform == Device.Android)
 			{
 				NewTag.Children.Add(etTag_Android);
 			}
@@ -116,7 +116,7 @@ namespace CYRAFEN
 			InsertTag.Clicked += (sender, e) =>
 			{
 					
-				string newTag = Device.RuntimePlatform == "iOS" ? etTag_IOS.Text : etTag_Android.Text;
+				string newTag = Device.RuntimePlatform == Device.iOS ? etTag_IOS.Text : etTag_Android.Text;
 
 				if (string.IsNullOrWhiteSpace(newTag)) return;
 
@@ -166,7 +166,7 @@ namespace CYRAFEN
 					new Label{ 
 						Text="十个字符以内",
 						FontSize= 0.28*Globe.Rem,
-						FontFamily = (Device.RuntimePlatform=="iOS") ? "Avenir-Book"  :　"" ,
+						FontFamily = (Device.RuntimePlatform==Device.iOS) ? StyleKit.FontFamily.Avenir_Book  :　"" ,
 						HorizontalOptions=LayoutOptions.Center
 					}, NewTag, new BoxView{
 						HeightRequest =1, BackgroundColor= StyleKit.BackgroundColor},InsertTag
@@ -205,13 +205,13 @@ namespace CYRAFEN
 
 			var LeftBarBtn2 = new StackLayout();
 
-			if (Device.RuntimePlatform == "iOS")
+			if (Device.RuntimePlatform == Device.iOS)
 			{
 				NavigationPage.SetHasNavigationBar(this, false);
 				LeftBarBtn2.Children.Add(new Layout_ComplexNavigationBar(left,"选择标签", LeftBarBtn));
 				LeftBarBtn2.Children.Add(scroll);
 			}
-			else if (Device.RuntimePlatform == "Android")
+			else if (Device.RuntimePlatform == Device.Android)
 			{
 				Title = "选择标签";
 				var RightBarBtn = new ToolbarItem();

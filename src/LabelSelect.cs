@@ -158,7 +158,7 @@ namespace CYRAFEN
                         new Label{
                             Text = "十个字符以内",
                             FontSize = 0.28 * Normal.Globe.Rem,
-                            FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Book" : "",
+                            FontFamily = Device.RuntimePlatform == Device.iOS ? Normal.StyleKit.FontFamily.Avenir_Book : "",
                             HorizontalOptions = LayoutOptions.Center
                         },
                         tagContainer,

@@ -40,7 +40,7 @@ public class SupplierAdd:ContentPage
 				Text = "点击添加",
 				TextColor = Color.Gray,
 				FontSize = .4 * Globe.Rem,
-				FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+				FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
 				Margin = new Thickness (20, 5, 0, 0),
 				VerticalOptions = LayoutOptions.Center
 		
@@ -65,7 +65,7 @@ public class SupplierAdd:ContentPage
 			{
 				Margin = new Thickness (20, 0, 0, 0),
 				FontSize = .4 * Globe.Rem,
-				FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+				FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
 				VerticalOptions = LayoutOptions.Center 
 			
 			};
@@ -136,7 +136,7 @@ public class SupplierAdd:ContentPage
 			regionCell.GestureRecognizers.Add (regionTap);
 			tagCell.GestureRecognizers.Add (customerTag);
 
-			if (Device.RuntimePlatform == "iOS") {
+			if (Device.RuntimePlatform == Device.iOS) {
 
 				if (Globe.ScreenHeight == 812) {
 					sendMessageBtn.WidthRequest = Globe.ScreenWidth - 10;
@@ -173,7 +173,7 @@ public class SupplierAdd:ContentPage
 				};
 
 				Content = iOSMessage;
-			} else if (Device.RuntimePlatform == "Android") {
+			} else if (Device.RuntimePlatform == Device.Android) {
 				this.Title = Title;
 
 				StackLayout AndroidMessage = new StackLayout {
@@ -296,7 +296,7 @@ public class SupplierAdd:ContentPage
 						Text = c,
 						TextColor = Color.White,
 						FontSize = .4 * Globe.Rem,
-						FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+						FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
 					};
 					var frame = new Frame {
 						Content = btn,

@@ -32,7 +32,7 @@ namespace CYRAFEN
         {
             public TagListCell()
             {
-                Label lab = new Label { FontSize = .4 * Normal.Globe.Rem, VerticalOptions = LayoutOptions.Center, FontFamily = Xamarin.Forms.Device.RuntimePlatform == "iOS" ? "Avenir-Book" : "" };
+                Label lab = new Label { FontSize = .4 * Normal.Globe.Rem, VerticalOptions = LayoutOptions.Center, FontFamily = Xamarin.Forms.Device.RuntimePlatform == Device.iOS ? Normal.StyleKit.FontFamily.Avenir_Book : "" };
                 lab.SetBinding(Label.TextProperty, "TagName");
 
                 Image img = new Image() { HeightRequest = 20, WidthRequest = 20 };

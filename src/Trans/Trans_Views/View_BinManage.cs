@@ -42,7 +42,7 @@ namespace CYRAFEN.Trans.Trans_Views
                 Padding = new Thickness(0),
             };
 
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 if (Normal.Globe.ScreenWidth == 375)
                 {

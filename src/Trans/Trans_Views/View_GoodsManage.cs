@@ -64,13 +64,13 @@ namespace CYRAFEN.Trans.Trans_Views
                     Text = item.SequenceNO,
                     FontSize = 0.36 * Globe.Rem,
                     VerticalOptions = LayoutOptions.Center,
-                    FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                    FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                 };
                 Label L2 = new Label {
                     Text = item.BatchName,
                     FontSize = 0.36 * Globe.Rem,
                     VerticalOptions = LayoutOptions.Center,
-                    FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                    FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 };
                 StackLayout layout = new StackLayout
                 {
@@ -80,13 +80,13 @@ namespace CYRAFEN.Trans.Trans_Views
                         new Label {
                             Text = "批次号：" ,
                             FontSize = 0.36 * Globe.Rem,
-                            FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                            FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         },
                         L1,
                         new Label {
                             Text = "时间：",
                             FontSize = 0.36 * Globe.Rem,
-                            FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                            FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         },
                         L2,
                     }

@@ -68,7 +68,7 @@ namespace CYRAFEN.Views.Goods
                 Text = "点击添加",
                 TextColor = Color.Gray,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 Margin=new Thickness(20,5,0,0),
                 VerticalOptions= LayoutOptions.Center
             };
@@ -86,7 +86,7 @@ namespace CYRAFEN.Views.Goods
             {
                 Text = string.IsNullOrWhiteSpace(data.Unit)?"单位":data.Unit,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions=LayoutOptions.Center
             };
 
@@ -125,7 +125,7 @@ namespace CYRAFEN.Views.Goods
             {
                 Text = "扫码",
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
 
@@ -162,7 +162,7 @@ namespace CYRAFEN.Views.Goods
             {
                 Text = Globe.MoneyName,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
 
@@ -235,14 +235,14 @@ namespace CYRAFEN.Views.Goods
                                 Text = "*",
                                 TextColor = Color.White,
                                 FontSize = 0.4 * Globe.Rem,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                                 VerticalOptions = LayoutOptions.Center
                             },
                             new Label
                             {
                                 Text = "商品照片:",
                                 FontSize = 0.4 * Globe.Rem,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                             }
                         }
                     },
@@ -279,14 +279,14 @@ namespace CYRAFEN.Views.Goods
                                 Text = "*",
                                 TextColor = Color.White,
                                 FontSize = 0.4 * Globe.Rem,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                                 VerticalOptions = LayoutOptions.Center
                             },
                             new Label
                             {
                                 Text = "备注:",
                                 FontSize = 0.4 * Globe.Rem,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                             }
                         }
                     },
@@ -354,7 +354,7 @@ namespace CYRAFEN.Views.Goods
                     {
                         Command=new Command(()=>
                         {
-                            if(Device.RuntimePlatform=="Android")
+                            if(Device.RuntimePlatform==Device.Android)
                             {
                                 Content = mainlayout;
                             }
@@ -382,7 +382,7 @@ namespace CYRAFEN.Views.Goods
                     Text = s,
                     TextColor = Color.White,
                     FontSize = 0.36 * Globe.Rem,
-                    FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                    FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                     VerticalOptions = LayoutOptions.Center
                 };
 
@@ -440,7 +440,7 @@ namespace CYRAFEN.Views.Goods
             {
                 if(!string.IsNullOrWhiteSpace(unitentry.Text))
                 {
-                    if (Device.RuntimePlatform == "Android")
+                    if (Device.RuntimePlatform == Device.Android)
                     {
                         Content = mainlayout;
                     }
@@ -467,7 +467,7 @@ namespace CYRAFEN.Views.Goods
                         Text="常用单位",
                         TextColor=Color.Gray,
                         FontSize=0.28*Globe.Rem,
-                        FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Book" : ""
+                        FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : ""
                     },
                     cellayout,
                     unitentry,
@@ -547,7 +547,7 @@ namespace CYRAFEN.Views.Goods
 
             showBottom.Tapped += (object sender, EventArgs e) =>
               {
-                  if(Device.RuntimePlatform=="Android")
+                  if(Device.RuntimePlatform==Device.Android)
                   {
                       Content = relayout;
                   }
@@ -575,7 +575,7 @@ namespace CYRAFEN.Views.Goods
 
             scal = new ScrollView {Padding= 0, Margin = 0, HeightRequest= Globe.ScreenHeight, Content = new StackLayout() { Children = { mainGrid } } };
 
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 Title = "返回";
                 if(Globe.ScreenHeight==812)
@@ -591,7 +591,7 @@ namespace CYRAFEN.Views.Goods
                 mainlayout.Children.Add(btnCommit);
                 Content = relayout;
             }
-            else if (Device.RuntimePlatform == "Android")
+            else if (Device.RuntimePlatform == Device.Android)
             {
                 Title = "详情";
                 mainlayout.Children.Add(scal);
@@ -631,7 +631,7 @@ namespace CYRAFEN.Views.Goods
                 }
 
             }
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 goodsname.TextChanged += OnTextChanged;
             }
@@ -793,7 +793,7 @@ namespace CYRAFEN.Views.Goods
                           Text = k,
                           TextColor = Color.White,
                           FontSize = 0.4 * Globe.Rem,
-                          FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                          FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                       };
 
                       var frame = new Frame

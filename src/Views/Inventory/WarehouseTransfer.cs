@@ -219,7 +219,7 @@ namespace CYRAFEN.Views.Inventory
             rightBar.GestureRecognizers.Add(NavigationIcon_rightTap);
 
             //初始化导航栏
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 Title = "返回";
 
@@ -241,7 +241,7 @@ namespace CYRAFEN.Views.Inventory
                     },
                 };
             }
-            else if (Device.RuntimePlatform == "Android")
+            else if (Device.RuntimePlatform == Device.Android)
             {
                 Title = "仓库调拨";
                 var complexBar = new ToolbarItem

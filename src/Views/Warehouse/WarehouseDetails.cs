@@ -42,7 +42,7 @@ namespace CYRAFEN.Views.Warehouse
             {
                 Margin = new Thickness(20,0,0,0),
                 FontSize=0.4*Globe.Rem,
-                FontFamily= Device.RuntimePlatform == Device.iOS ? "Avenir-Light" : "",
+                FontFamily= Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions=LayoutOptions.Center
             };
 

@@ -35,7 +35,7 @@ namespace ZALNOVEX.Views.Inventory
             foreach (var item in data.Tag)
             {
                 i++;
-                var labTag = new Label() { Text = item, TextColor = Color.White, FontSize = 0.4 * Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "" };
+                var labTag = new Label() { Text = item, TextColor = Color.White, FontSize = 0.4 * Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "" };
                 var frTag = new Frame() { Content = labTag, Margin = 0, Padding = new Thickness(2, 2, 2, 2), VerticalOptions = LayoutOptions.Center, HasShadow = false, BackgroundColor = Color.FromHex("00BFFF") };
                 if (i == 1)
                 {

@@ -59,7 +59,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                         {
                             Text = data.Goods.Name,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
@@ -73,7 +73,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                         {
                             Text = tag,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
@@ -87,7 +87,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                         {
                             Text = data.Goods.Unit,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
@@ -101,7 +101,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                         {
                             Text = data.Goods.Code,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
@@ -115,7 +115,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                         {
                             Text = data.Goods.Barcode,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
@@ -129,7 +129,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                             Text = data.Goods.Remarks,
                             FontSize = 0.4 * Globe.Rem,
                             LineBreakMode=LineBreakMode.WordWrap,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     }
@@ -193,13 +193,13 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                             Text = "批次编号：",
                             FontSize = 0.4 * Globe.Rem,
                             TextColor = Color.Gray,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         },
                         new Label()
                         {
                             Text = Product_Model.SequenceNO,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
@@ -212,13 +212,13 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                             Text = "所属仓库：",
                             FontSize = 0.4 * Globe.Rem,
                             TextColor = Color.Gray,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         },
                         new Label()
                         {
                             Text = Product_Model.Warehouse,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
@@ -231,13 +231,13 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                             Text = "所属库位：",
                             FontSize = 0.4 * Globe.Rem,
                             TextColor = Color.Gray,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         },
                         new Label()
                         {
                             Text = Product_Model.Bin,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
@@ -250,13 +250,13 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                             Text = "库存数量：",
                             FontSize = 0.4 * Globe.Rem,
                             TextColor = Color.Gray,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         },
                         new Label()
                         {
                             Text = Globe.QuantityAccuracyFormat((decimal)Product_Model.Quantity)+Product_Model.Unit,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
@@ -269,13 +269,13 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                             Text = "成本价格：",
                             FontSize = 0.4 * Globe.Rem,
                             TextColor = Color.Gray,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         },
                         new Label()
                         {
                             Text =Globe.MoneyAccuracyFormat((decimal)Product_Model.CostPrice)+Globe.MoneyName,
                             FontSize = 0.4 * Globe.Rem,
-                            FontFamily=Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                            FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                         }
                         }
                     },
