@@ -10,7 +10,7 @@ namespace CYRAFEN
 			Text = text;
 			FontSize = 0.4 * Globe.Rem;
 			TextColor = Color.Gray;
-			FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : "";
+			FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "";
 		}
 	}
 }

@@ -75,10 +75,10 @@ namespace CYRAFEN {
 
 			var holder = new StackLayout { Padding = 0, Margin=0 };
 
-			if(Device.RuntimePlatform=="iOS"){
+			if(Device.RuntimePlatform==Device.iOS){
 				NavigationPage.SetHasNavigationBar(this, false);
 				holder.Children.Add(grid);
-			} else if(Device.RuntimePlatform=="Android"){
+			} else if(Device.RuntimePlatform==Device.Android){
 				this.Title = "退货记录";
 				this.searchbar.BackgroundColor = Color.White;
 				this.searchbar.PlaceholderColor = Color.Gray;

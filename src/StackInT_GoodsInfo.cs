@@ -113,14 +113,14 @@ namespace CYRAFEN
                 }
             };
 
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 this.btnStockOutH.HeightRequest = 25;
                 this.btnStockOutH.WidthRequest = 30;
                 this.btnStockOutT.HeightRequest = 25;
                 this.btnStockOutT.WidthRequest = 30;
             }
-            else if (Device.RuntimePlatform == "Android")
+            else if (Device.RuntimePlatform == Device.Android)
             {
                 this.btnStockOutH.HeightRequest = 32;
                 this.btnStockOutH.WidthRequest = 15;

@@ -30,15 +30,15 @@ namespace CYRAFEN
                 HeightRequest = 40,
                 Children = {
                     
-                    new Label{ Text = "共计" + k + "件商品" ,FontSize=0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions = LayoutOptions.Center},
-                     new Label{ Text = " " ,FontSize=0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions = LayoutOptions.Center},
+                    new Label{ Text = "共计" + k + "件商品" ,FontSize=0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center},
+                     new Label{ Text = " " ,FontSize=0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center},
                      new StackLayout
                             {
                                 Orientation = StackOrientation.Horizontal,
                                 Children =
                                 {
-                                    new Label{Text="合计:"+Globe.MoneyUnit, FontSize =0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions = LayoutOptions.Center},
-                                    new Label{Margin=new Thickness(-4,0,0,0),Text= Globe.MoneyAccuracyFormat((decimal)p), FontSize =0.4 * Globe.Rem,  FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions = LayoutOptions.Center}
+                                    new Label{Text="合计:"+Globe.MoneyUnit, FontSize =0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center},
+                                    new Label{Margin=new Thickness(-4,0,0,0),Text= Globe.MoneyAccuracyFormat((decimal)p), FontSize =0.4 * Globe.Rem,  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center}
                                 }
                             },
                     new BoxView{WidthRequest=5,BackgroundColor=Color.Transparent}

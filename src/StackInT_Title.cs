@@ -24,7 +24,7 @@ namespace CYRAFEN
                         Children =
                         {
                             new Image { Source = StyleKit.Icons.OrderNo },
-                            new Label { Text = data.NO ,FontSize =0.38 * Globe.Rem, VerticalOptions = LayoutOptions.Center, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Book" : ""},
+                            new Label { Text = data.NO ,FontSize =0.38 * Globe.Rem, VerticalOptions = LayoutOptions.Center, FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : ""},
                         }
                     },
                     new ContentView{
@@ -33,7 +33,7 @@ namespace CYRAFEN
                         Padding = new Thickness(0,0,5,0),
                         Content = new StackLayout{
                             Children={
-                                new Label {   Text =data.CreateTime.ToString("yyy-MM-dd"), FontSize = 0.38* Globe.Rem, TextColor= Color.FromHex("B8860B"),VerticalOptions = LayoutOptions.Center, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Book" : "",HorizontalOptions=LayoutOptions.End}
+                                new Label {   Text =data.CreateTime.ToString("yyy-MM-dd"), FontSize = 0.38* Globe.Rem, TextColor= Color.FromHex("B8860B"),VerticalOptions = LayoutOptions.Center, FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : "",HorizontalOptions=LayoutOptions.End}
                             }}
                     }
                     ,

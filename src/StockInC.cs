@@ -87,7 +87,7 @@ namespace CYRAFEN
             //--------------    商品名称及商品标签    --------------
             Layout_BackBarButton topview = new Layout_BackBarButton();
 
-            lbtag = new Label { Text ="点击添加", TextColor = Color.Gray, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", Margin = new Thickness(20, 5, 0, 0), VerticalOptions = LayoutOptions.Center };
+            lbtag = new Label { Text ="点击添加", TextColor = Color.Gray, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "", Margin = new Thickness(20, 5, 0, 0), VerticalOptions = LayoutOptions.Center };
             btnLayout = new StackLayout { Orientation = StackOrientation.Horizontal, HeightRequest = 46, Children = { lbtag } };
             goodsname = new Layout_StyleNoneEntry();
             if (Device.RuntimePlatform == Device.iOS)
@@ -101,7 +101,7 @@ namespace CYRAFEN
             //--------------    商品名称及商品标签    --------------
 
             //--------------    选择仓库及库位    --------------
-            labunit = new Label {Text="单位", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions = LayoutOptions.Center };
+            labunit = new Label {Text="单位", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "", VerticalOptions = LayoutOptions.Center };
             var framed = new Frame
             {
                 Content = new StackLayout
@@ -157,7 +157,7 @@ namespace CYRAFEN
             unit = new Layout_StyleNoneEntry();
             var unitcell = new Layout_CustomizeCell("商品单位:", unit,true);
            
-            Label hasunit = new Label { Text =Globe.MoneyName, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions = LayoutOptions.Center };
+            Label hasunit = new Label { Text =Globe.MoneyName, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "", VerticalOptions = LayoutOptions.Center };
             var frame = new Frame
             {
                 Content = new StackLayout
@@ -217,7 +217,7 @@ namespace CYRAFEN
             //商品编码
             code= new Layout_StyleNoneEntry();
             var codelayout = new Layout_CustomizeCell("商品编码:", code);
-            Label brimg = new Label { Text = "扫码", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions = LayoutOptions.Center };
+            Label brimg = new Label { Text = "扫码", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "", VerticalOptions = LayoutOptions.Center };
             var brframe = new Frame
             {
                 Content = new StackLayout
@@ -251,7 +251,7 @@ namespace CYRAFEN
             shipment = new Layout_StyleNoneEntry();
             var logisticslayout = new Layout_CustomizeCell("物流单号:", shipment);
            
-             Label scanimg = new Label { Text = "添加", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions = LayoutOptions.Center };
+             Label scanimg = new Label { Text = "添加", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "", VerticalOptions = LayoutOptions.Center };
 
             var scanframe = new Frame
             {
@@ -282,7 +282,7 @@ namespace CYRAFEN
 
             var warehouselayout = new Layout_StockInQuantityCell("选择仓库:",warehouse,false,scanframe);
 
-            Label binAddLabel = new Label { Text = "添加", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions = LayoutOptions.Center };
+            Label binAddLabel = new Label { Text = "添加", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "", VerticalOptions = LayoutOptions.Center };
             var binAddFrame = new Frame
             {
                 Content = new StackLayout
@@ -352,8 +352,8 @@ namespace CYRAFEN
 			//----商品照片
 			StackLayout imgsLayout = new StackLayout { Padding = new Thickness(0, 5, 0, 5), BackgroundColor = Color.White };
 			var imgname = new StackLayout { Orientation = StackOrientation.Horizontal, Padding = new Thickness(10, 0, 0, 0) };
-			imgname.Children.Add(new Label { Text = "*", TextColor = Color.White, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions = LayoutOptions.Center });
-			imgname.Children.Add(new Label { Text = "商品照片:", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "" }); imgsLayout.Children.Add(imgname);
+			imgname.Children.Add(new Label { Text = "*", TextColor = Color.White, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "", VerticalOptions = LayoutOptions.Center });
+			imgname.Children.Add(new Label { Text = "商品照片:", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "" }); imgsLayout.Children.Add(imgname);
 			StackLayout imgLayout = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.Center };
 			imgLayout.Children.Add(img1);
 			imgLayout.Children.Add(img2);
@@ -363,14 +363,14 @@ namespace CYRAFEN
 			//----备注
 			etitor = new Editor { HeightRequest = 100 };
 			var frameEditor = new Frame { Content = etitor, Margin = new Thickness(20, 5, 20, 5), Padding = 0, HasShadow = false, CornerRadius = 10, BackgroundColor = Color.White, OutlineColor = Color.FromHex("9d9d9d") };
-			if (Device.RuntimePlatform == "Android")
+			if (Device.RuntimePlatform == Device.Android)
 			{
 				frameEditor.BackgroundColor = Color.Transparent;
 			}
 			StackLayout remarksLayout = new StackLayout { Padding = new Thickness(0, 5, 0, 5), BackgroundColor = Color.White };
 			var remakname = new StackLayout { Orientation = StackOrientation.Horizontal, Padding = new Thickness(10, 0, 0, 0) };
-			remakname.Children.Add(new Label { Text = "*", TextColor = Color.White, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions = LayoutOptions.Center });
-			remakname.Children.Add(new Label { Text = "备注:", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "" }); remarksLayout.Children.Add(remakname);
+			remakname.Children.Add(new Label { Text = "*", TextColor = Color.White, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "", VerticalOptions = LayoutOptions.Center });
+			remakname.Children.Add(new Label { Text = "备注:", FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "" }); remarksLayout.Children.Add(remakname);
 			StackLayout remarksLayout2 = new StackLayout();
 			remarksLayout2.Children.Add(frameEditor);
 			remarksLayout.Children.Add(remarksLayout2);
@@ -466,7 +466,7 @@ namespace CYRAFEN
             unitentry.Margin=new Thickness(0,10,0,0);
             foreach (var item in unitlist)
             {
-                var unitlab = new Label { Text=item,TextColor=Color.White,FontSize=0.36*Normal.Globe.Rem,FontFamily= Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions=LayoutOptions.Center};
+                var unitlab = new Label { Text=item,TextColor=Color.White,FontSize=0.36*Normal.Globe.Rem,FontFamily= Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions=LayoutOptions.Center};
                 var frameunit = new Frame
                 {
                     Content = new StackLayout
@@ -529,12 +529,12 @@ namespace CYRAFEN
                 {
                     new Label
                     {
-                        Text="选择商品单位",FontSize=0.4*Normal.Globe.Rem,FontAttributes=FontAttributes.Bold,FontFamily=Device.RuntimePlatform==Device.iOS? "Avenir-Book":"",Margin=new Thickness(0,10,0,0)
+                        Text="选择商品单位",FontSize=0.4*Normal.Globe.Rem,FontAttributes=FontAttributes.Bold,FontFamily=Device.RuntimePlatform==Device.iOS? StyleKit.FontFamily.Avenir_Book:"",Margin=new Thickness(0,10,0,0)
                     },
 
                      new Label
                     {
-                        Text="常用单位", TextColor=Color.Gray,FontSize=0.28*Normal.Globe.Rem,FontFamily=Device.RuntimePlatform==Device.iOS? "Avenir-Book":""
+                        Text="常用单位", TextColor=Color.Gray,FontSize=0.28*Normal.Globe.Rem,FontFamily=Device.RuntimePlatform==Device.iOS? StyleKit.FontFamily.Avenir_Book:""
                     },
                     menuLayout,
                     unitentry,
@@ -781,7 +781,7 @@ namespace CYRAFEN
                     foreach (var item in Normal.Globe.selecttag)
                     {
                         i = i + 1;
-                        var Label = new Label { Text = item, TextColor = Color.White, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "" };
+                        var Label = new Label { Text = item, TextColor = Color.White, FontSize = 0.4 * Normal.Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "" };
 
                         var frame = new Frame
                         {

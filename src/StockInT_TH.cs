@@ -109,7 +109,7 @@ namespace CYRAFEN
             {
                 Text = "添加",
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             Frame AddWarehouse = new Frame()
@@ -145,7 +145,7 @@ namespace CYRAFEN
             {
                 Text = "添加",
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             Frame AddBin = new Frame()
@@ -288,7 +288,7 @@ namespace CYRAFEN
                     Text = item,
                     TextColor = Color.White,
                     FontSize = 0.4 * Globe.Rem,
-                    FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : ""
+                    FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                 };
                 var tagFram = new Frame()
                 {
@@ -338,7 +338,7 @@ namespace CYRAFEN
             #endregion
             #region 布局
             //IOS
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 if (Globe.ScreenHeight == 812)
                 {
@@ -377,7 +377,7 @@ namespace CYRAFEN
                 };
             }
             //安卓
-            else if (Device.RuntimePlatform == "Android")
+            else if (Device.RuntimePlatform == Device.Android)
             {
                 Title = "退货入库";
                 this.Content = new StackLayout()

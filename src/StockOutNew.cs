@@ -62,7 +62,7 @@ namespace CYRAFEN
                 Text = "点击添加",
                 TextColor = Color.Gray,
                 FontSize = Globe.Rem * 0.4,
-                FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 Margin = new Thickness(20, 5, 0, 0),
                 VerticalOptions = LayoutOptions.Center,
             };
@@ -82,7 +82,7 @@ namespace CYRAFEN
             {
                 Text = Globe.MoneyName,
                 FontSize = Globe.Rem * 0.4,
-                FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             Frame frame_btn = new Frame()

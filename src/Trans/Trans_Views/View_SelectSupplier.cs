@@ -18,13 +18,13 @@ namespace CYRAFEN.Trans.Trans_Views
                             new Label{
                                 Text=data.Name,
                                 FontSize=0.46*Globe.Rem,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Book" : "",
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : "",
                             },
                             new Label{
                                 Text=data.Phone,
                                 FontSize=0.40*Globe.Rem,
                                 TextColor=Color.Gray,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Book" : "",
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : "",
                             },
                         }
                     },

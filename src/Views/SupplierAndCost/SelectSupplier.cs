@@ -39,7 +39,7 @@ namespace CYRAFEN.Views.SupplierAndCost
                 IsVisible = false,
                 BackgroundColor = Color.Transparent,
                 TextColor = StyleKit.ButtonBackgroudColor,
-                FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Book" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : "",
                 FontSize = 0.4 * Globe.Rem,
             };
             this.btnLoadMore.Clicked += this.OnLoadMore;

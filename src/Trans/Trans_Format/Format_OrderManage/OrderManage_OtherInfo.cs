@@ -30,28 +30,28 @@ namespace CYRAFEN.Trans.Trans_Format.Format_OrderManage
                     {
                         Text="运费:"+Globe.MoneyAccuracyFormat(data.Freight)+Globe.MoneyName,
                         FontSize=.3*Globe.Rem,
-                        FontFamily=Device.RuntimePlatform=="iOS"?"Avenir-Light":"",
+                        FontFamily=Device.RuntimePlatform==Device.iOS?Globe.FontFamily_IOS:"",
                         VerticalOptions=LayoutOptions.Center
                     },
                     new Label
                     {
                         Text="共计 "+TotalKind+" 件商品",
                         FontSize=.3*Globe.Rem,
-                        FontFamily=Device.RuntimePlatform=="iOS"?"Avenir-Light":"",
+                        FontFamily=Device.RuntimePlatform==Device.iOS?Globe.FontFamily_IOS:"",
                         VerticalOptions=LayoutOptions.Center
                     },
                      new Label
                     {
                         Text=" ",
                         FontSize=.3*Globe.Rem,
-                        FontFamily=Device.RuntimePlatform=="iOS"?"Avenir-Light":"",
+                        FontFamily=Device.RuntimePlatform==Device.iOS?Globe.FontFamily_IOS:"",
                         VerticalOptions=LayoutOptions.Center
                     },
                     new Label
                     {
                         Text="合计:"+Globe.MoneyAccuracyFormat((decimal)TotalPrice*100)+Globe.MoneyName,
                         FontSize=.3*Globe.Rem,
-                        FontFamily=Device.RuntimePlatform=="iOS"?"Avenir-Light":"",
+                        FontFamily=Device.RuntimePlatform==Device.iOS?Globe.FontFamily_IOS:"",
                         VerticalOptions=LayoutOptions.Center
                     },new BoxView
                     {

@@ -31,14 +31,14 @@ namespace CYRAFEN.Trans.Trans_Format.Format_OrderManage
                                 Text=data.NO,
                                 FontSize=.38*Globe.Rem,
                                 VerticalOptions=LayoutOptions.Center,
-                                FontFamily=Device.RuntimePlatform=="iOS"?"Avenir-Book":""
+                                FontFamily=Device.RuntimePlatform==Device.iOS?StyleKit.FontFamily.Avenir_Book:""
                             },
                             new Label
                             {
                                 Text=" "+data.Customer,
                                 FontSize=.36*Globe.Rem,
                                 VerticalOptions=LayoutOptions.Center,
-                                FontFamily=Device.RuntimePlatform=="iOS"?"Avenir-Book":""
+                                FontFamily=Device.RuntimePlatform==Device.iOS?StyleKit.FontFamily.Avenir_Book:""
                             }
                         }
                     },
@@ -56,7 +56,7 @@ namespace CYRAFEN.Trans.Trans_Format.Format_OrderManage
                                 FontSize=.38*Globe.Rem,
                                 TextColor=Color.FromHex("B8860B"),
                                 VerticalOptions=LayoutOptions.Center,
-                                FontFamily=Device.RuntimePlatform=="iOS"?"Avenir-Book":"",
+                                FontFamily=Device.RuntimePlatform==Device.iOS?StyleKit.FontFamily.Avenir_Book:"",
                                 HorizontalOptions=LayoutOptions.End
                             }
                             }

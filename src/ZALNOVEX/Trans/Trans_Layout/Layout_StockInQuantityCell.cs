@@ -14,7 +14,7 @@ namespace ZALNOVEX.Trans.Trans_Layout
                 Text="*",
                 TextColor = Color.Red,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
             };
             var NotRequire = new Label
@@ -22,7 +22,7 @@ namespace ZALNOVEX.Trans.Trans_Layout
                 Text = "*",
                 TextColor = Color.White,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
                 
             };
@@ -30,7 +30,7 @@ namespace ZALNOVEX.Trans.Trans_Layout
             {
                 Text = txt,
                 FontSize = 0.4 * Globe.Rem,
-                FontFamily = Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                 VerticalOptions = LayoutOptions.Center
 
             };

@@ -205,19 +205,19 @@ namespace ZALNOVEX.Views.Stastics
             {
                 TextColor = Color.Gray,
                 FontSize = Globe.Rem * 0.3,
-                FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Book" : ""
+                FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : ""
             };
             ordercount = new Label
             {
                 TextColor = Color.Gray,
                 FontSize = Globe.Rem * 0.3,
-                FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Book" : ""
+                FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : ""
             };
             salestastic = new Label
             {
                 TextColor = Color.Gray,
                 FontSize = Globe.Rem * 0.3,
-                FontFamily = Device.RuntimePlatform == Device.iOS ? "Avenir-Book" : ""
+                FontFamily = Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : ""
             };
             var statastictitle = new StackLayout
             {

@@ -68,7 +68,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                               {
                                   Text = data.GoodsName,
                                   FontSize =0.4*Globe.Rem,
-                                  FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                               }
                         }
                     },
@@ -80,7 +80,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                               {
                                   Text = Tag.Text,
                                   FontSize =0.4*Globe.Rem,
-                                  FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                               }
                        }
                     },
@@ -93,7 +93,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                               {
                                   Text = Globe.QuantityAccuracyFormat((decimal)data.Quantity)+data.Unit,
                                   FontSize =0.4*Globe.Rem,
-                                  FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                               }
                         }
                     },
@@ -106,7 +106,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                               {
                                   Text = Globe.MoneyAccuracyFormat((decimal)data.SalePrice)+Globe.MoneyName,
                                   FontSize =0.4*Globe.Rem,
-                                  FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                               }
                         }
                     },
@@ -118,7 +118,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                                {
                                   Text = data.Code,
                                   FontSize =0.4*Globe.Rem,
-                                  FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                                },
                         }
                     },
@@ -130,7 +130,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                                {
                                   Text =data.Barcode,
                                   FontSize =0.4*Globe.Rem,
-                                  FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                                },
                         }
                     },
@@ -142,7 +142,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                                {
                                   Text =data.Barcode,
                                   FontSize =0.4*Globe.Rem,
-                                  FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                                },
                         }
                     },
@@ -153,7 +153,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                             new Label(){
                                 Text =$"{data.SequenceNO}",
                                 FontSize =0.4*Globe.Rem,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                             }
                         },
                     },
@@ -164,7 +164,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                             new Label(){
                                 Text =data.Warehouse,
                                 FontSize =0.4*Globe.Rem,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                             }
                         },
                     },
@@ -175,7 +175,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                             new Label(){
                                 Text =data.Bin,
                                 FontSize =0.4*Globe.Rem,
-                                FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                             }
                         },
                     },
@@ -187,7 +187,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
                                 Text =data.Remarks,
                                 FontSize =0.4*Globe.Rem,
                                 LineBreakMode=LineBreakMode.WordWrap,
-                                 FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : ""
+                                 FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : ""
                             }
                         },
                     },

@@ -18,7 +18,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
                 HeightRequest=40,
                 Children =
                 {
-                    new Label{ Text=" ", FontSize=0.3*Globe.Rem ,FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "", VerticalOptions=LayoutOptions.Center},
+                    new Label{ Text=" ", FontSize=0.3*Globe.Rem ,FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "", VerticalOptions=LayoutOptions.Center},
                     new StackLayout {
                         Orientation=StackOrientation.Horizontal,
                         Children=
@@ -26,11 +26,11 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
                             new Label{
                                 Text="运费:",
                                 FontSize=0.3*Globe.Rem,
-                                FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                                FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                                 VerticalOptions=LayoutOptions.Center
                             },
-                            new Label{Text=Math.Round(data.Freight,2,MidpointRounding.AwayFromZero).ToString(), TextColor=Color.Red,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions=LayoutOptions.Center},
-                            new Label{Text=Globe.MoneyName,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions=LayoutOptions.Center}
+                            new Label{Text=Math.Round(data.Freight,2,MidpointRounding.AwayFromZero).ToString(), TextColor=Color.Red,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions=LayoutOptions.Center},
+                            new Label{Text=Globe.MoneyName,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions=LayoutOptions.Center}
                         }
                     },
                     new StackLayout
@@ -41,11 +41,11 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
                             new Label{
                                 Text="成本合计:",
                                 FontSize=0.3*Globe.Rem,
-                                FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                                FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                                 VerticalOptions=LayoutOptions.Center
                             },
-                            new Label{Text=Math.Round(data.TotleCostPrice,2,MidpointRounding.AwayFromZero).ToString(), TextColor=Color.Red,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions=LayoutOptions.Center},
-                            new Label{Text= Globe.MoneyName,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions=LayoutOptions.Center},
+                            new Label{Text=Math.Round(data.TotleCostPrice,2,MidpointRounding.AwayFromZero).ToString(), TextColor=Color.Red,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions=LayoutOptions.Center},
+                            new Label{Text= Globe.MoneyName,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions=LayoutOptions.Center},
                         }
                     },
                     new StackLayout
@@ -56,11 +56,11 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
                             new Label{
                                 Text=" 利润合计:",
                                 FontSize=0.3*Globe.Rem,
-                                FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",
+                                FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",
                                 VerticalOptions=LayoutOptions.Center
                             },
-                            new Label{Text=Math.Round(data.TotleProfit,2,MidpointRounding.AwayFromZero).ToString(), TextColor=Color.Red,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions=LayoutOptions.Center},
-                            new Label{Text=Globe.MoneyName,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Light" : "",VerticalOptions=LayoutOptions.Center},
+                            new Label{Text=Math.Round(data.TotleProfit,2,MidpointRounding.AwayFromZero).ToString(), TextColor=Color.Red,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions=LayoutOptions.Center},
+                            new Label{Text=Globe.MoneyName,FontSize=0.3*Globe.Rem,FontFamily=Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions=LayoutOptions.Center},
                         }
                     },
                     new BoxView{ WidthRequest = 5,BackgroundColor=Color.Transparent}

@@ -17,7 +17,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
             this.BackgroundColor = Color.White;
             this.BorderWidth = 1;
             this.BorderColor = StyleKit.ButtonBackgroudColor;
-            this.FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : "";
+            this.FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "";
         }
     }
 }

@@ -13,7 +13,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
             this.HeightRequest = Globe.Rem;
             this.FontSize = 0.3 * Globe.Rem;
             this.BackgroundColor = Xamarin.Forms.Color.White;
-            this.FontFamily = Device.RuntimePlatform == "iOS" ? Globe.FontFamily_IOS : "";
+            this.FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "";
         }
     }
 }

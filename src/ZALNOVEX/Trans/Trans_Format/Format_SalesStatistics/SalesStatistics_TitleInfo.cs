@@ -26,10 +26,10 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
                                 Text=data.NO,
                                 FontSize=0.38*Globe.Rem,
                                 VerticalOptions=LayoutOptions.Center,
-                                FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Book" : ""
+                                FontFamily=Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : ""
                             },
                             new Label{Text = data.CustomerName,TextColor = CYRAFEN.Normal.StyleKit.ButtonBackgroudColor,FontSize=0.3*Globe.Rem,VerticalOptions=LayoutOptions.Center,
-                                FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Book" : ""}
+                                FontFamily=Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : ""}
                         }
                     },
                     new ContentView{
@@ -45,7 +45,7 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_SalesStatistics
                                     FontSize=0.38*Globe.Rem,
                                     TextColor=Color.FromHex("B8860B"),
                                     VerticalOptions=LayoutOptions.Center,
-                                    FontFamily=Device.RuntimePlatform == "iOS" ? "Avenir-Book" : "",
+                                    FontFamily=Device.RuntimePlatform == Device.iOS ? StyleKit.FontFamily.Avenir_Book : "",
                                     HorizontalOptions=LayoutOptions.End
                                 }
                             }
