@@ -878,7 +878,7 @@ namespace CYRAFEN
                                 }
                                 else
                                 {
-                                    img1.Source = (ImageSource)item.Content;
+                                    img1.Source = item.Content;
                                 }
 
                             }
@@ -891,7 +891,7 @@ namespace CYRAFEN
                                 }
                                 else
                                 {
-                                    img2.Source = (ImageSource)item.Content;
+                                    img2.Source = item.Content;
                                 }
                             }
                             if (i == 3)
@@ -903,7 +903,7 @@ namespace CYRAFEN
                                 }
                                 else
                                 {
-                                    img3.Source = (ImageSource)item.Content;
+                                    img3.Source = item.Content;
                                 }
                             }
                             if (i > 3)

@@ -83,7 +83,7 @@ namespace CYRAFEN
                         HorizontalOptions = LayoutOptions.Start,
                         Padding= new Thickness(2,2,2,0),
                         Children ={
-                            new Label{Text="高级查询",FontSize=0.6*Normal.Globe.Rem,WidthRequest=CYRAFEN.Normal.Globe.ScreenWidth-44,TextColor=Color.Black,Style=(Style)Device.Styles.TitleStyle, },
+                            new Label{Text="高级查询",FontSize=0.6*Normal.Globe.Rem,WidthRequest=CYRAFEN.Normal.Globe.ScreenWidth-44,TextColor=Color.Black,Style=Device.Styles.TitleStyle, },
                             imgClose
                         }
                     },

@@ -51,7 +51,7 @@ namespace CYRAFEN
 					new RowDefinition{Height=GridLength.Auto}
 				}
             };
-            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)Normal.Globe.ScreenWidth });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = Normal.Globe.ScreenWidth });
 
             grid.Children.Add(viewLeft, 0, 0);//收件人姓名
             grid.Children.Add(viewLeft2, 0, 1);//收件人联系方式
