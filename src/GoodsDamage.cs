@@ -82,8 +82,7 @@ namespace CYRAFEN
                searchbar.PlaceholderColor = Color.Gray;
                searchbar.FontSize = 0.4 * Globe.Rem;
                searchbar.Margin = new Thickness(0, 10, 0, 8);
-               var temp = new Layout_SearchBarForAndroid(searchbar);
-               leftstack.Children.Add(temp);
+               leftstack.Children.Add(new Layout_SearchBarForAndroid(searchbar));
            }
            leftstack.Children.Add(_activityIndicator);
            leftstack.Children.Add(img);

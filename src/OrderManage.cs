@@ -123,7 +123,7 @@ namespace CYRAFEN
                 searchbar.PlaceholderColor = Color.Gray;
                 searchbar.FontSize = 0.4 * Globe.Rem;
                 searchbar.Margin = new Thickness(0, 10, 0, 8);
-                var temp = new Layout_SearchBarForAndroid(searchbar);
+                var searchcell = new Layout_SearchBarForAndroid(searchbar);
                 searchbar.WidthRequest = Globe.ScreenWidth;
                 var toolbar = new ToolbarItem();
                 toolbar.Icon = StyleKit.Icons.Search;
@@ -132,7 +132,7 @@ namespace CYRAFEN
                 {
                     await QRCODE();
                 };
-                gid.Children.Add(temp, 0, 1);
+                gid.Children.Add(searchcell, 0, 1);
             }
             gid.Children.Add(_activityIndicator, 0, 2);
             gid.Children.Add(img, 0, 3);

@@ -88,10 +88,10 @@ namespace CYRAFEN
                         data.SaleQuantity = (int)(val * Globe.QuantityAccuracy);
                         if (Globe.StockOutGoods != null && Globe.StockOutGoods.Count != 0)
                         {
-                            var temp = Globe.StockOutGoods.FirstOrDefault(t => t.GoodID == data.ID);
-                            if (temp != null)
+                            var stockOutGoods = Globe.StockOutGoods.FirstOrDefault(t => t.GoodID == data.ID);
+                            if (stockOutGoods != null)
                             {
-                                temp.Quantity = etQuantity.Text;
+                                stockOutGoods.Quantity = etQuantity.Text;
                             }
                             else
                             {
@@ -115,10 +115,10 @@ namespace CYRAFEN
 
                 if (Globe.StockOutGoods != null && Globe.StockOutGoods.Count != 0)
                 {
-                    var temp = Globe.StockOutGoods.FirstOrDefault(t => t.GoodID == data.ID);
-                    if (temp != null)
+                    var stockOutGoods = Globe.StockOutGoods.FirstOrDefault(t => t.GoodID == data.ID);
+                    if (stockOutGoods != null)
                     {
-                        temp.Quantity = etQuantity.Text;
+                        stockOutGoods.Quantity = etQuantity.Text;
                     }
                     else
                     {
@@ -161,10 +161,10 @@ namespace CYRAFEN
 
                 if (Globe.StockOutGoods != null && Globe.StockOutGoods.Count != 0)
                 {
-                    var temp = Globe.StockOutGoods.FirstOrDefault(t => t.GoodID == data.ID);
-                    if (temp != null)
+                    var stockOutGoods = Globe.StockOutGoods.FirstOrDefault(t => t.GoodID == data.ID);
+                    if (stockOutGoods != null)
                     {
-                        temp.Price = etPrice.Text;
+                        stockOutGoods.Price = etPrice.Text;
                     }
                     else
                     {
