@@ -35,8 +35,8 @@ namespace ZALNOVEX.Trans.Trans_Views
 						 Constraint.RelativeToParent((parent) => { return parent.Width - 18; }),
 						 Constraint.RelativeToParent((parent) => { return parent.Height - 22; }));
 
-			var shellfishRecognizer = new TapGestureRecognizer();
-			shellfishRecognizer.Tapped += async (sender, e) =>
+			var tapRecognizer = new TapGestureRecognizer();
+			tapRecognizer.Tapped += async (sender, e) =>
 			{
 				layout.Margin = new Thickness(0.4, 0, 0, 0);
 				frm.HasShadow= true;
@@ -48,10 +48,9 @@ namespace ZALNOVEX.Trans.Trans_Views
 
 			};
 
-			frm.GestureRecognizers.Add(shellfishRecognizer);
+			frm.GestureRecognizers.Add(tapRecognizer);
 			frm.Content = layout;
-			var scr = new StackLayout() {Children= { frm}};
-			Content = scr;
+			Content = new StackLayout() {Children= { frm}};
 		}
 	}
 }
