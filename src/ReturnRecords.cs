@@ -84,8 +84,7 @@ namespace CYRAFEN {
 				this.searchbar.PlaceholderColor = Color.Gray;
 				this.searchbar.FontSize = 0.4*Globe.Rem;
 				this.searchbar.Margin = new Thickness(0,10,0,8);
-				var search_bar = new Layout_SearchBarForAndroid (this.searchbar);
-				holder.Children.Add(search_bar);
+				holder.Children.Add(new Layout_SearchBarForAndroid (this.searchbar));
 			}
 			holder.Children.Add (_activityIndicator);
 			holder.Children.Add(img);

@@ -43,8 +43,7 @@ namespace ZALNOVEX.Trans.Trans_Views
 			grid.Children.Add(new SalesStatistics_TitleInfo(data), 0, 0);
 			grid.Children.Add(body, 0, 1);
 			grid.Children.Add(new SalesStatistics_OtherInfo(data), 0, 2);
-			var scr = new StackLayout() { Children = { grid } };
-			Content = scr;
+			Content = new StackLayout() { Children = { grid } };
 
 		}
 	}
