@@ -13,12 +13,12 @@ namespace ZALNOVEX.Views
         {
             _image = image;
             this.CloseWhenBackgroundIsClicked = true;
-            TapGestureRecognizer ImageTimeTap = new TapGestureRecognizer();
-            ImageTimeTap.Tapped += async (object sender, EventArgs e) =>
+            TapGestureRecognizer closeTap = new TapGestureRecognizer();
+            closeTap.Tapped += async (object sender, EventArgs e) =>
             {
                 await Navigation.RemovePopupPageAsync(this, true);
             };
-            image.GestureRecognizers.Add(ImageTimeTap);
+            image.GestureRecognizers.Add(closeTap);
 
             StackLayout stack = new StackLayout()
             {
