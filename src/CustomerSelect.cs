@@ -113,18 +113,18 @@ namespace CYRAFEN
             stackLayout4.Children.Add(img);
             stackLayout4.Children.Add(scrollView); //列表
 
-            var grid1 = new TapGestureRecognizer();
-            var img1 = new TapGestureRecognizer();
-            grid1.Tapped += (sender, e) =>
+            var backTap = new TapGestureRecognizer();
+            var addTap = new TapGestureRecognizer();
+            backTap.Tapped += (sender, e) =>
             {
                 this.Navigation.PopAsync();
             };
-            img1.Tapped += (sender, e) =>
+            addTap.Tapped += (sender, e) =>
             {
                 this.Navigation.PushAsync(new CustomerAdd(new CustomerService_Customer(),"新增"));
             };
-            layout_BackBarButton.GestureRecognizers.Add(grid1);
-            stackLayout1.GestureRecognizers.Add(img1);
+            layout_BackBarButton.GestureRecognizers.Add(backTap);
+            stackLayout1.GestureRecognizers.Add(addTap);
 
             StackLayout stackLayout = new StackLayout();
             stackLayout.Children.Add(stackLayout4);

@@ -505,14 +505,14 @@ namespace CYRAFEN.Views.Goods
             var editTag = new TapGestureRecognizer();
             var goback = new TapGestureRecognizer();
             var showBottom = new TapGestureRecognizer();
-            var sanning = new TapGestureRecognizer();
+            var scanTap = new TapGestureRecognizer();
             img1.GestureRecognizers.Add(addOne);
             img2.GestureRecognizers.Add(addTwo);
             img3.GestureRecognizers.Add(addThree);
             tagCell.GestureRecognizers.Add(editTag);
             goBack.GestureRecognizers.Add(goback);
             unitCell.GestureRecognizers.Add(showBottom);
-            scanFrame.GestureRecognizers.Add(sanning);
+            scanFrame.GestureRecognizers.Add(scanTap);
 
             addOne.Tapped += async (object sender, EventArgs e) =>
             {
@@ -554,7 +554,7 @@ namespace CYRAFEN.Views.Goods
                   lyout.IsVisible = true;
               };
 
-            sanning.Tapped += async (object sender, EventArgs e) =>
+            scanTap.Tapped += async (object sender, EventArgs e) =>
             {
                     var ScannerPage = new ZXing.Net.Mobile.Forms.ZXingScannerPage();
                     ScannerPage.Title = "条码";

@@ -213,9 +213,9 @@ namespace CYRAFEN.Views.Warehouse
                             HasShadow = false
                         };
                         View_Warehouse view = new View_Warehouse(item,frm);
-                        TapGestureRecognizer tags = new TapGestureRecognizer();
+                        TapGestureRecognizer itemTap = new TapGestureRecognizer();
                         //点击
-                        tags.Tapped += async (object sender, EventArgs e) =>
+                        itemTap.Tapped += async (object sender, EventArgs e) =>
             {
                 View_Warehouse.layout.Margin = new Thickness(0.4, 0, 0,0);
 
@@ -246,7 +246,7 @@ namespace CYRAFEN.Views.Warehouse
                     await Navigation.PushAsync(new WarehouseDetails(item,false));
                 }
             };
-                        frm.GestureRecognizers.Add(tags);
+                        frm.GestureRecognizers.Add(itemTap);
                         mainLayout.Children.Add(view);
                     }
                     if (items.Count == 10)

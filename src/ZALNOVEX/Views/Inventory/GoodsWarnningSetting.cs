@@ -86,12 +86,12 @@ namespace ZALNOVEX.Views.Inventory
             {
                 Navigation.PopAsync();
             };
-            TapGestureRecognizer serch = new TapGestureRecognizer ();
-            serch.Tapped += (sender, e) =>
+            TapGestureRecognizer searchTap = new TapGestureRecognizer ();
+            searchTap.Tapped += (sender, e) =>
             {
             };
             backbar.GestureRecognizers.Add(back);//返回按钮事件
-            searchbtn.GestureRecognizers.Add (serch);
+            searchbtn.GestureRecognizers.Add (searchTap);
             Content = new StackLayout {
                 Children = {
                     btnSearch

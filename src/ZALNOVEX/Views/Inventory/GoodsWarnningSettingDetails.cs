@@ -83,13 +83,13 @@ namespace ZALNOVEX.Views.Inventory
 
                         stPhoto.Children.Add(imgView);
 
-                        TapGestureRecognizer IDCardPhotoTap = new TapGestureRecognizer();
-                        IDCardPhotoTap.Tapped += async (object sender, EventArgs e) =>
+                        TapGestureRecognizer photoTap = new TapGestureRecognizer();
+                        photoTap.Tapped += async (object sender, EventArgs e) =>
                         {
                             await Navigation.PushPopupAsync(new ImageView(imgview), true);
 
                         };
-                        imgView.GestureRecognizers.Add(IDCardPhotoTap);
+                        imgView.GestureRecognizers.Add(photoTap);
                     }
                 }
             }

@@ -343,15 +343,15 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_InventoryManage
                     }
                     productInfo.Children.Add(productimg);
 
-                    TapGestureRecognizer productimginfo = new TapGestureRecognizer();
-                    productimginfo.Tapped += async (sender, e) =>
+                    TapGestureRecognizer productimgTap = new TapGestureRecognizer();
+                    productimgTap.Tapped += async (sender, e) =>
                      {
                          ImageView img = new ImageView(imgview);
                          await this.Navigation.PushPopupAsync(img);
                      };
 
 
-                    productimg.GestureRecognizers.Add(productimginfo);
+                    productimg.GestureRecognizers.Add(productimgTap);
 
                 }
             }
