@@ -61,9 +61,9 @@ namespace CYRAFEN
                         i.Source = ImageSource.FromStream(() => { return new MemoryStream(bytes); });
                     }
                     imageRow.Children.Add(i);
-                    TapGestureRecognizer ima = new TapGestureRecognizer();
-                    ima.Tapped += async (sender, e) => { await Navigation.PushPopupAsync(new ZALNOVEX.Views.ImageView(imgview)); };
-                    i.GestureRecognizers.Add(ima);
+                    TapGestureRecognizer imageTap = new TapGestureRecognizer();
+                    imageTap.Tapped += async (sender, e) => { await Navigation.PushPopupAsync(new ZALNOVEX.Views.ImageView(imgview)); };
+                    i.GestureRecognizers.Add(imageTap);
                 }
             }
 

@@ -178,31 +178,30 @@ namespace CYRAFEN
             grid.Children.Add(img, 0, 3);
             grid.Children.Add(scrollView, 0, 4);
 
-            var grid1 = new TapGestureRecognizer();
-            var grid2 = new TapGestureRecognizer();
+            var backTap = new TapGestureRecognizer();
+            var scanTap = new TapGestureRecognizer();
             var img1 = new TapGestureRecognizer();
-            grid1.Tapped += (sender, e) =>
+            backTap.Tapped += (sender, e) =>
             {
                 this.Navigation.PopAsync();
             };
-            grid2.Tapped += async (sender, e) =>
+            scanTap.Tapped += async (sender, e) =>
             {
                 await QrCode();
             };
             img1.Tapped += (sender, e) =>
             {
             };
-            layout_BackBarButton.GestureRecognizers.Add(grid1);
-            stackLayout1.GestureRecognizers.Add(grid2);
+            layout_BackBarButton.GestureRecognizers.Add(backTap);
+            stackLayout1.GestureRecognizers.Add(scanTap);
 
             var stackLayout = new StackLayout();
             stackLayout.Children.Add(grid);
-            var stackLayout3 = stackLayout;
             if (IsChecked)
             {
-                stackLayout3.Children.Add(this.btnOk);
+                stackLayout.Children.Add(this.btnOk);
             }
-            this.Content = stackLayout3;
+            this.Content = stackLayout;
         }
         protected override void OnAppearing()
         {

@@ -46,7 +46,6 @@ namespace CYRAFEN
                    search
                 }
             };
-            var titletap = searchlayout;//SaoMa
             img = new Layout_NothingImage();
             btnLoadMore = new Layout_LoadMoreButton();
             btnLoadMore.Clicked += LoadMoreOrder;
@@ -113,7 +112,7 @@ namespace CYRAFEN
             {
                 Title = "返回";
                 NavigationPage.SetHasNavigationBar(this, false);
-                gid.Children.Add(new Layout_ComplexNavigationBar(BackBtn, "订单管理", titletap), 0, 0);
+                gid.Children.Add(new Layout_ComplexNavigationBar(BackBtn, "订单管理", searchlayout), 0, 0);
                 gid.Children.Add(searchbar, 0, 1);
             }
             else if (Device.RuntimePlatform == Device.Android)
@@ -148,7 +147,7 @@ namespace CYRAFEN
                 await QRCODE();
             };
             BackBtn.GestureRecognizers.Add(BackBtnTap);
-            titletap.GestureRecognizers.Add(titletapTap);
+            searchlayout.GestureRecognizers.Add(titletapTap);
 
             Content = gid;
         }

@@ -76,7 +76,6 @@ namespace CYRAFEN
             {
                 Children = { imgAdd }
             };
-            var _backContainer = _backLayout;
             mainLayout = new StackLayout()
             {
                 WidthRequest = Globe.ScreenWidth,
@@ -124,7 +123,7 @@ namespace CYRAFEN
             {
                 Title = "返回";
                 NavigationPage.SetHasNavigationBar(this, false);
-                gid.Children.Add(new Layout_ComplexNavigationBar(backButton,"退货入库", _backContainer), 0,0);
+                gid.Children.Add(new Layout_ComplexNavigationBar(backButton,"退货入库", _backLayout), 0,0);
                 gid.Children.Add(searchbar, 0,1);
 
             }
@@ -164,7 +163,7 @@ namespace CYRAFEN
                 await QrCode();
             };
             backButton.GestureRecognizers.Add(backClick);
-            _backContainer.GestureRecognizers.Add(addClick);
+            _backLayout.GestureRecognizers.Add(addClick);
 
             this.Content = gid;
         }

@@ -93,18 +93,18 @@ namespace CYRAFEN
 			btnSave.Clicked += OnStockOutSave;
 
 			var backclick = new TapGestureRecognizer();
-			var clickString = new TapGestureRecognizer();
+			var addGoodsTap = new TapGestureRecognizer();
 			backclick.Tapped += (object sender, EventArgs e) =>
 			{
 				Navigation.PopAsync();
 			};
-			clickString.Tapped += async (object sender, EventArgs e) =>
+			addGoodsTap.Tapped += async (object sender, EventArgs e) =>
 			{
 				await QrCode();
 
 			};
 			back.GestureRecognizers.Add(backclick);
-			AddGoods.GestureRecognizers.Add(clickString);
+			AddGoods.GestureRecognizers.Add(addGoodsTap);
 			if (Device.RuntimePlatform == Device.iOS)
 			{
 				if (Globe.ScreenHeight == 812)

@@ -27,12 +27,11 @@ namespace CYRAFEN
 			secondGrid.RowDefinitions.Add (new RowDefinition{Height=GridLength.Auto});
 			secondGrid.ColumnDefinitions.Add(new ColumnDefinition{Width=Globe.ScreenWidth});
 
-			var bodyGrid = secondGrid; 
-			bodyGrid.Children.Add (new StackInT_Title (data), 0, 0);
-			bodyGrid.Children.Add(stacklayout,0,1);
-			bodyGrid.Children.Add(new StackInT_OtherInfo(data),0,2);
+			secondGrid.Children.Add (new StackInT_Title (data), 0, 0);
+			secondGrid.Children.Add(stacklayout,0,1);
+			secondGrid.Children.Add(new StackInT_OtherInfo(data),0,2);
 			var contentView = new StackLayout ();
-			contentView.Children.Add (bodyGrid);
+			contentView.Children.Add (secondGrid);
 			this.Content = contentView;
 		}
 	}

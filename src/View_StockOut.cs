@@ -150,15 +150,14 @@ namespace CYRAFEN
 			secondGrid.RowDefinitions.Add (new RowDefinition{Height=GridLength.Auto});
 			secondGrid.ColumnDefinitions.Add(new ColumnDefinition{Width=Globe.ScreenWidth});
 
-			var bodyGrid = secondGrid; 
-			bodyGrid.Children.Add (goodsLayout, 0, 0);
-			bodyGrid.Children.Add(goodsinfo,0,1);
-			bodyGrid.Children.Add(otherLayout,0,2);
-			bodyGrid.Children.Add (tabFrm, 0, 3);
-			bodyGrid.Children.Add (customerLayout, 0, 4);
-			bodyGrid.Children.Add (customer, 0, 5);
+			secondGrid.Children.Add (goodsLayout, 0, 0);
+			secondGrid.Children.Add(goodsinfo,0,1);
+			secondGrid.Children.Add(otherLayout,0,2);
+			secondGrid.Children.Add (tabFrm, 0, 3);
+			secondGrid.Children.Add (customerLayout, 0, 4);
+			secondGrid.Children.Add (customer, 0, 5);
 
-			var mainPage = new ScrollView { Content=bodyGrid,
+			var mainPage = new ScrollView { Content=secondGrid,
 				Padding=new Thickness(0),
 				Margin=new Thickness(0),
 				HeightRequest=Globe.ScreenHeight
