@@ -63,14 +63,14 @@ namespace CYRAFEN
                 HorizontalOptions = LayoutOptions.Center,
                 Margin = new Thickness(0, 10, 0, 0)
             };
-            var g = new TapGestureRecognizer();
-            g.Tapped += async (object sender, EventArgs e) => {
+            var registerTap = new TapGestureRecognizer();
+            registerTap.Tapped += async (object sender, EventArgs e) => {
                 regist.TextColor = Color.FromHex("4169E1");
                 await Task.Delay(100);
                 regist.TextColor = StyleKit.BarBackgroundColor;
                 await Navigation.PushAsync(new Views.Register.Register(true));
             };
-            regist.GestureRecognizers.Add(g);
+            regist.GestureRecognizers.Add(registerTap);
 
             btLogin = new Button
             {
