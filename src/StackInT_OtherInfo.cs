@@ -13,14 +13,14 @@ namespace CYRAFEN
         {
             this.BackgroundColor = Color.White;
            
-            var s = 0;
-            var p = 0d;
-            var k = 0;
+            var quantity = 0;
+            var totalPrice = 0d;
+            var goodsCount = 0;
             foreach (var item in data.Details)
             {
-                k++;
-                s += item.Quantity;  //商品数量
-                p += (double)item.Quantity / Globe.QuantityAccuracy * item.SalePrice;
+                goodsCount++;
+                quantity += item.Quantity;  //商品数量
+                totalPrice += (double)item.Quantity / Globe.QuantityAccuracy * item.SalePrice;
             }
             var content = new StackLayout
             {
@@ -30,7 +30,7 @@ namespace CYRAFEN
                 HeightRequest = 40,
                 Children = {
                     
-                    new Label{ Text = "共计" + k + "件商品" ,FontSize=0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center},
+                    new Label{ Text = "共计" + goodsCount + "件商品" ,FontSize=0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center},
                      new Label{ Text = " " ,FontSize=0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center},
                      new StackLayout
                             {
@@ -38,7 +38,7 @@ namespace CYRAFEN
                                 Children =
                                 {
                                     new Label{Text="合计:"+Globe.MoneyUnit, FontSize =0.3 * Globe.Rem, FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center},
-                                    new Label{Margin=new Thickness(-4,0,0,0),Text= Globe.MoneyAccuracyFormat((decimal)p), FontSize =0.4 * Globe.Rem,  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center}
+                                    new Label{Margin=new Thickness(-4,0,0,0),Text= Globe.MoneyAccuracyFormat((decimal)totalPrice), FontSize =0.4 * Globe.Rem,  FontFamily = Device.RuntimePlatform == Device.iOS ? Globe.FontFamily_IOS : "",VerticalOptions = LayoutOptions.Center}
                                 }
                             },
                     new BoxView{WidthRequest=5,BackgroundColor=Color.Transparent}
