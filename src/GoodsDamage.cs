@@ -151,7 +151,7 @@ namespace CYRAFEN
             }
             try
             {
-                List<GoodsDamageRecordsService_GoodsDamageRecords> items = GoodsDamageRecordsService.GetGoodsDamageRecords("", this.searchbar.Text, 0, default(DateTime?), default(DateTime?), Count, 10);
+                List<GoodsDamageRecordsService_GoodsDamageRecords> items = GoodsDamageRecordsService.GetGoodsDamageRecords("", this.searchbar.Text, 0, null, null, Count, 10);
 
                 if (items != null && items.Count != 0)
                 {
