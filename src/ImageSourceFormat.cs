@@ -14,9 +14,9 @@ namespace CYRAFEN
             {
                 return null;
             }
-            string text = imageSource.Trim();
-            int num = text.IndexOf("data:image/jpeg;base64,");
-            return Convert.FromBase64String(text.Remove(num, num + 23));
+            string trimmed = imageSource.Trim();
+            int prefixIndex = trimmed.IndexOf("data:image/jpeg;base64,");
+            return Convert.FromBase64String(trimmed.Remove(prefixIndex, prefixIndex + 23));
         }
 
         public static byte[] StringToByte(string imageSource)
