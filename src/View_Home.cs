@@ -28,7 +28,7 @@ namespace CYRAFEN
             get { return (DateTime.Now - _timerStart).Seconds; }
         }
         private DateTime _timerStart;
-        private ManualCarouselView box3;
+        private ManualCarouselView carousel;
         private TimerWrapper timer;
 
         public View_Home()
@@ -409,7 +409,7 @@ namespace CYRAFEN
 
             if (GetSecondsSinceTimerStart % 3 == 0)
             {
-                box3.AdvancePage(1);
+                carousel.AdvancePage(1);
             }
         }
 
@@ -417,12 +417,12 @@ namespace CYRAFEN
 
         public View GenerateLayout()
         {
-            #region box3
-            box3 = new ManualCarouselView
+            #region carousel
+            carousel = new ManualCarouselView
             {
                 Pages = new List<Xamarin.Forms.Layout>()
             };
-            SetupBox3(box3);
+            SetupCarousel(carousel);
             #endregion
             var mainGrid = new Grid
             {
@@ -437,7 +437,7 @@ namespace CYRAFEN
 
 
             var stackLayout1 = new StackLayout();
-            stackLayout1.Children.Add(box3);
+            stackLayout1.Children.Add(carousel);
 
             var scrollview2 = new ScrollView
             {
@@ -455,7 +455,7 @@ namespace CYRAFEN
 
         }
 
-        void SetupBox3(ManualCarouselView box)
+        void SetupCarousel(ManualCarouselView box)
         {
             var image1 = new Image { Source = StyleKit.TabImages.Tab1, Aspect = Aspect.AspectFill};
             var image2 = new Image { Source = StyleKit.TabImages.Tab1 , Aspect = Aspect.AspectFill};
