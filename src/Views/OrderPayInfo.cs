@@ -209,10 +209,7 @@ namespace CYRAFEN.Views
 
                             if (n == 30)
                             {
-                                await Navigation.RemovePopupPageAsync(Globe.loadingPage);//结束loding
-                                await DisplayAlert("提示", "支付超时，请稍后查询支付状态", "确定");
-                                await Navigation.PopAsync();
-                                return;
+                                break;
                             }
 
                             await Task.Delay(1000);
