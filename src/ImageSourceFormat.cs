@@ -16,7 +16,7 @@ namespace CYRAFEN
             }
             string trimmed = imageSource.Trim();
             int prefixIndex = trimmed.IndexOf("data:image/jpeg;base64,");
-            return Convert.FromBase64String(trimmed.Remove(prefixIndex, prefixIndex + 23));
+            return Convert.FromBase64String(prefixIndex < 0 ? trimmed : trimmed.Substring(prefixIndex + 23));
         }
 
         public static byte[] StringToByte(string imageSource)

@@ -159,7 +159,7 @@ namespace CYRAFEN
                                     }
                                     else if (Globe.inventoryData.Where(t => t.ID == model.ID).Any() == true)
                                     {
-                                        return;
+                                        //已在出库列表里的不再重复添加，照样打开出库单
                                     }
                                     else
                                     {
@@ -356,7 +356,7 @@ namespace CYRAFEN
             stack.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             stack.Children.Add(navigationBar, 0, 0);
             stack.Children.Add(img, 0, 1);
-            stack.Children.Add(new ScrollView() {HeightRequest = 0, Content = ModuleGrid }, 0, 2);
+            stack.Children.Add(new ScrollView() {HeightRequest = 0}, 0, 2);
             var content = new StackLayout();
             content.Children.Add(stack);
             content.Children.Add(new ScrollView() { Margin = new Thickness(0,-6, 0, 0), Content = ModuleGrid });

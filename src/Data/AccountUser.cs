@@ -140,6 +140,6 @@ namespace CYRAFEN.Data
         /// <summary>
         /// LastLoginIP
         /// </summary>
-        public DateTime? LastLoginIP { get; set; }
+        public String LastLoginIP { get; set; }
     }
 }

@@ -156,6 +156,7 @@ namespace CYRAFEN.Trans.Trans_Layout
     {
         public Layout_StyleNonePicker(string title)
         {
+            Title = title;
             HeightRequest = 46;
             WidthRequest = 200;
             Margin = new Thickness(20, 0, 0, 0);
