@@ -336,11 +336,10 @@ namespace CYRAFEN
                             }
                             else
                             {
-                                if (Globe.inventoryData.Where(t => t.ID == model.ID).Any())
+                                if (!Globe.inventoryData.Where(t => t.ID == model.ID).Any())
                                 {
-                                    return;
+                                    Globe.inventoryData.Add(model);
                                 }
-                                Globe.inventoryData.Add(model);
                             }
                             this.Navigation.PushAsync(new StockOutNew(this));
                         }

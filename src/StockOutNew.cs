@@ -263,7 +263,7 @@ namespace CYRAFEN
                     //判断是否已经添加到Globe.inventoryData
                     if (Globe.inventoryData.Where(t => t.ID == model.ID).Any())
                     {
-                        return;
+                        //已经添加的不再重复添加，照样回到出库单
                     }
                     else
                     {
