@@ -233,13 +233,13 @@ namespace CYRAFEN
         {
             try
             {
-                
-                if (String.IsNullOrWhiteSpace(searchbar.Text))
+                var text = searchbar.Text;
+                if (String.IsNullOrWhiteSpace(text))
                 {
-                    searchbar.Text = "";
+                    text = "";
                 }
 
-                var CustomerList = Service.CustomerService.Search(searchbar.Text, 10, Count);
+                var CustomerList = Service.CustomerService.Search(text, 10, Count);
 
 
 
@@ -278,8 +278,8 @@ namespace CYRAFEN
                                 if (ok)
                                 { 
 
-                                    DeleteCustomer(item.ID);
-                                    mainLayout.Children.Remove(view);
+                                    if (DeleteCustomer(item.ID))
+                                        mainLayout.Children.Remove(view);
                                 }
                                
                             }
@@ -333,11 +333,12 @@ namespace CYRAFEN
         }
 
         //删除客户信息
-        public void DeleteCustomer(Guid CustomerID)
+        public bool DeleteCustomer(Guid CustomerID)
         {
             try
             {
                 Service.CustomerService.Delete(CustomerID);
+                return true;
 
             }
             catch (Exception e)
@@ -345,7 +346,7 @@ namespace CYRAFEN
                 DisplayAlert("出错啦", "删除客户失败" + Globe.MessageFormat(e.Message), "确定");
                 Globe.LogDebugError("客户管理：删除客户失败【" + e.Message + "】", "CustomerManage/DeleteCustomer");
                 Globe.Login(e.Message);
-                return;
+                return false;
             }
 
         }

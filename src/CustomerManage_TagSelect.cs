@@ -85,20 +85,21 @@ namespace CYRAFEN
                    if (string.IsNullOrWhiteSpace(lab.Text)) return;
 
 
-                   Normal.Globe.customerTagList.Remove(lab.Text);
-
                    var Tag = _data.FirstOrDefault(t => t.ID == new Guid(mi));
 
                    try
                    {
                        if (Tag == null) return;
                        Service.TagService.Delete(new Guid(mi));
+                       Normal.Globe.customerTagList.Remove(lab.Text);
 
                        _data.Remove(Tag);
 
                    }
-                   catch (Exception)
+                   catch (Exception ex)
                    {
+                       Application.Current.MainPage.DisplayAlert("出错啦", "删除标签失败" + Normal.Globe.MessageFormat(ex.Message), "确定");
+                       Normal.Globe.Login(ex.Message);
                    }
 
 

@@ -175,10 +175,11 @@ namespace CYRAFEN
         /// <param name="Count">第几页</param>
         public void GetCustomer(int Count)
         {
-            if (string.IsNullOrWhiteSpace(searchbar.Text)) searchbar.Text = "";
+            var text = searchbar.Text;
+            if (string.IsNullOrWhiteSpace(text)) text = "";
             try
             {
-                var orderList = CustomerService.Search(searchbar.Text, 10, Count);
+                var orderList = CustomerService.Search(text, 10, Count);
                 if (orderList != null && orderList.Count != 0)
                 {
                     img.IsVisible = false;

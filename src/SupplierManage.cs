@@ -182,11 +182,12 @@ namespace CYRAFEN
         {
             try
             {
-                if (string.IsNullOrWhiteSpace(searchbar.Text))
+                var text = searchbar.Text;
+                if (string.IsNullOrWhiteSpace(text))
                 {
-                    searchbar.Text = "";
+                    text = "";
                 }
-                List<SupplierService_Supplier> SupplierList = SupplierService.Search(searchbar.Text, 10, Count);
+                List<SupplierService_Supplier> SupplierList = SupplierService.Search(text, 10, Count);
                 if (SupplierList != null && SupplierList.Count != 0)
                 {
                     img.IsVisible = false;
@@ -219,8 +220,8 @@ namespace CYRAFEN
                                     bool answer = await DisplayAlert("提示", "确定删除该供应商？", "确定", "取消");
                                     if (answer == true)
                                     {
-                                        DeleteCustomer(item.ID);
-                                        mainLayout.Children.Remove(view);
+                                        if (DeleteCustomer(item.ID))
+                                            mainLayout.Children.Remove(view);
                                     }
                                 }
                                 else if (action == VIEW)
@@ -257,17 +258,19 @@ namespace CYRAFEN
             }
         }
 
-        public void DeleteCustomer(Guid CustomerID)
+        public bool DeleteCustomer(Guid CustomerID)
         {
             try
             {
                 SupplierService.Delete(CustomerID);
+                return true;
             }
             catch (Exception ex)
             {
                 DisplayAlert("出错啦", "删除供应商失败" + ex.Message, "确定");
                 Globe.LogDebugError("供应商管理：删除供应商失败【" + ex.Message + "】", "SupplierManage/DeleteCustomer");
                 Globe.Login(ex.Message);
+                return false;
             }
         }
 

@@ -69,16 +69,18 @@ namespace CYRAFEN
                 {
                     var id = ((MenuItem)sender).CommandParameter.ToString();
 
-                    Normal.Globe.supplierTagList.Remove(lab.Text);
                     var tag = _data.FirstOrDefault(t => t.ID == new Guid(id));
 
                     try
                     {
                         CYRAFEN.Service.TagService.Delete(new Guid(id));
+                        Normal.Globe.supplierTagList.Remove(lab.Text);
                         _data.Remove(tag);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        Application.Current.MainPage.DisplayAlert("出错啦", "删除标签失败" + Normal.Globe.MessageFormat(ex.Message), "确定");
+                        Normal.Globe.Login(ex.Message);
                     }
                     
                 };

@@ -165,11 +165,12 @@ namespace CYRAFEN
         {
             try
             {
-                if (string.IsNullOrWhiteSpace(searchbar.Text))
+                var text = searchbar.Text;
+                if (string.IsNullOrWhiteSpace(text))
                 {
-                    searchbar.Text = "";
+                    text = "";
                 }
-                var datanew = TagService.Search(searchbar.Text, 0, 10, Count);
+                var datanew = TagService.Search(text, 0, 10, Count);
                 if (datanew != null && datanew.Count != 0)
                 {
                     img.IsVisible = false;
@@ -192,8 +193,8 @@ namespace CYRAFEN
                             var result = await DisplayActionSheet(null, "取消", DELETE, VIEW);
                             if (result == DELETE)
                             {
-                                DeleteTag(item.ID);
-                                mainLayout.Children.Remove(view);
+                                if (DeleteTag(item.ID))
+                                    mainLayout.Children.Remove(view);
                             }
                             else if (result == VIEW)
                             {
@@ -232,16 +233,18 @@ namespace CYRAFEN
             }
         }
 
-        public void DeleteTag(Guid TagID)
+        public bool DeleteTag(Guid TagID)
         {
             try
             {
                 TagService.Delete(TagID);
+                return true;
             }
             catch (Exception ex)
             {
                 DisplayAlert("出错啦", "删除标签失败" + ex.Message, "确定");
                 Globe.Login(ex.Message);
+                return false;
             }
         }
 

@@ -192,8 +192,8 @@ namespace CYRAFEN.Views.Bin
                             {
                                 if (await this.DisplayAlert("提示", "确定删除该库位？", "确定", "取消"))
                                 {
-                                    DeleteBin(item.ID);
-                                    mainLayout.Children.Remove(view);
+                                    if (DeleteBin(item.ID))
+                                        mainLayout.Children.Remove(view);
                                 }
                             }
                             else if (action == VIEW)
@@ -228,17 +228,19 @@ namespace CYRAFEN.Views.Bin
             }
         }
 
-        public void DeleteBin(Guid id)
+        public bool DeleteBin(Guid id)
         {
             try
             {
                 BinService.DeleteByID(id);
+                return true;
             }
             catch (Exception ex)
             {
                 DisplayAlert("出错啦", "删除库位失败" + Globe.MessageFormat(ex.Message), "确定");
                 Globe.LogDebugError("库位管理：删除库位失败【" + ex.Message + "】", "BinManage/DeleteBin");
                 Globe.Login(ex.Message);
+                return false;
             }
         }
 

@@ -53,7 +53,7 @@ namespace CYRAFEN.Views.Goods
                     _activityIndicator.IsVisible = true;
                     orderLayout.Children.Clear();
                     count = 0;
-                    GetGoodsInfoList("", 0, 10);
+                    GetGoodsInfoList(searchbar.Text, 0, 10);
                     _activityIndicator.IsVisible = false;
                     hasscolled = true;
                 }
@@ -193,8 +193,8 @@ namespace CYRAFEN.Views.Goods
                         {
                             if (await DisplayAlert("提示", "是否确认删除当前商品", "确定", "取消") == true)
                             {
-                                DeleteGood(item.ID);
-                                orderLayout.Children.Remove(Layout_GoodsManage);
+                                if (DeleteGood(item.ID))
+                                    orderLayout.Children.Remove(Layout_GoodsManage);
                             }
                         };
                         deleteimage.GestureRecognizers.Add(delgood);
@@ -229,17 +229,19 @@ namespace CYRAFEN.Views.Goods
                 Globe.Login(ex.Message);
             }
         }
-        public void DeleteGood(Guid GoodID)
+        public bool DeleteGood(Guid GoodID)
         {
             try
             {
                 GoodsInfoService.DeleteGoods(GoodID);
+                return true;
             }
             catch (Exception e)
             {
                 DisplayAlert("出错啦", "删除商品失败" + Globe.MessageFormat(e.Message), "确定");
                 Globe.LogDebugError("商品管理：删除商品失败【" + e.Message + "】", "GoodsManage/DeleteGood");
                 Globe.Login(e.Message);
+                return false;
             }
         }
     }

@@ -197,11 +197,12 @@ namespace CYRAFEN.Views.Warehouse
         {
             try
             {
-                if (string.IsNullOrWhiteSpace(searchbar.Text))
+                var text = searchbar.Text;
+                if (string.IsNullOrWhiteSpace(text))
                 {
-                    searchbar.Text = "";
+                    text = "";
                 }
-                var items = WarehouseService.Search(searchbar.Text,10, Count);
+                var items = WarehouseService.Search(text,10, Count);
                 if(items!=null&& items.Count != 0)
                 {
                     img.IsVisible = false;
@@ -237,8 +238,8 @@ namespace CYRAFEN.Views.Warehouse
                 {
                     if (await this.DisplayAlert("提示", "确定删除该仓库？", "确定", "取消"))
                     {
-                        DeleteTag(item.ID);
-                        mainLayout.Children.Remove(view);
+                        if (DeleteTag(item.ID))
+                            mainLayout.Children.Remove(view);
                     }
                 }
                 else if (action == VIEW)
@@ -275,17 +276,19 @@ namespace CYRAFEN.Views.Warehouse
             }
         }
 
-        public void DeleteTag(Guid TagID)
+        public bool DeleteTag(Guid TagID)
         {
             try
             {
                 WarehouseService.Delete(TagID);
+                return true;
             }
             catch (Exception ex)
             {
                 DisplayAlert("出错啦", "删除标签失败" + Globe.MessageFormat(ex.Message), "确定");
                 Globe.LogDebugError("仓库管理：删除仓库信息失败【" + ex.Message + "】", "WarehouseManage／DeleteTag");
                 Globe.Login(ex.Message);
+                return false;
             }
         }
     }
