@@ -144,6 +144,7 @@ namespace CYRAFEN
 				}
 
 			}
+			pkBin1.SelectedIndexChanged -= OnPickerSelectedIndexChanged;
 			pkBin1.SelectedIndexChanged += OnPickerSelectedIndexChanged;
 		}
 		public void OnPickerSelectedIndexChanged(object sender, EventArgs e)

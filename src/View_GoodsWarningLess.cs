@@ -44,7 +44,7 @@ namespace CYRAFEN
       var bigimg = new Image()
       {
         Source = string.IsNullOrWhiteSpace(data.Thumbnail) ?
-            "NoImage.png" : data.Thumbnail.Contains("http") ?
+            "NoImage.png" : ImageSourceFormat.SourceFormat(data.Thumbnail) == null ?
             data.Thumbnail :
             ImageSource.FromStream(() => new MemoryStream(ImageSourceFormat.SourceFormat(data.Thumbnail))),
         HeightRequest = Globe.ScreenHeight,

@@ -36,7 +36,7 @@ namespace CYRAFEN
             Image img = new Xamarin.Forms.Image
             {
                 Source = string.IsNullOrWhiteSpace(data.Thumbnail) ? "NoImage.png" :
-                        data.Thumbnail.Contains("http") ? data.Thumbnail :
+                        ImageSourceFormat.SourceFormat(data.Thumbnail) == null ? data.Thumbnail :
                         ImageSource.FromStream(() => new MemoryStream(ImageSourceFormat.SourceFormat(data.Thumbnail))),
                 HeightRequest = Globe.ScreenHeight,
                 WidthRequest = Globe.ScreenWidth

@@ -633,6 +633,7 @@ namespace CYRAFEN.Views.Goods
             }
             if (Device.RuntimePlatform == Device.iOS)
             {
+                goodsname.TextChanged -= OnTextChanged;
                 goodsname.TextChanged += OnTextChanged;
             }
             GetGoodsByNameAndTags();
@@ -659,6 +660,11 @@ namespace CYRAFEN.Views.Goods
             if (string.IsNullOrWhiteSpace(goodsname.Text))
             {
                 DisplayAlert("提示", "请填写商品名称", "确定");
+                return;
+            }
+            if (entity == null)
+            {
+                DisplayAlert("出错啦", "没有取得商品信息，请返回后重试", "确定");
                 return;
             }
             entity.Name = goodsname.Text;
