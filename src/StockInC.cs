@@ -1125,7 +1125,7 @@ namespace CYRAFEN
         {
             try
             {
-                if (warehouseList == null && warehouseList.Count == 0)
+                if (warehouseList == null || warehouseList.Count == 0)
                 {
                     return;
                 }
@@ -1192,7 +1192,7 @@ namespace CYRAFEN
                 DisplayAlert("提示", "请填写入库数量", "确定");
                 return;
             }
-            if(quantity.Text=="0")
+            if(Normal.Globe.IsDecimal(quantity.Text) && Normal.Globe.QuantityFormat(quantity.Text) == 0)
             {
                 DisplayAlert("提示", "入库数量不可为0", "确定");
                 return;

@@ -137,7 +137,7 @@ namespace CYRAFEN
                 DisplayAlert("提示", "请填写货损数量", "确定");
                 return;
             }
-            if (quantity.Text == "0")
+            if (Globe.IsDecimal(quantity.Text) && Globe.QuantityFormat(quantity.Text) == 0)
             {
                 DisplayAlert("提示", "货损数量不可为0", "确定");
                 return;
