@@ -145,13 +145,14 @@ namespace CYRAFEN
         }
         public void GetGoodsDamageList(int Count)
         {
-            if (String.IsNullOrWhiteSpace(searchbar.Text))
+            var text = searchbar.Text;
+            if (String.IsNullOrWhiteSpace(text))
             {
-                searchbar.Text = "";
+                text = "";
             }
             try
             {
-                List<GoodsDamageRecordsService_GoodsDamageRecords> items = GoodsDamageRecordsService.GetGoodsDamageRecords("", this.searchbar.Text, 0, null, null, Count, 10);
+                List<GoodsDamageRecordsService_GoodsDamageRecords> items = GoodsDamageRecordsService.GetGoodsDamageRecords("", text, 0, null, null, Count, 10);
 
                 if (items != null && items.Count != 0)
                 {

@@ -192,11 +192,12 @@ namespace CYRAFEN
         {
             try
             {
-                if (String.IsNullOrWhiteSpace(searchbar.Text))
+                var text = searchbar.Text;
+                if (String.IsNullOrWhiteSpace(text))
                 {
-                    searchbar.Text = "";
+                    text = "";
                 }
-                List<StockOutService.StockOutService_StockOutListView> data = StockOutService.Search("", 0, this.searchbar.Text, "", "", _startTime, _endTime, 10, Count);
+                List<StockOutService.StockOutService_StockOutListView> data = StockOutService.Search("", 0, text, "", "", _startTime, _endTime, 10, Count);
                 if (data != null && data.Count != 0)
                 {
                     this.gid.Children.Remove(this.img);

@@ -140,11 +140,12 @@ namespace CYRAFEN
 		// 获取采购记录
 		public void GetProcurementRecordsList (int Count)
 		{
-			if (string.IsNullOrWhiteSpace (searchbar.Text)) {
-				searchbar.Text = "";
+			var text = searchbar.Text;
+			if (string.IsNullOrWhiteSpace (text)) {
+				text = "";
 			}
 			try {
-				var data = PurchaseRecordsService.GetPurchaseRecords (searchbar.Text, null, "", null, null, Count, 10);
+				var data = PurchaseRecordsService.GetPurchaseRecords (text, null, "", null, null, Count, 10);
 				if (data != null && data.Count > 0) {
 					img.IsVisible = false;
 					foreach (var i in data) {

@@ -152,11 +152,12 @@ namespace CYRAFEN {
 			//获取退货状态
 			List<string> State = new List<string>();
 			//编号是空的就是空字符串
-			if (string.IsNullOrWhiteSpace (searchbar.Text)) {
-				searchbar.Text = "";
+			var text = searchbar.Text;
+			if (string.IsNullOrWhiteSpace (text)) {
+				text = "";
 			}
 			try {
-				List<ReturnRecordsService_ReturnRecords> returnrecords = ReturnRecordsService.GetReturnRecords (searchbar.Text, State.ToArray(), null, null, Count, 10);
+				List<ReturnRecordsService_ReturnRecords> returnrecords = ReturnRecordsService.GetReturnRecords (text, State.ToArray(), null, null, Count, 10);
 				if (returnrecords != null && returnrecords.Count != 0) {
 					img.IsVisible = false;
 					foreach (var i in returnrecords) {

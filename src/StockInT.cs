@@ -189,7 +189,7 @@ namespace CYRAFEN
             {
                 return;
             }
-            if (string.IsNullOrWhiteSpace(search.Text))
+            if (string.IsNullOrWhiteSpace(searchbar.Text))
             {
                  mainLayout.Children.Clear();
                 _activityIndicator.IsVisible = true;
@@ -209,13 +209,14 @@ namespace CYRAFEN
         //获取列表信息
         public void GetReturnList(int Count)
         {
-                if(string.IsNullOrWhiteSpace(searchbar.Text))
+                var text = searchbar.Text;
+                if(string.IsNullOrWhiteSpace(text))
                 {
-                    searchbar.Text = "";
+                    text = "";
                 }
                 try
                 {
-                    var list = ReturnSIService.GetReturnList("",searchbar.Text, null,null, Count, 10);
+                    var list = ReturnSIService.GetReturnList("",text, null,null, Count, 10);
 
                     if (list != null && list.Count != 0)
                     {

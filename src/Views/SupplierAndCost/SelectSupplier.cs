@@ -185,9 +185,10 @@ namespace CYRAFEN.Views.SupplierAndCost
         {
             try
             {
-                if (string.IsNullOrWhiteSpace(searchbar.Text))
-                    searchbar.Text = "";
-                List<SupplierService_Supplier> lsSupplier = SupplierService.Search(searchbar.Text, 12, Count);
+                var text = searchbar.Text;
+                if (string.IsNullOrWhiteSpace(text))
+                    text = "";
+                List<SupplierService_Supplier> lsSupplier = SupplierService.Search(text, 12, Count);
                 if (lsSupplier == null || lsSupplier.Count == 0)
                 {
                     btnLoadMore.IsVisible = false;

@@ -146,9 +146,10 @@ namespace CYRAFEN.Views.SupplierAndCost
         {
             try
             {
-                if (string.IsNullOrWhiteSpace(searchbar.Text))
-                    searchbar.Text = "";
-                List<BatchManageService_Batch> lsBatchs = BatchManageService.GetBatchs(searchbar.Text, Count, 10);
+                var text = searchbar.Text;
+                if (string.IsNullOrWhiteSpace(text))
+                    text = "";
+                List<BatchManageService_Batch> lsBatchs = BatchManageService.GetBatchs(text, Count, 10);
                 if (lsBatchs == null || lsBatchs.Count == 0)
                 {
                     btnLoadMore.IsVisible = false;

@@ -467,11 +467,12 @@ namespace ZALNOVEX.Views.Stastics
             }
             try
             {
-                if (string.IsNullOrWhiteSpace(searchbar.Text))
+                var text = searchbar.Text;
+                if (string.IsNullOrWhiteSpace(text))
                 {
-                    searchbar.Text = "";
+                    text = "";
                 }
-                model = StasticsService.Search(searchbar.Text, 0, _startTime, _endTime, Count, 10);
+                model = StasticsService.Search(text, 0, _startTime, _endTime, Count, 10);
                 if (model == null)
                 {
                     btnLoadMore.IsVisible = false;
