@@ -33,8 +33,11 @@ namespace CYRAFEN
           var result = GoodsDamageRecordsService.GetDamageGoodsInfoByID(data.ID);
           await Navigation.PushAsync(new GoodsDamageDetials(data, result));
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+          await Application.Current.MainPage.DisplayAlert("出错啦", "获取货损详情失败" + Globe.MessageFormat(ex.Message), "确定");
+          Globe.LogDebugError("货损记录：获取货损详情失败【" + ex.Message + "】", "View_GoodsDamage/Tapped");
+          Globe.Login(ex.Message);
         }
       };
       frm.GestureRecognizers.Add(tap);

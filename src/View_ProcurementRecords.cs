@@ -53,8 +53,11 @@ namespace CYRAFEN
                     Service.PurchaseRecordsService_RecordDetail Item = Service.PurchaseRecordsService.GetPurchaseRecordByID(data.ID);
                     await this.Navigation.PushAsync(new ProcurementRecordsDetails(data, Item));
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    await Application.Current.MainPage.DisplayAlert("出错啦", "获取采购记录详情失败" + Normal.Globe.MessageFormat(ex.Message), "确定");
+                    Normal.Globe.LogDebugError("采购记录：获取采购记录详情失败【" + ex.Message + "】", "View_ProcurementRecords/Tapped");
+                    Normal.Globe.Login(ex.Message);
                 }
             };
             frm.GestureRecognizers.Add(TapGesture);

@@ -58,8 +58,11 @@ namespace CYRAFEN
                     Service.ReturnRecordsService_ReturnRecordDetail Item = Service.ReturnRecordsService.GetReturnRecordByID(data.ID);
                     await this.Navigation.PushAsync(new ReturnDetials(data,Item));
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    await Application.Current.MainPage.DisplayAlert("出错啦", "获取退货记录详情失败" + Normal.Globe.MessageFormat(ex.Message), "确定");
+                    Normal.Globe.LogDebugError("退货记录：获取退货记录详情失败【" + ex.Message + "】", "View_ReturnRecords/Tapped");
+                    Normal.Globe.Login(ex.Message);
                 }
             };
             frm.GestureRecognizers.Add(TapGesture);

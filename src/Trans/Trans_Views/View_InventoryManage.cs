@@ -68,9 +68,11 @@ namespace CYRAFEN.Trans.Trans_Views
                     InventoryService_InventoryDetail item = InventoryService.GetInventoryDetail(data.GoodsID);
                     await Navigation.PushAsync(new InventoryDetails(item)); 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    await Application.Current.MainPage.DisplayAlert("出错啦", "获取库存详情失败" + Globe.MessageFormat(ex.Message), "确定");
+                    Globe.LogDebugError("商品库存：获取库存详情失败【" + ex.Message + "】", "View_InventoryManage/Tapped");
+                    Globe.Login(ex.Message);
                 }
           
             };

@@ -234,7 +234,6 @@ namespace ZALNOVEX.Trans.Trans_Format.Format_OrderManage
             {
                 Globe.LogDebugError("订单详情获取商品图片失败" + ex.Message, "OrderManage_Detials/GetAttachedFile");
                 Globe.Login(ex.Message);
-                return;
             }
             var pic = new StackLayout() { Orientation = StackOrientation.Horizontal, Margin = new Thickness(0, 10, 0, 0) };
             pic.BackgroundColor = StyleKit.BackgroundColor;
