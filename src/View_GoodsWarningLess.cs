@@ -43,10 +43,7 @@ namespace CYRAFEN
       var tap = new TapGestureRecognizer();
       var bigimg = new Image()
       {
-        Source = string.IsNullOrWhiteSpace(data.Thumbnail) ?
-            "NoImage.png" : ImageSourceFormat.SourceFormat(data.Thumbnail) == null ?
-            data.Thumbnail :
-            ImageSource.FromStream(() => new MemoryStream(ImageSourceFormat.SourceFormat(data.Thumbnail))),
+        Source = img.Source,
         HeightRequest = Globe.ScreenHeight,
         WidthRequest = Globe.ScreenWidth,
       };

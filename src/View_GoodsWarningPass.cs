@@ -35,9 +35,7 @@ namespace CYRAFEN
             }
             Image img = new Xamarin.Forms.Image
             {
-                Source = string.IsNullOrWhiteSpace(data.Thumbnail) ? "NoImage.png" :
-                        ImageSourceFormat.SourceFormat(data.Thumbnail) == null ? data.Thumbnail :
-                        ImageSource.FromStream(() => new MemoryStream(ImageSourceFormat.SourceFormat(data.Thumbnail))),
+                Source = imgThumbnail.Source,
                 HeightRequest = Globe.ScreenHeight,
                 WidthRequest = Globe.ScreenWidth
             };
